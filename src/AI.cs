@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds nothing and adds nothing to BumboElement.
+/// </summary>
+public class AI : BumboElement 
+{
+
+ 
+}

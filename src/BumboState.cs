@@ -1,0 +1,6 @@
+/// <summary>
+/// Empty state type that adds no members to BumboElement.
+/// </summary>
+public class BumboState : BumboElement
+{
+}

@@ -1,0 +1,7 @@
+public class EventsModel : BumboElement
+{
+    /// <summary>
+    /// Starting event, so bumboEvent is never null before the first turn.
+    /// </summary>
+    public BumboEvent bumboEvent = new SelectColumnEvent();
+}

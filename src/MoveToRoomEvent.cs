@@ -1,0 +1,121 @@
+using UnityEngine;
+using DG.Tweening;
+
+public class MoveToRoomEvent : BumboEvent {
+    MapRoom.Direction direction;
+
+    public MoveToRoomEvent(MapRoom.Direction _direction):base() {
+        direction = _direction;
+    }
+
+    /// <summary>
+    /// Leaves direction at its default value, so Execute and NextEvent take the branch for that
+    /// enum value.
+    /// </summary>
+    public MoveToRoomEvent(NavigationArrowView.Direction _direction) : base()
+    {
+
+    }
+
+    public override void Execute()
+    {
+        //eliminate reward bags without setting them as open if the player jumps away quickly.
+        for(short i = 0; i < app.view.rewardBags.Count; i++)
+        {
+            app.view.rewardBags[i].SetActive(false);
+        }
+        // The map pushes back to z -6.5 and its light dims at the same time while the camera
+        // moves.
+        Sequence s = DOTween.Sequence();
+        s.Append(((Component)app.view.mapView).transform.DOMove(new Vector3(((Component)app.view.mapView).transform.position.x, ((Component)app.view.mapView).transform.position.y, -6.5f), 0.25f).SetEase<Tweener>(Ease.InQuad)).InsertCallback(0f, (TweenCallback)(() =>
+        {
+            app.view.mapLightView.AlterState(false, 0.25f);
+        }));
+        switch (direction)
+        {
+            
+            // North and south dolly the camera in z and raise it 4.5 in y over 0.5 s, starting
+            // alongside the map tween.
+            case MapRoom.Direction.N:
+            s.Join(((Component)app.view.mainCameraView).transform.DOMoveZ(app.model.cameraNavigationPosition.position.z + 6f, 0.5f).SetEase<Tweener>(Ease.InQuad)).Join(((Component)app.view.mainCameraView).transform.DOMoveY(app.model.cameraNavigationPosition.position.y + 4.5f, 0.5f).SetEase<Tweener>(Ease.InOutQuad)).InsertCallback(0.25f, (TweenCallback)(() =>
+                {
+                    // The room light fades out halfway through the camera move.
+                    app.view.boxes.enemyRoom3x3.GetComponent<EnemyRoomView>().ChangeLight(EnemyRoomView.RoomLightScheme.None,0.2f,true);
+                })).AppendCallback((TweenCallback)(() =>
+            {
+                End();
+            }));
+            break;
+            case MapRoom.Direction.S:
+            s.Join(((Component)app.view.mainCameraView).transform.DOMoveZ(app.model.cameraNavigationPosition.position.z - 4f, 0.5f).SetEase<Tweener>(Ease.InQuad)).Join(((Component)app.view.mainCameraView).transform.DOMoveY(app.model.cameraNavigationPosition.position.y + 4.5f, 0.5f).SetEase<Tweener>(Ease.InOutQuad)).InsertCallback(0.25f, (TweenCallback)(() =>
+            {
+                app.view.boxes.enemyRoom3x3.GetComponent<EnemyRoomView>().ChangeLight(EnemyRoomView.RoomLightScheme.None,0.2f,true);
+            })).AppendCallback((TweenCallback)(() =>
+            {
+                End();
+            }));
+            break;
+            // Default shares the west branch, so an unexpected direction animates as west and also
+            // moves to the west room.
+            case MapRoom.Direction.W:
+            default:
+            // Recoils 0.33 the opposite way with a 10 degree tilt, then slides 4 units across.
+            s.Append(((Component)app.view.mainCameraView).transform.DORotate(app.model.cameraNavigationPosition.rotation.eulerAngles+new Vector3(0f,0f,-10f),0.15f).SetEase<Tweener>(Ease.OutQuad))
+                .Join(((Component)app.view.mainCameraView).transform.DOMove(app.model.cameraNavigationPosition.position + new Vector3(0.33f, 0f, 0f), 0.15f).SetEase<Tweener>(Ease.OutQuad))
+                .Append(((Component)app.view.mainCameraView).transform.DOMove(app.model.cameraNavigationPosition.position+new Vector3(-4f,0f,0f),0.35f).SetEase<Tweener>(Ease.InQuad))
+                .Insert(s.Duration(true)-0.3f,((Component)app.view.mainCameraView).transform.DORotate(app.model.cameraNavigationPosition.rotation.eulerAngles, 0.3f).SetEase<Tweener>(Ease.InOutQuad))
+                .AppendCallback((TweenCallback)(() =>
+                {
+                    End();
+                }));
+            break;
+            case MapRoom.Direction.E:
+            s.Append(((Component)app.view.mainCameraView).transform.DORotate(app.model.cameraNavigationPosition.rotation.eulerAngles + new Vector3(0f, 0f, 10f), 0.15f).SetEase<Tweener>(Ease.OutQuad))
+                .Join(((Component)app.view.mainCameraView).transform.DOMove(app.model.cameraNavigationPosition.position + new Vector3(-0.33f, 0f, 0f), 0.15f).SetEase<Tweener>(Ease.OutQuad))
+                .Append(((Component)app.view.mainCameraView).transform.DOMove(app.model.cameraNavigationPosition.position + new Vector3(4f, 0f, 0f), 0.35f).SetEase<Tweener>(Ease.InQuad))
+                .Insert(s.Duration(true) - 0.3f, ((Component)app.view.mainCameraView).transform.DORotate(app.model.cameraNavigationPosition.rotation.eulerAngles, 0.3f).SetEase<Tweener>(Ease.InOutQuad))
+                .AppendCallback((TweenCallback)(() =>
+                {
+                    End();
+                }));
+            break;
+            
+        }
+    }
+
+    /// <summary>
+    /// The current room changes here and not in Execute, so this must run only after the animation
+    /// ends. There is no bounds check; a door must exist in that direction.
+    /// </summary>
+    public override BumboEvent NextEvent()
+    {
+        NavigationArrowView.Direction newDirection = NavigationArrowView.Direction.Left;
+        switch (direction)
+        {
+            case MapRoom.Direction.N:
+            newDirection = NavigationArrowView.Direction.Up;
+            app.model.mapModel.currentRoom = app.model.mapModel.rooms[app.model.mapModel.currentRoom.x, app.model.mapModel.currentRoom.y + 1];
+            break;
+            case MapRoom.Direction.S:
+            newDirection = NavigationArrowView.Direction.Down;
+            app.model.mapModel.currentRoom = app.model.mapModel.rooms[app.model.mapModel.currentRoom.x, app.model.mapModel.currentRoom.y - 1];
+            break;
+            case MapRoom.Direction.W:
+            default:
+            newDirection = NavigationArrowView.Direction.Left;
+            app.model.mapModel.currentRoom = app.model.mapModel.rooms[app.model.mapModel.currentRoom.x-1, app.model.mapModel.currentRoom.y];
+            break;
+            case MapRoom.Direction.E:
+            newDirection = NavigationArrowView.Direction.Right;
+            app.model.mapModel.currentRoom = app.model.mapModel.rooms[app.model.mapModel.currentRoom.x + 1, app.model.mapModel.currentRoom.y];
+            break;
+        }
+        if(app.model.mapModel.currentRoom.roomType == MapRoom.RoomType.Boss)
+        {
+            // Boss rooms show a sign before the player moves in.
+            return new ShowBossSignEvent(newDirection);
+        }
+        return new MoveIntoRoomEvent(newDirection);
+    }
+
+}

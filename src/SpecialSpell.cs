@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds nothing to SpellElement.
+/// </summary>
+public class SpecialSpell : SpellElement {
+}

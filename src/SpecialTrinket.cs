@@ -1,0 +1,10 @@
+using UnityEngine;
+
+[System.Serializable]
+public class SpecialTrinket : TrinketElement {
+
+	/// <summary>
+	/// Adds nothing to TrinketElement.
+	/// </summary>
+	public SpecialTrinket() {}
+}

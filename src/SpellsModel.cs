@@ -1,0 +1,6 @@
+using UnityEngine;
+
+// Spell model for wand
+
+public class SpellsModel : MonoBehaviour {
+}
