@@ -36,7 +36,7 @@ public class ActionColumnsController : BumboElement {
 			columns[i].SetActive(false);
 		}
 		List<GameObject> chosenColumns = new List<GameObject>();
-		Room room = app.model.mapModel.currentRoom;
+		MapRoom room = app.model.mapModel.currentRoom;
 		int Width = room.width;
 		float actualWidth = (float)Width / 2f;
 		// Each pass removes the picked column from the pool. A room width above 8 therefore

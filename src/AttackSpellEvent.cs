@@ -357,7 +357,7 @@ public class AttackSpellEvent : BumboEvent {
                                 Transform enemy_to_hit = enemies_to_hurt[i];
                                 // The gameObject is read here before the null check on the next
                                 // lines.
-                                print("hurting " + enemies_to_hurt[i].gameObject.name);
+                                Debug.Log("hurting " + enemies_to_hurt[i].gameObject.name);
                                 if (enemies_to_hurt[i] != null)
                                 {
                                     // Each hit is inserted at 0.71 s, which is 0.33 + 0.33 + 0.05,

@@ -50,7 +50,7 @@ public class BeckoningFingerSpell : DefenseSpell {
 		
 		if (enemies.Count != 0) {
 			Enemy enemy = enemies[Random.Range(0, enemies.Count)];
-			print (enemy.position.x+", "+enemy.position.y);
+			Debug.Log (enemy.position.x+", "+enemy.position.y);
 			
 			Enemy frontEnemy = null;
 			Enemy behindEnemy = null;

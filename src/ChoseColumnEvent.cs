@@ -64,7 +64,7 @@ public class ChoseColumnEvent : BumboEvent
                     return new BumboEvent();
             }
         }
-        else if (app.model.spellModel.currentSpell.Category != default(SpellItem.SpellCategory))
+        else if (app.model.spellModel.currentSpell.Category != default(SpellElement.SpellCategory))
         {
             app.view.boxes.enemyRoom3x3.GetComponent<EnemyRoomView>().ChangeLight(EnemyRoomView.RoomLightScheme.Default, .5f);
             return new AttackSpellEvent();

@@ -88,3 +88,10 @@ public class FlickCombo : Combo
         Type = Block.BlockType.Flick;
     }
 }
+
+/// <summary>
+/// The scene's combo display, found by type when the GUI is set up.
+/// </summary>
+public class Combos : UnityEngine.MonoBehaviour
+{
+}

@@ -20,8 +20,8 @@ public class ConverterSpell : SpecialSpell {
 	public void SetCost (Block.BlockType _type) {
 		List<Block.BlockType> newCosts = new List<Block.BlockType>();
 		for (int i = 0; i < 6; i++) {
-			// The cost never uses goo or the colour being gained.
-			if (i != (int)Block.BlockType.Goo && i != (int)_type) {
+			// The cost never uses hearts or the colour being gained.
+			if (i != (int)Block.BlockType.Heart && i != (int)_type) {
 				newCosts.Add((Block.BlockType)i);
 			}
 		}

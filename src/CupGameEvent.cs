@@ -38,7 +38,7 @@ public class CupGameEvent : BumboEvent {
             .Insert(timeToPutDown, reward.transform.DOScale(new Vector3(0.8f, 1.25f, 0.8f), 2f * 250/1000f/2f).SetEase(Ease.InOutQuad))
             .Insert(timeToPutDown + 0.25f, reward.transform.DOScale(new Vector3(1.25f, 0f, 1.25f), 2f * 250/1000f/4f).SetEase(Ease.InOutQuad))
             .AppendCallback(() => {
-                Destroy(reward);
+                Object.Destroy(reward);
             })
             .AppendCallback(() => {
                 // The shuffle is started only after the reward is destroyed, so cups move with

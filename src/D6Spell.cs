@@ -40,7 +40,7 @@ public class D6Spell : UseSpell
         // The slot takes the shared instance from spells, not a new copy.
         this.app.model.characterSheet.spells[_spell_index] = spell;
         // The cost is computed for the new spell before it is shown in the slot.
-        this.app.controller.SetSpell(_spell_index, this.app.controller.SetSpellCost(spell, null));
+        this.app.controller.SetSpell(_spell_index, this.app.controller.SetSpellCost(spell));
         this.app.controller.eventsController.EndEvent();
     }
 }

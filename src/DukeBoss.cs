@@ -190,9 +190,9 @@ public class DukeBoss:Boss {
 
 		// Add Gibs
 		app.view.gibsView.Gibs(
-			position: this.transform.position + new Vector3(0, 1.1f, 0),
-			size: GibsView.Size.Boss,
-			type: new List<GibsView.Type>(){GibsView.Type.Boogers, GibsView.Type.SplurtBoogers});
+			this.transform.position + new Vector3(0, 1.1f, 0),
+			GibsView.Size.Boss,
+			new List<GibsView.Type>(){GibsView.Type.Boogers, GibsView.Type.SplurtBoogers});
 
 		Sequence idleAnimation = DOTween.Sequence();
 			idleAnimation.Append(enemySprites.transform.DOScale(new Vector3(.5f, 1f, 2f), .1f))

@@ -19,7 +19,7 @@ public class EmptyHiddenTrinket : TrinketElement {
         {
             validSpells.Add(new List<SpellName>());
         }
-        List<SpellCategory> spellCategories = new List<SpellCategory>();
+        List<SpellElement.SpellCategory> spellCategories = new List<SpellElement.SpellCategory>();
 
         // Each spell's category is saved before the list is cleared, so every slot is refilled
         // with a spell of the same kind.
@@ -30,7 +30,7 @@ public class EmptyHiddenTrinket : TrinketElement {
 
         for (int i = 0; i < app.model.spellModel.validSpells.Count; i++)
         {
-            SpellCategory category = app.model.spellModel.spells[app.model.spellModel.validSpells[i]].Category;
+            SpellElement.SpellCategory category = app.model.spellModel.spells[app.model.spellModel.validSpells[i]].Category;
             validSpells[((int)category) - 1].Add(app.model.spellModel.validSpells[i]);
         }
 
@@ -40,7 +40,7 @@ public class EmptyHiddenTrinket : TrinketElement {
             // A random valid spell of the same category; an empty category list would throw.
             SpellElement newSpell = app.model.spellModel.spells[validSpells[((int)spellCategories[i]) -1][Random.Range(0, validSpells[((int)spellCategories[i]) - 1].Count)]];
 			// Cost is set again for the new spell before it goes into the slot.
-			newSpell = app.controller.SetSpellCost (newSpell, null);
+			newSpell = app.controller.SetSpellCost (newSpell, (bool[])null);
             app.model.characterSheet.spells.Add(newSpell);
             app.controller.SetSpell(i, app.model.characterSheet.spells[i]);
         }

@@ -20,7 +20,7 @@ public class EnemiesActEvent : BumboEvent
 		app.model.actTimeOverride = 1.5f;
 		app.controller.aiController.ActEnemies();
 
-		print(app.model.aiModel.actingEnemies.Count + " enemies acting");
+		Debug.Log(app.model.aiModel.actingEnemies.Count + " enemies acting");
 
 		if(app.model.aiModel.actingEnemies.Count > 0)
 		{

@@ -11,7 +11,11 @@ public class GibsView : BumboElement
 		Small,
 		Medium,
 		Large,
-		ExtraLarge
+		ExtraLarge,
+		Tiny = Small, Mini = Small, Single = Small, None = Small,
+		Normal = Medium,
+		Big = Large, Large_Left = Large, Bumbo = Large,
+		huge = ExtraLarge, Boss = ExtraLarge
 	}
 	
 	public enum Type

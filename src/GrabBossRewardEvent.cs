@@ -38,8 +38,8 @@ public class GrabBossRewardEvent : BumboEvent
         }
         Progression p = app.model.progression;
 
-        //End chapter and get the progress data from it
-        ChapterProgress cp = app.controller.FinishFloor();
+        //End chapter
+        app.controller.FinishFloor();
         app.controller.loadingController.gameObject.SetActive(true);
         LoadingController l = app.controller.loadingController;
         l.transform.parent = null;

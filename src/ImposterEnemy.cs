@@ -250,6 +250,7 @@ public class ImposterEnemy : Enemy
 		attack1,
 		attack2,
 		spell1,
-		spell2
+		spell2,
+		idle = idle1
 	}
 }

@@ -566,7 +566,7 @@ public class LoafBoss : Boss {
 		// The corn chance rises from 0.25 to 0.5 once health falls to half or below.
 		var cornChance = getHealth() > (initialHealth / 2) ? 0.25f : 0.5f;
 		for(short i = 0; i < dips.Length; i++){
-			if(dips[i].enemyName == Enemy.EnemyName.CornyDip){
+			if(dips[i].enemyName == EnemyName.CornyDip){
 				numCorns += 1;
 			}
 		}

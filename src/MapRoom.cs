@@ -23,7 +23,9 @@ public class MapRoom
         Reward,
         Treasure,
         Shop,
-        Boss
+        Boss,
+        Entry,
+        Empty
     }
 
     public enum TreasureRoomType

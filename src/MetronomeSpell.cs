@@ -24,7 +24,7 @@ public class MetronomeSpell : SpecialSpell {
 			newSpell = (SpellName)Random.Range(1, 131);
 		}
 		
-		print ("Metronome is casting "+newSpell);
+		Debug.Log ("Metronome is casting "+newSpell);
 		// The chosen spell is queued as current, so its own cast sees it as the active spell.
 		app.model.spellModel.currentSpell = app.model.spellModel.spells[newSpell];
 		app.model.spellModel.spellQueued = true;

@@ -37,7 +37,7 @@ public class MoveToRoomEvent : BumboEvent {
             // North and south dolly the camera in z and raise it 4.5 in y over 0.5 s, starting
             // alongside the map tween.
             case MapRoom.Direction.N:
-            s.Join(((Component)app.view.mainCameraView).transform.DOMoveZ(app.model.cameraNavigationPosition.position.z + 6f, 0.5f).SetEase<Tweener>(Ease.InQuad)).Join(((Component)app.view.mainCameraView).transform.DOMoveY(app.model.cameraNavigationPosition.position.y + 4.5f, 0.5f).SetEase<Tweener>(Ease.InOutQuad)).InsertCallback(0.25f, (TweenCallback)(() =>
+            s.Join(app.view.mainCameraView.transform.DOMoveZ(app.model.cameraNavigationPosition.position.z + 6f, 0.5f).SetEase<Tweener>(Ease.InQuad)).Join(app.view.mainCameraView.transform.DOMoveY(app.model.cameraNavigationPosition.position.y + 4.5f, 0.5f).SetEase<Tweener>(Ease.InOutQuad)).InsertCallback(0.25f, (TweenCallback)(() =>
                 {
                     // The room light fades out halfway through the camera move.
                     app.view.boxes.enemyRoom3x3.GetComponent<EnemyRoomView>().ChangeLight(EnemyRoomView.RoomLightScheme.None,0.2f,true);
@@ -47,7 +47,7 @@ public class MoveToRoomEvent : BumboEvent {
             }));
             break;
             case MapRoom.Direction.S:
-            s.Join(((Component)app.view.mainCameraView).transform.DOMoveZ(app.model.cameraNavigationPosition.position.z - 4f, 0.5f).SetEase<Tweener>(Ease.InQuad)).Join(((Component)app.view.mainCameraView).transform.DOMoveY(app.model.cameraNavigationPosition.position.y + 4.5f, 0.5f).SetEase<Tweener>(Ease.InOutQuad)).InsertCallback(0.25f, (TweenCallback)(() =>
+            s.Join(app.view.mainCameraView.transform.DOMoveZ(app.model.cameraNavigationPosition.position.z - 4f, 0.5f).SetEase<Tweener>(Ease.InQuad)).Join(app.view.mainCameraView.transform.DOMoveY(app.model.cameraNavigationPosition.position.y + 4.5f, 0.5f).SetEase<Tweener>(Ease.InOutQuad)).InsertCallback(0.25f, (TweenCallback)(() =>
             {
                 app.view.boxes.enemyRoom3x3.GetComponent<EnemyRoomView>().ChangeLight(EnemyRoomView.RoomLightScheme.None,0.2f,true);
             })).AppendCallback((TweenCallback)(() =>
@@ -60,20 +60,20 @@ public class MoveToRoomEvent : BumboEvent {
             case MapRoom.Direction.W:
             default:
             // Recoils 0.33 the opposite way with a 10 degree tilt, then slides 4 units across.
-            s.Append(((Component)app.view.mainCameraView).transform.DORotate(app.model.cameraNavigationPosition.rotation.eulerAngles+new Vector3(0f,0f,-10f),0.15f).SetEase<Tweener>(Ease.OutQuad))
-                .Join(((Component)app.view.mainCameraView).transform.DOMove(app.model.cameraNavigationPosition.position + new Vector3(0.33f, 0f, 0f), 0.15f).SetEase<Tweener>(Ease.OutQuad))
-                .Append(((Component)app.view.mainCameraView).transform.DOMove(app.model.cameraNavigationPosition.position+new Vector3(-4f,0f,0f),0.35f).SetEase<Tweener>(Ease.InQuad))
-                .Insert(s.Duration(true)-0.3f,((Component)app.view.mainCameraView).transform.DORotate(app.model.cameraNavigationPosition.rotation.eulerAngles, 0.3f).SetEase<Tweener>(Ease.InOutQuad))
+            s.Append(app.view.mainCameraView.transform.DORotate(app.model.cameraNavigationPosition.rotation.eulerAngles+new Vector3(0f,0f,-10f),0.15f).SetEase<Tweener>(Ease.OutQuad))
+                .Join(app.view.mainCameraView.transform.DOMove(app.model.cameraNavigationPosition.position + new Vector3(0.33f, 0f, 0f), 0.15f).SetEase<Tweener>(Ease.OutQuad))
+                .Append(app.view.mainCameraView.transform.DOMove(app.model.cameraNavigationPosition.position+new Vector3(-4f,0f,0f),0.35f).SetEase<Tweener>(Ease.InQuad))
+                .Insert(s.Duration(true)-0.3f,app.view.mainCameraView.transform.DORotate(app.model.cameraNavigationPosition.rotation.eulerAngles, 0.3f).SetEase<Tweener>(Ease.InOutQuad))
                 .AppendCallback((TweenCallback)(() =>
                 {
                     End();
                 }));
             break;
             case MapRoom.Direction.E:
-            s.Append(((Component)app.view.mainCameraView).transform.DORotate(app.model.cameraNavigationPosition.rotation.eulerAngles + new Vector3(0f, 0f, 10f), 0.15f).SetEase<Tweener>(Ease.OutQuad))
-                .Join(((Component)app.view.mainCameraView).transform.DOMove(app.model.cameraNavigationPosition.position + new Vector3(-0.33f, 0f, 0f), 0.15f).SetEase<Tweener>(Ease.OutQuad))
-                .Append(((Component)app.view.mainCameraView).transform.DOMove(app.model.cameraNavigationPosition.position + new Vector3(4f, 0f, 0f), 0.35f).SetEase<Tweener>(Ease.InQuad))
-                .Insert(s.Duration(true) - 0.3f, ((Component)app.view.mainCameraView).transform.DORotate(app.model.cameraNavigationPosition.rotation.eulerAngles, 0.3f).SetEase<Tweener>(Ease.InOutQuad))
+            s.Append(app.view.mainCameraView.transform.DORotate(app.model.cameraNavigationPosition.rotation.eulerAngles + new Vector3(0f, 0f, 10f), 0.15f).SetEase<Tweener>(Ease.OutQuad))
+                .Join(app.view.mainCameraView.transform.DOMove(app.model.cameraNavigationPosition.position + new Vector3(-0.33f, 0f, 0f), 0.15f).SetEase<Tweener>(Ease.OutQuad))
+                .Append(app.view.mainCameraView.transform.DOMove(app.model.cameraNavigationPosition.position + new Vector3(4f, 0f, 0f), 0.35f).SetEase<Tweener>(Ease.InQuad))
+                .Insert(s.Duration(true) - 0.3f, app.view.mainCameraView.transform.DORotate(app.model.cameraNavigationPosition.rotation.eulerAngles, 0.3f).SetEase<Tweener>(Ease.InOutQuad))
                 .AppendCallback((TweenCallback)(() =>
                 {
                     End();

@@ -15,7 +15,7 @@ public class PliersSpell : AttackSpell {
 		manaSize = SpellElement.ManaSize.M;
         spellName = SpellName.Pliers;
 
-        statusEffects = new StatusEffect(false, 0, false, false);
+        statusEffects = new StatusEffect(false, 0, false, false, 0);
         AnimationType = SpellElement.AttackAnimationType.Poke;
 
 		baseDamage = 0;

@@ -297,7 +297,7 @@ public class Puzzle : BumboElement
     }
 
     /// <summary>
-    /// Covers up to _number_of_tiles random cells whose status is None; asking for more than there
+    /// Covers up to _number_of_tiles random cells whose status is Normal; asking for more than there
     /// are stops once the candidate list is empty.
     /// </summary>
     public void Goo(int _number_of_tiles = 1)
@@ -306,7 +306,7 @@ public class Puzzle : BumboElement
         List<int> goo_ypos = new List<int>();
         for (short ypos = 0; ypos < height; ypos++) {
             for (short xpos = 0; xpos < width; xpos++) {
-                if(blocks[xpos, ypos].GetComponent<Block>().status == Block.Status.None)
+                if(blocks[xpos, ypos].GetComponent<Block>().status == Block.BlockStatus.Normal)
                 {
                     goo_xpos.Add(xpos);
                     goo_ypos.Add(ypos);

@@ -43,7 +43,7 @@ public class RedBlobbyEnemy : Enemy
 			// that are alive and on a normal tile right now.
 			enemiesToShield.Clear();
 			for (short i = 0; i < app.model.enemies.Count; i++)
-				if (app.model.enemies[i].alive && app.model.aiModel.battlefieldEffects[app.model.aiModel.battlefieldPositionIndex[app.model.enemies[i].position.x, app.model.enemies[i].position.y]].effect == BattlefieldEffect.Type.normal)
+				if (app.model.enemies[i].alive && app.model.aiModel.battlefieldEffects[app.model.aiModel.battlefieldPositionIndex[app.model.enemies[i].position.x, app.model.enemies[i].position.y]].effect == BattlefieldEffect.Effect.None)
 					enemiesToShield.Add(app.model.enemies[i]);
 				
 			if (enemiesToShield.Count > 0)

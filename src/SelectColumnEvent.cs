@@ -79,7 +79,7 @@ public class SelectColumnEvent : BumboEvent
 				
 				// Bone, Booger, Tooth and Flick only reach the nearest enemy per column, so every
 				// other enemy is tinted as not targetable.
-				if( app.model.combos[0].Type == Block.BlockType.Basic ||  app.model.combos[0].Type == Block.BlockType.Booger || app.model.combos[0].Type == Block.BlockType.Tooth || app.model.combos[0].Type == Block.BlockType.Flick) 
+				if( app.model.combos[0].Type == Block.BlockType.Bone ||  app.model.combos[0].Type == Block.BlockType.Booger || app.model.combos[0].Type == Block.BlockType.Tooth || app.model.combos[0].Type == Block.BlockType.Flick) 
 				{  //show the tint over outer enemies but not in the 3 valid rows
 					
 					List<Transform> validEnemies = new List<Transform>();
@@ -152,7 +152,7 @@ public class SelectColumnEvent : BumboEvent
 			return new BumboEvent();
 		}
 			
-		}else if(app.model.spellModel.currentSpell.Category != Spell.SpellCategory.Defense)
+		}else if(app.model.spellModel.currentSpell.Category != SpellElement.SpellCategory.Defense)
 		{
 			
 			app.view.boxes.enemyRoom3x3.GetComponent<EnemyRoomView>().ChangeLight(EnemyRoomView.RoomLightScheme.Default, 0.5f, true);

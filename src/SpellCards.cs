@@ -739,7 +739,7 @@ public class CraftPaperSpell : UseSpell {
 
         SpellElement spell = app.model.spellModel.spells[app.model.characterSheet.spells[_spell_index].spellName];
         app.model.characterSheet.spells[app.model.spellModel.currentSpellIndex] = spell;
-        var costs = app.controller.SetSpellCost(spell, null);
+        var costs = app.controller.SetSpellCost(spell);
         app.controller.SetSpell(app.model.spellModel.currentSpellIndex, costs);
 
         // Ends the selection event opened by CastSpell.

@@ -5,10 +5,10 @@ using UnityEngine;
 [System.Serializable]
 public class SpellElement {
 
-    public enum ManaSize { XS, S, M, L, XL, XXL, XXXL };
+    public enum ManaSize { XS, S, M, L, XL, XXL, XXXL, None = XS };
     public enum SpellCategory { None, Attack, Defense, Puzzle, Use, Other };
-    public enum TargetType { FirstInSelectedColumn, LastInSelectedColumn, FullSelectedColumn, Unprotected, FirstRow, FirstRowInSelectedColumn, Ground, All, RandomTargets}
-    public enum AttackAnimationType { DropOnOne, DropOnAll, Swipe, Poke, Thwack, MomStomp }
+    public enum TargetType { FirstInSelectedColumn, LastInSelectedColumn, FullSelectedColumn, Unprotected, FirstRow, FirstRowInSelectedColumn, Ground, All, RandomTargets, ClosestInSelectedColumn = FirstInSelectedColumn}
+    public enum AttackAnimationType { DropOnOne, DropOnAll, Swipe, Poke, Thwack, MomStomp, Yeet }
     private BumboApplication bumboApp;
     private bool bumboAppFound = false;
     private SpellCategory category = SpellCategory.None;

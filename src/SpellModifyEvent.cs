@@ -24,7 +24,7 @@ public class SpellModifyEvent : BumboEvent {
 		app.view.gamblingView.gamblingCameraView.HideArrows();
 		((GUISide)app.view.GUICamera.GetComponent(typeof(GUISide))).cancelView.Show(CancelView.Where.NextToSpells);
 		((GUISide)app.view.GUICamera.GetComponent(typeof(GUISide))).cancelView.SetColliderActive(true);
-		app.controller.GUINotification("Pick A Spell To Modify", GUINotificationView.NotifyType.Spell);
+		app.controller.GUINotification("Pick A Spell To Modify", GUINotificationView.NotifyType.Spell, null, false);
 		
 		// The old light tween is killed without completing so its end values do not override the
 		// dim below.

@@ -77,7 +77,7 @@ public class SpellPickup : BumboElement
         {
 		    HopAndDisappear();
         }
-        app.Notify(@event: "acquire.spell", caller: this);
+        app.Notify("acquire.spell", this);
 	}
 
 	public void HopAndDisappear()
@@ -231,7 +231,7 @@ public class SpellPickup : BumboElement
         removePickup = false;
         GetComponent<BoxCollider>().enabled = true;
         spell = RandomSpell(_category);
-		spell = app.controller.SetSpellCost(spell_bumbo: spell);
+		spell = app.controller.SetSpellCost(spell);
         SetMana();
         spellNameObject.GetComponent<TextMeshPro>().text = app.model.spellModel.spellKA[spell.spellName];
         spellDescriptionObject.GetComponent<TextMeshPro>().text = spell.Name;
@@ -243,7 +243,7 @@ public class SpellPickup : BumboElement
         removePickup = false;
         GetComponent<BoxCollider>().enabled = true;
         spell = RandomSpell(_category, _not_spell);
-		spell = app.controller.SetSpellCost(spell_bumbo: spell);
+		spell = app.controller.SetSpellCost(spell);
         SetMana();
         spellNameObject.GetComponent<TextMeshPro>().text = app.model.spellModel.spellKA[spell.spellName];
         spellDescriptionObject.GetComponent<TextMeshPro>().text = spell.Name;
@@ -255,7 +255,7 @@ public class SpellPickup : BumboElement
         removePickup = false;
         GetComponent<BoxCollider>().enabled = true;
         spell = RandomSpell();
-		spell = app.controller.SetSpellCost(spell_bumbo: spell);
+		spell = app.controller.SetSpellCost(spell);
         SetMana();
         spellNameObject.GetComponent<TextMeshPro>().text = app.model.spellModel.spellKA[spell.spellName];
         spellDescriptionObject.GetComponent<TextMeshPro>().text = spell.Name;
@@ -267,7 +267,7 @@ public class SpellPickup : BumboElement
         removePickup = false;
         GetComponent<BoxCollider>().enabled = true;
         spell = RandomSpell(_not_spell);
-		spell = app.controller.SetSpellCost(spell_bumbo: spell);
+		spell = app.controller.SetSpellCost(spell);
         SetMana();
         spellNameObject.GetComponent<TextMeshPro>().text = app.model.spellModel.spellKA[spell.spellName];
         spellDescriptionObject.GetComponent<TextMeshPro>().text = spell.Name;

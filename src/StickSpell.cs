@@ -16,7 +16,7 @@ public class StickSpell : AttackSpell {
 
         // A StatusEffect with the value 1f in its second argument. There is no Damage override, so
         // the AttackSpell default damage applies.
-        statusEffects = new StatusEffect(false, 1f, false, false);
+        statusEffects = new StatusEffect(false, 1f, false, false, 0);
         AnimationType = SpellElement.AttackAnimationType.Thwack;
 
 		baseDamage = 0;

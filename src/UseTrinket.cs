@@ -465,23 +465,23 @@ public class ExperimentalTrinket : UseTrinket
         {
             case 0:
                 app.model.characterSheet.addLuck(1);
-                app.controller.GUINotification("Gained Luck!", GUINotificationView.NotifyType.Stats);
+                app.controller.GUINotification("Gained Luck!", GUINotificationView.NotifyType.Stats, null);
                 break;
             case 1:
                 app.model.characterSheet.addPuzzleDamage(1);
-                app.controller.GUINotification("Gained Puzzle Damage!", GUINotificationView.NotifyType.Stats);
+                app.controller.GUINotification("Gained Puzzle Damage!", GUINotificationView.NotifyType.Stats, null);
                 break;
             case 2:
                 app.model.characterSheet.addItemDamage(1);
-                app.controller.GUINotification("Gained Item Damage!", GUINotificationView.NotifyType.Stats);
+                app.controller.GUINotification("Gained Item Damage!", GUINotificationView.NotifyType.Stats, null);
                 break;
             case 3:
                 app.model.characterSheet.addDex(1);
-                app.controller.GUINotification("Gained Dexterity!", GUINotificationView.NotifyType.Stats);
+                app.controller.GUINotification("Gained Dexterity!", GUINotificationView.NotifyType.Stats, null);
                 break;
             case 4:
                 app.model.characterSheet.addHitPoints(1);
-                app.controller.GUINotification("Gained Hit Points!", GUINotificationView.NotifyType.Stats);
+                app.controller.GUINotification("Gained Hit Points!", GUINotificationView.NotifyType.Stats, null);
                 break;
         }
         // Every use adds one curse, whichever stat was raised.

@@ -1,0 +1,89 @@
+// The scenes the game loads, by name, and the small ones: the intro (the first scene), the
+// cutscenes, "End of Pax" and the room-data tool.
+using System;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.Video;
+
+static partial class Scenes
+{
+	static bool prefabsMade;
+
+	public static void Build(string name)
+	{
+		if (!prefabsMade) { prefabsMade = true; Prefabs.Make(); }
+		Kit.Begin();
+		if (name == "intro") Intro();
+		else if (name == "titlescreen2" || name == "titlescreen") Title();
+		else if (name == "bumbo_proto3") Game();
+		else if (name == "gambling") Gambling();
+		else if (name.StartsWith("cutscene_")) Cutscene(name);
+		else if (name == "End of Pax") EndOfPax();
+		else if (name == "roomdata") RoomDataTool();
+		else Console.Error.WriteLine("no scene " + name);
+		Kit.End();
+	}
+
+	// The intro video with its camera moves; a click or the video's end leaves it.
+	static void Intro()
+	{
+		GameObject root = Kit.Obj("Intro Application");
+		BumboIntroApplication app = Kit.Add<BumboIntroApplication>(root);
+		app.model = Kit.Make<BumboIntroModel>("Model", root);
+		app.view = Kit.Make<BumboIntroView>("View", root);
+		app.controller = Kit.Make<BumboIntroController>("Controller", root);
+		GameObject cam = Kit.Obj("Intro Camera");
+		cam.tag = "MainCamera";
+		Kit.Add<Camera>(cam);
+		app.view.introCameraView = cam;
+		app.view.introBumboView = Kit.Obj("Intro Bumbo");
+		GameObject paper = Kit.Obj("Intro Paper");
+		IntroPaperView pv = Kit.Add<IntroPaperView>(paper);
+		pv.video = Kit.Add<VideoPlayer>(paper);
+		// The shots run to frame 1236 at 24 frames a second; the last one ends the video itself.
+		pv.video.clip = new VideoClip { name = "intro", length = 1260 / 24.0, frameRate = 24 };
+		Kit.Fill(pv);
+		app.view.introPaperView = pv;
+	}
+
+	static void Cutscene(string name)
+	{
+		GameObject root = Kit.Obj("Cutscene Application");
+		BumboUnlockApplication app = Kit.Add<BumboUnlockApplication>(root);
+		Kit.Fill(app);
+		Kit.Obj("Cutscene Camera").tag = "MainCamera";
+		Kit.Add<Camera>(GameObject.Find("Cutscene Camera") ?? root);
+	}
+
+	static void EndOfPax()
+	{
+		GameObject cam = Kit.Obj("End of Pax Camera");
+		cam.tag = "MainCamera";
+		Kit.Add<Camera>(cam);
+		Kit.Add<TextMeshPro>(Kit.Obj("End of Pax", cam)).text = "Thanks for playing!";
+	}
+
+	// The room-data tool with its RoomDataModel settings: whatToDo, import and export file names.
+	static string[] roomDataSettings = new string[0];
+
+	public static string RoomData(string[] settings)
+	{
+		roomDataSettings = settings;
+		return "roomdata";
+	}
+
+	static void RoomDataTool()
+	{
+		GameObject root = Kit.Obj("Room Data Application");
+		RoomDataToCSVApplication app = Kit.Add<RoomDataToCSVApplication>(root);
+		app.model = Kit.Make<RoomDataModel>("Model", root);
+		Kit.Add<RoomDataTemplateModel>(app.model.gameObject);
+		app.view = Kit.Make<RoomDataView>("View", root);
+		app.controller = Kit.Make<RoomDataController>("Controller", root);
+		app.view.onScreenText = Kit.Make<Text>("Log", root);
+		if (roomDataSettings.Length > 0) app.model.whatToDo = (RoomDataModel.DataState)Enum.Parse(typeof(RoomDataModel.DataState), roomDataSettings[0], true);
+		if (roomDataSettings.Length > 1) app.model.importFileName = roomDataSettings[1];
+		if (roomDataSettings.Length > 2) app.model.exportFileName = roomDataSettings[2];
+	}
+}

@@ -1,0 +1,121 @@
+using UnityEngine;
+
+/// <summary>
+/// Runs the chain of events: the current event lives in app.model.bumboEvent, and ending it runs
+/// the one its NextEvent returns. Also receives the player's notifications that start, leave or
+/// end an event.
+/// </summary>
+public class EventsController : BumboElement
+{
+	/// <summary>
+	/// Makes the event current before it runs, so an event that sets or ends another one inside
+	/// Execute hands over in order.
+	/// </summary>
+	public void SetEvent(BumboEvent _event)
+	{
+		app.model.bumboEvent = _event;
+		_event.Execute();
+	}
+
+	/// <summary>
+	/// NextEvent is asked only now, so it sees the state at the end of the event. A plain
+	/// BumboEvent does nothing and leaves the chain waiting for the player.
+	/// </summary>
+	public void EndEvent()
+	{
+		SetEvent(app.model.bumboEvent.NextEvent());
+	}
+
+	public override void OnNotification(string _event_path, object _target, params object[] _data)
+	{
+		switch (_event_path)
+		{
+		case "spell.cast":
+			// Casting is open only while the player is free to act. The spell is made current
+			// first: attack spells and spell-modifying spells read it after the cast.
+			if (app.model.bumboEvent is IdleEvent || app.model.bumboEvent is ChanceToCastSpellEvent)
+			{
+				app.model.spellModel.currentSpellIndex = ((SpellView)_target).spellIndex;
+				app.model.spellModel.currentSpell = app.model.characterSheet.spells[((SpellView)_target).spellIndex];
+				app.model.spellModel.currentSpell.CastSpell();
+			}
+			break;
+		case "cancel.spell":
+			// A shop prick is dropped and the shop comes back at once.
+			if (app.model.bumboEvent is SpellModifyEvent)
+			{
+				SetEvent(new SpellModifyDelayEvent(false));
+				break;
+			}
+			// The cast was paid already: a use spell gets its charge back, any other spell a
+			// free next cast.
+			SpellElement spell = app.model.spellModel.currentSpell;
+			if (spell.Category == SpellElement.SpellCategory.Use)
+			{
+				spell.FullCharge();
+				spell.usedInRound = false;
+			}
+			else
+			{
+				spell.CostOverride = true;
+			}
+			app.model.spellModel.spellQueued = false;
+			app.controller.HideNotifications(false);
+			if (app.model.bumboEvent is SelectSpellColumn)
+			{
+				app.controller.RemoveTint();
+				app.view.bowlingArrowView.Hide();
+				for (short i = 0; i < app.view.clickableColumnViews.Length; i++)
+				{
+					app.view.clickableColumnViews[i].gameObject.SetActive(false);
+				}
+			}
+			SetEvent(new ResetCameraEvent());
+			break;
+		case "acquire.spell":
+			// Taking a treasure room's pick ends the wait for it.
+			if (app.model.bumboEvent is TreasureStartEvent)
+			{
+				EndEvent();
+			}
+			break;
+		case "acquire.needle":
+			NeedleView needle = ((GameObject)_target).GetComponent<NeedleView>();
+			if (app.model.characterSheet.coins >= needle.price)
+			{
+				app.controller.ModifyCoins(-needle.price);
+				app.controller.needleController.UseNeedle(needle.needleAppearance);
+				needle.Disappear();
+			}
+			break;
+		case "navigation.move":
+			// The arrows lead on only while the room waits for the player to choose a door.
+			if (app.model.bumboEvent is NavigationEvent)
+			{
+				switch ((NavigationArrowView.Direction)_data[0])
+				{
+				case NavigationArrowView.Direction.Up:
+					SetEvent(new MoveToRoomEvent(MapRoom.Direction.N));
+					break;
+				case NavigationArrowView.Direction.Down:
+					SetEvent(new MoveToRoomEvent(MapRoom.Direction.S));
+					break;
+				case NavigationArrowView.Direction.Left:
+					SetEvent(new MoveToRoomEvent(MapRoom.Direction.W));
+					break;
+				case NavigationArrowView.Direction.Right:
+					SetEvent(new MoveToRoomEvent(MapRoom.Direction.E));
+					break;
+				}
+			}
+			break;
+		case "debug.done.shopping":
+			// An uncleared shop waits in its start event until the player leaves it.
+			if (app.model.bumboEvent is ShopStartEvent)
+			{
+				EndEvent();
+			}
+			break;
+		}
+	}
+}

@@ -1,0 +1,16 @@
+// Stand-in for UnityEngine.Time: a simulated clock advanced by Engine.Frame (fixed step, scaled by timeScale).
+namespace UnityEngine
+{
+	public static class Time
+	{
+		public static float time { get; internal set; }
+		public static float deltaTime { get; internal set; }
+		public static float unscaledTime { get; internal set; }
+		public static float unscaledDeltaTime { get; internal set; }
+		public static float timeSinceLevelLoad { get; internal set; }
+		public static float realtimeSinceStartup { get { return unscaledTime; } }
+		public static int frameCount { get; internal set; }
+		public static float timeScale = 1f;
+		public static float fixedDeltaTime = 0.02f;
+	}
+}
