@@ -241,8 +241,8 @@ static class Prefabs
 	{
 		GameObject block = Kit.Prefab("Block");
 		Block b = Kit.Add<Block>(block);
-		b.goo = Kit.Fill(Kit.Make<SplatView>("Goo", block));
-		b.darkness = Kit.Fill(Kit.Make<SplatView>("Darkness", block));
+		b.goo = Kit.Fill(Kit.Make<SplatView>("Goo", block, false));
+		b.darkness = Kit.Fill(Kit.Make<SplatView>("Darkness", block, false));
 		Kit.Box(block, new Vector3(0.4f, 0.4f, 0.1f));
 		Kit.Fill(b, "blockObject");
 		BlockPool.Add(block.transform);
@@ -258,7 +258,12 @@ static class Prefabs
 				BlockPool.Add(tile.transform);
 			}
 		}
-		foreach (string n in new[] { "Block Dust", "Curse Dust" }) BlockPool.Add(Kit.Add<BlockDustView>(Kit.Prefab(n)).transform);
+		foreach (string n in new[] { "Block Dust", "Curse Dust" })
+		{
+			BlockDustView dust = Kit.Add<BlockDustView>(Kit.Prefab(n));
+			dust.despawnOnComplete = true;
+			BlockPool.Add(dust.transform);
+		}
 		StatusPool.Add(Kit.Fill(Kit.Add<BoomView>(Kit.Prefab("Boom"))).transform);
 		StatusPool.Add(Kit.Fill(Kit.Add<LoseMoveView>(Kit.Prefab("Lose_Move"))).transform);
 		foreach (string n in new[] { "Bullets Red", "Corn_Bullet" }) BulletPool.Add(Kit.Prefab(n).transform);

@@ -37,6 +37,7 @@ static class Program
 					if (float.TryParse(arg, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out s)) Frames((int)Math.Ceiling(s / Engine.Step));
 					break;
 				case "quit": return 0;
+				case "dbg": foreach (BumboApplication a in UnityEngine.Object.FindObjectsOfType<BumboApplication>()) Console.WriteLine("event " + a.model.bumboEvent + " ap " + a.model.actionPoints + " sel " + a.view.puzzle.selected_block); break;
 				default: Console.WriteLine("commands: look [name], click <id|name>, drag <id> <id>, key <KeyCode>, wait <seconds>, quit"); break;
 			}
 		}
@@ -71,7 +72,7 @@ static class Program
 		Frames(1);
 		Engine.MouseUp();
 		Button b = go.GetComponent<Button>();
-		if (b != null && b.interactable && b.enabled) b.onClick.Invoke();
+		if (b != null && b.enabled) b.onClick.Invoke();
 		Frames(1);
 	}
 
@@ -105,14 +106,25 @@ static class Program
 		if (match)
 		{
 			string text = string.Join(" | ", t.GetComponents<Component>().Select(Text).Where(x => !string.IsNullOrEmpty(x)));
-			Console.WriteLine(new string(' ', 2 * depth) + "[" + t.gameObject.GetInstanceID() + "] " + t.name + (text == "" ? "" : "  \"" + text.Replace("\n", "\\n") + "\""));
+			// A clickable object (an enabled collider) shows where it is on the screen.
+			string at = t.GetComponents<Collider>().Any(c => c.enabled) && Camera.main != null ? "  @" + Screen(t.position) : "";
+			Console.WriteLine(new string(' ', 2 * depth) + "[" + t.gameObject.GetInstanceID() + "] " + t.name + at + (text == "" ? "" : "  \"" + text.Replace("\n", "\\n") + "\""));
 		}
 		foreach (Transform c in t)
 			if (c.gameObject.activeSelf) Print(c, match ? depth + 1 : depth, match ? "" : filter);
 	}
 
+	static string Screen(Vector3 world)
+	{
+		Vector3 p = Camera.main.WorldToScreenPoint(world);
+		return Mathf.RoundToInt(p.x) + "," + Mathf.RoundToInt(p.y);
+	}
+
+	// Visible text, and the frame a textured object shows (its main texture offset, when not 0,0).
 	static string Text(Component c)
 	{
+		if (c is MeshRenderer && ((MeshRenderer)c).sharedMaterial != null && ((MeshRenderer)c).sharedMaterial.mainTextureOffset != Vector2.zero)
+			return "frame " + ((MeshRenderer)c).sharedMaterial.mainTextureOffset.x.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture) + "," + ((MeshRenderer)c).sharedMaterial.mainTextureOffset.y.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture);
 		if (c is TMPro.TMP_Text && ((TMPro.TMP_Text)c).enabled) return ((TMPro.TMP_Text)c).text;
 		if (c is Text && ((Text)c).enabled) return ((Text)c).text;
 		if (c is TextMesh) return ((TextMesh)c).text;

@@ -121,6 +121,8 @@ static partial class Scenes
 		GameObject c = Kit.Obj(type.ToString(), parent);
 		BumboSelectView v = Kit.Add<BumboSelectView>(c);
 		v.bumboType = type;
+		// The Brave is always playable; the others follow the saved progression.
+		v.isUnlocked = type == CharacterSheet.BumboType.TheBrave;
 		v.bumboSelect = Kit.Obj("Bumbo Select", Kit.Obj("Stand", c));
 		Kit.Add<Animator>(v.bumboSelect);
 		Kit.Fill(Kit.Add<SelectBumboAnimation>(v.bumboSelect), "bumboSelect").bumboSelect = v.bumboSelect;

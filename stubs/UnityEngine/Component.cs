@@ -15,31 +15,22 @@ namespace UnityEngine
 		public Transform transform { get { return gameObjectField.transformField; } }
 		public override string name { get { return gameObjectField.name; } set { gameObjectField.name = value; } }
 		public string tag { get { return gameObjectField.tag; } set { gameObjectField.tag = value; } }
-		public bool CompareTag(string tag) { return gameObjectField.tag == tag; }
 
 		public T GetComponent<T>() { return gameObjectField.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return gameObjectField.GetComponent(type); }
 		public T[] GetComponents<T>() { return gameObjectField.GetComponents<T>(); }
 		public Component[] GetComponents(Type type) { return gameObjectField.GetComponents(type); }
-		public void GetComponents<T>(List<T> results) { gameObjectField.GetComponents(results); }
 		public T GetComponentInChildren<T>(bool includeInactive = false) { return gameObjectField.GetComponentInChildren<T>(includeInactive); }
 		public Component GetComponentInChildren(Type type, bool includeInactive = false) { return gameObjectField.GetComponentInChildren(type, includeInactive); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return gameObjectField.GetComponentsInChildren<T>(includeInactive); }
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return gameObjectField.GetComponentsInChildren(type, includeInactive); }
-		public void GetComponentsInChildren<T>(bool includeInactive, List<T> results) { gameObjectField.GetComponentsInChildren(includeInactive, results); }
-		public void GetComponentsInChildren<T>(List<T> results) { gameObjectField.GetComponentsInChildren(results); }
-		public T GetComponentInParent<T>(bool includeInactive = false) { return gameObjectField.GetComponentInParent<T>(includeInactive); }
-		public Component GetComponentInParent(Type type, bool includeInactive = false) { return gameObjectField.GetComponentInParent(type, includeInactive); }
-		public T[] GetComponentsInParent<T>(bool includeInactive = false) { return gameObjectField.GetComponentsInParent<T>(includeInactive); }
+		public T GetComponentInParent<T>() { return gameObjectField.GetComponentInParent<T>(); }
 
 		public void SendMessage(string methodName) { gameObjectField.SendMessage(methodName); }
 		public void SendMessage(string methodName, object value) { gameObjectField.SendMessage(methodName, value); }
 		public void SendMessage(string methodName, SendMessageOptions options) { gameObjectField.SendMessage(methodName, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { gameObjectField.SendMessage(methodName, value, options); }
-		public void BroadcastMessage(string methodName) { gameObjectField.BroadcastMessage(methodName); }
-		public void BroadcastMessage(string methodName, object parameter) { gameObjectField.BroadcastMessage(methodName, parameter); }
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { gameObjectField.BroadcastMessage(methodName, parameter, options); }
-		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { gameObjectField.SendMessageUpwards(methodName, value, options); }
+		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { gameObjectField.BroadcastMessage(methodName, parameter, options); }
 	}
 
 	public class Behaviour : Component

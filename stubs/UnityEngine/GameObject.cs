@@ -33,7 +33,6 @@ namespace UnityEngine
 		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return activeSelfField; } }
 		public bool activeInHierarchy { get { return !isAsset && !destroyed && activeSelfField && (transformField.parentField == null || transformField.parentField.gameObject.activeInHierarchy); } }
-		public bool CompareTag(string tag) { return this.tag == tag; }
 
 		public void SetActive(bool value)
 		{
@@ -50,13 +49,10 @@ namespace UnityEngine
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 		public Component GetComponent(Type type) { return components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed); }
 		public T[] GetComponents<T>() { return GetComponents(typeof(T)).Cast<T>().ToArray(); }
-		public void GetComponents<T>(List<T> results) { results.Clear(); results.AddRange(GetComponents<T>()); }
 		public Component[] GetComponents(Type type) { return components.Where(c => type.IsInstanceOfType(c) && !c.destroyed).ToArray(); }
 		public T GetComponentInChildren<T>(bool includeInactive = false) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
 		public Component GetComponentInChildren(Type type, bool includeInactive = false) { return GetComponentsInChildren(type, includeInactive).FirstOrDefault(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return GetComponentsInChildren(typeof(T), includeInactive).Cast<T>().ToArray(); }
-		public void GetComponentsInChildren<T>(bool includeInactive, List<T> results) { results.Clear(); results.AddRange(GetComponentsInChildren<T>(includeInactive)); }
-		public void GetComponentsInChildren<T>(List<T> results) { GetComponentsInChildren(false, results); }
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
 		{
 			List<Component> list = new List<Component>();
@@ -69,15 +65,11 @@ namespace UnityEngine
 			list.AddRange(go.GetComponents(type));
 			foreach (Transform c in go.transformField.children) Collect(c.gameObject, type, inactive, list);
 		}
-		public T GetComponentInParent<T>(bool includeInactive = false) { return (T)(object)GetComponentInParent(typeof(T), includeInactive); }
-		public Component GetComponentInParent(Type type, bool includeInactive = false) { return GetComponentsInParent(type, includeInactive).FirstOrDefault(); }
-		public T[] GetComponentsInParent<T>(bool includeInactive = false) { return GetComponentsInParent(typeof(T), includeInactive).Cast<T>().ToArray(); }
-		public Component[] GetComponentsInParent(Type type, bool includeInactive = false)
+		public T GetComponentInParent<T>()
 		{
-			List<Component> list = new List<Component>();
 			for (Transform t = transformField; t != null; t = t.parentField)
-				if (includeInactive || t.gameObject.activeInHierarchy) list.AddRange(t.gameObject.GetComponents(type));
-			return list.ToArray();
+				if (t.gameObject.activeInHierarchy && t.gameObject.GetComponent<T>() != null) return t.gameObject.GetComponent<T>();
+			return default(T);
 		}
 
 		// Messages go to every MonoBehaviour of an active object (disabled ones too, as Unity).
@@ -89,20 +81,11 @@ namespace UnityEngine
 			if (!Engine.Send(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver! (" + name + ")");
 		}
-		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
+		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
 			bool any = false;
 			foreach (GameObject go in new[] { this }.Concat(transformField.Descendants().Select(t => t.gameObject)).ToArray()) any |= Engine.Send(go, methodName, parameter);
 			if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("BroadcastMessage " + methodName + " has no receiver! (" + name + ")");
-		}
-		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			bool any = false;
-			for (Transform t = transformField; t != null; t = t.parentField) any |= Engine.Send(t.gameObject, methodName, value);
-			if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessageUpwards " + methodName + " has no receiver! (" + name + ")");
 		}
 
 		// Finders see active scene objects only; a path "a/b" is looked up from a root.

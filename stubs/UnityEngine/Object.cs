@@ -8,8 +8,6 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
-
 	public class Object
 	{
 		static int nextId;
@@ -17,7 +15,6 @@ namespace UnityEngine
 		internal void NewId() { id = ++nextId; }
 		string _name;
 		internal bool destroyed;
-		public HideFlags hideFlags;
 
 		public virtual string name { get { return _name; } set { _name = value; } }
 		public int GetInstanceID() { return id; }
@@ -37,7 +34,6 @@ namespace UnityEngine
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
 		public static void Destroy(Object obj, float t) { if (!IsNull(obj)) Engine.ScheduleDestroy(obj, Time.time + t); }
 		public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) Engine.DestroyNow(obj); }
-		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { DestroyImmediate(obj); }
 		// Keeps a root object (with its children) through scene loads; as in Unity, not a child.
 		public static void DontDestroyOnLoad(Object target)
 		{
@@ -81,6 +77,7 @@ namespace UnityEngine
 
 		internal static Object Clone(Object original, Transform parent, bool worldStays, Vector3? pos, Quaternion? rot)
 		{
+			if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject srcGo = original as GameObject ?? (original as Component)?.gameObject;
 			if (srcGo == null)
 			{

@@ -1,5 +1,5 @@
-// Stand-in for Unity's physics queries: Ray, RaycastHit, colliders as world-space axis-aligned boxes
-// (BoxCollider: center/size by the transform's position and lossy scale; other kinds: a unit box),
+// Stand-in for Unity's physics queries: Ray, RaycastHit, colliders as boxes turned with their transform
+// (BoxCollider: center/size by the transform's position, rotation and lossy scale; other kinds: a unit box),
 // Physics.Raycast over the enabled colliders of active objects. Rigidbody keeps its values only.
 using System;
 using System.Linq;
@@ -15,7 +15,7 @@ namespace UnityEngine
 
 	public struct RaycastHit
 	{
-		public Vector3 point, normal;
+		public Vector3 point;
 		public float distance;
 		public Collider collider;
 		public Transform transform { get { return collider == null ? null : collider.transform; } }
@@ -28,26 +28,26 @@ namespace UnityEngine
 		internal virtual Vector3 Center { get { return transform.position; } }
 		internal virtual Vector3 Size { get { return transform.lossyScale; } }
 
-		// Slab test of the ray against the world-space box.
+		// Slab test of the ray against the box, in the box's own frame (turned with its transform).
 		public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
 		{
 			hitInfo = new RaycastHit();
-			float[] c = { Center.x, Center.y, Center.z }, h = { Size.x / 2f, Size.y / 2f, Size.z / 2f };
-			float[] ro = { ray.origin.x, ray.origin.y, ray.origin.z }, rd = { ray.direction.x, ray.direction.y, ray.direction.z }, n = new float[3];
+			Quaternion inv = Quaternion.Inverse(transform.rotation);
+			Vector3 lo0 = inv * (ray.origin - Center), ld = inv * ray.direction;
+			float[] c = { 0f, 0f, 0f }, h = { Size.x / 2f, Size.y / 2f, Size.z / 2f };
+			float[] ro = { lo0.x, lo0.y, lo0.z }, rd = { ld.x, ld.y, ld.z };
 			float near = 0f, far = maxDistance;
-			int axis = -1;
 			for (int i = 0; i < 3; i++)
 			{
 				float o = ro[i], d = rd[i], lo = c[i] - Math.Abs(h[i]), hi = c[i] + Math.Abs(h[i]);
 				if (Math.Abs(d) < 1e-8f) { if (o < lo || o > hi) return false; continue; }
 				float t1 = (lo - o) / d, t2 = (hi - o) / d;
 				if (t1 > t2) { float t = t1; t1 = t2; t2 = t; }
-				if (t1 > near) { near = t1; axis = i; }
+				near = Math.Max(near, t1);
 				far = Math.Min(far, t2);
 				if (near > far) return false;
 			}
-			if (axis >= 0) n[axis] = -Math.Sign(rd[axis]);
-			hitInfo = new RaycastHit { point = ray.GetPoint(near), normal = new Vector3(n[0], n[1], n[2]), distance = near, collider = this };
+			hitInfo = new RaycastHit { point = ray.GetPoint(near), distance = near, collider = this };
 			return true;
 		}
 	}
@@ -56,7 +56,7 @@ namespace UnityEngine
 	{
 		public Vector3 center;
 		public Vector3 size = Vector3.one;
-		internal override Vector3 Center { get { return transform.position + Vector3.Scale(center, transform.lossyScale); } }
+		internal override Vector3 Center { get { return transform.position + transform.rotation * Vector3.Scale(center, transform.lossyScale); } }
 		internal override Vector3 Size { get { return Vector3.Scale(size, transform.lossyScale); } }
 	}
 

@@ -5,12 +5,17 @@ namespace UnityEngine
 {
 	public class Renderer : Component
 	{
-		public bool enabled = true;
 		public Material[] sharedMaterials = new Material[] { new Material() };
 		public Material sharedMaterial { get => sharedMaterials.Length > 0 ? sharedMaterials[0] : null; set { if (sharedMaterials.Length == 0) sharedMaterials = new Material[1]; sharedMaterials[0] = value; } }
-		public Material material { get => sharedMaterial; set => sharedMaterial = value; }
-		// As in Unity, a copy of the array: changes count once it is assigned back.
-		public Material[] materials { get => (Material[])sharedMaterials.Clone(); set => sharedMaterials = (Material[])value.Clone(); }
+		// As in Unity, reading material(s) gives this renderer its own copies first, so changes stay on this renderer.
+		public Material material { get => Own()[0]; set => sharedMaterial = value; }
+		public Material[] materials { get => (Material[])Own().Clone(); set => sharedMaterials = (Material[])value.Clone(); }
+		Material[] Own()
+		{
+			for (int i = 0; i < sharedMaterials.Length; i++)
+				if (sharedMaterials[i] != null && sharedMaterials[i].owner != this) sharedMaterials[i] = new Material(sharedMaterials[i]) { owner = this };
+			return sharedMaterials;
+		}
 	}
 
 	public class MeshRenderer : Renderer { }
@@ -25,6 +30,7 @@ namespace UnityEngine
 	{
 		Dictionary<string, object> props = new Dictionary<string, object>();
 		HashSet<string> keywords = new HashSet<string>();
+		internal Renderer owner;
 		public Material() { }
 		public Material(Material source) { name = source.name; props = new Dictionary<string, object>(source.props); keywords = new HashSet<string>(source.keywords); }
 		T Get<T>(string key, T def) => props.TryGetValue(key, out object v) ? (T)v : def;

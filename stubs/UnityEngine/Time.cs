@@ -11,6 +11,5 @@ namespace UnityEngine
 		public static float realtimeSinceStartup { get { return unscaledTime; } }
 		public static int frameCount { get; internal set; }
 		public static float timeScale = 1f;
-		public static float fixedDeltaTime = 0.02f;
 	}
 }

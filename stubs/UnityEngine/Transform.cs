@@ -17,7 +17,6 @@ namespace UnityEngine
 		public Vector3 localScale = Vector3.one;
 
 		public Transform parent { get { return parentField; } set { SetParent(value, true); } }
-		public Transform root { get { Transform t = this; while (t.parentField != null) t = t.parentField; return t; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
@@ -35,10 +34,7 @@ namespace UnityEngine
 		}
 		public Vector3 lossyScale { get { return parentField == null ? localScale : Vector3.Scale(parentField.lossyScale, localScale); } }
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
-		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
+		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
 		public Vector3 TransformPoint(Vector3 p)
 		{
@@ -52,7 +48,6 @@ namespace UnityEngine
 			return new Vector3(v.x / localScale.x, v.y / localScale.y, v.z / localScale.z);
 		}
 		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
 		public void SetParent(Transform p) { SetParent(p, true); }
 		public void SetParent(Transform p, bool worldPositionStays)
@@ -88,11 +83,6 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.parentField) if (t == p) return true; return false; }
-		public int GetSiblingIndex() { return parentField == null ? 0 : parentField.children.IndexOf(this); }
-		public void SetSiblingIndex(int i) { if (parentField != null) { parentField.children.Remove(this); parentField.children.Insert(System.Math.Min(i, parentField.children.Count), this); } }
-		public void SetAsFirstSibling() { SetSiblingIndex(0); }
-		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
 
 		public void Translate(Vector3 t, Space relativeTo = Space.Self) { position += relativeTo == Space.Self ? TransformDirection(t) : t; }
 		public void Rotate(Vector3 euler, Space relativeTo = Space.Self)
@@ -100,7 +90,6 @@ namespace UnityEngine
 			Quaternion q = Quaternion.Euler(euler);
 			if (relativeTo == Space.Self) localRotation = localRotation * q; else rotation = q * rotation;
 		}
-		public void Rotate(float x, float y, float z, Space relativeTo = Space.Self) { Rotate(new Vector3(x, y, z), relativeTo); }
 		public void RotateAround(Vector3 point, Vector3 axis, float angle)
 		{
 			Quaternion q = Quaternion.AngleAxis(angle, axis);
@@ -109,6 +98,5 @@ namespace UnityEngine
 		}
 		public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
 		public void LookAt(Vector3 worldPosition, Vector3 worldUp) { Vector3 d = worldPosition - position; if (d != Vector3.zero) rotation = Quaternion.LookRotation(d, worldUp); }
-		public void LookAt(Transform target) { LookAt(target.position); }
 	}
 }

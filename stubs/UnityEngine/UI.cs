@@ -33,10 +33,7 @@ namespace UnityEngine.UI
 
 	public class Image : MaskableGraphic { }
 
-	public class Selectable : UIBehaviour
-	{
-		public bool interactable = true;
-	}
+	public class Selectable : UIBehaviour { }
 
 	public class Button : Selectable
 	{

@@ -13,7 +13,6 @@ namespace UnityEngine.Video
 		public delegate void EventHandler(VideoPlayer source);
 		public event EventHandler loopPointReached;
 		public VideoClip clip;
-		public bool isLooping;
 		public bool isPlaying { get; private set; }
 		double heldTime, startedAt;
 
@@ -23,14 +22,13 @@ namespace UnityEngine.Video
 
 		public void Play() { if (!isPlaying) { isPlaying = true; startedAt = Time.time - heldTime; } }
 		public void Pause() { heldTime = time; isPlaying = false; }
-		public void Stop() { heldTime = 0; isPlaying = false; }
 
 		// Ticked by the engine each frame.
 		void Update()
 		{
 			if (!isPlaying || clip == null || time < clip.length) return;
-			if (isLooping) startedAt += clip.length;
-			else { heldTime = clip.length; isPlaying = false; }
+			heldTime = clip.length;
+			isPlaying = false;
 			loopPointReached?.Invoke(this);
 		}
 	}
