@@ -81,7 +81,7 @@ static partial class Scenes
 			b.bumboSelect = b.gameObject;
 			view.bumbos[i] = Kit.Fill(b);
 		}
-		view.menuView = Kit.Obj("Pause Menu", root, false);
+		view.menuView = PauseMenu(root);
 		Kit.Fill(view);
 		Kit.Fill(ctl, "characterSheet");
 		Kit.Fill(model, "characterSheet", "prick");
@@ -94,6 +94,7 @@ static partial class Scenes
 	{
 		GameObject a = Kit.Obj(name, rig);
 		a.tag = "Navigation";
+		a.transform.localPosition = new Vector3(direction * 2f, 0f, 2f);
 		GamblingNavigation nav = Kit.Add<GamblingNavigation>(a);
 		nav.direction = direction;
 		Kit.Fill(nav);

@@ -30,6 +30,8 @@ static partial class Scenes
 		model.trinketModel.materials = Prefabs.TrinketMaterials();
 		model.enemyModel = Kit.Make<EnemyModel>("Enemy Model", m);
 		model.boneGameModel = Kit.Make<BoneGameModel>("Bone Game Model", m);
+		// A drag moves tiles as far as the pointer went: one tile's width, one tile.
+		model.puzzleSensitivity = 1f;
 		model.enemyHighlightColor = new Color(1f, 0.6f, 0.6f);
 		model.spencersEnemyColor = new Color(1f, 0.3f, 0.3f);
 		model.spencersCurseColor = new Color(0.6f, 0.2f, 0.8f);
@@ -114,14 +116,38 @@ static partial class Scenes
 		Kit.Arr(view, "cameraFrames", 4);
 		Kit.Arr(view, "bossRewardParents", 2);
 		Kit.Arr(view, "boneGames", 3);
-		view.menuView = Kit.Obj("Pause Menu", root, false);
+		view.menuView = PauseMenu(root);
+		BumboDeadView dead = view.bumboDeadView = Kit.Make<BumboDeadView>("Bumbo Dead", root);
+		Kit.Make<GameOverButtonView>("Retry", dead.gameObject).type = GameOverButtonView.GameOverButtonType.Retry;
+		Kit.Make<GameOverButtonView>("Exit To Menu", dead.gameObject).type = GameOverButtonView.GameOverButtonType.ExitToMenu;
+		Kit.Fill(dead);
+		// The combo queue's icon templates (one per combo level), each drawn by its first child.
+		foreach (string q in new[] { "boneQueueIconViews", "boogerQueueIconViews", "poopQueueIconViews", "toothQueueIconViews" })
+			for (int i = 0; i < 3; i++) ((System.Collections.Generic.List<ComboQueueIconView>)Kit.Get(view, q)).Add(Icon(q + i, root));
+		view.flickQueueIconView = Icon("flickQueueIconView", root);
+		view.spellQueueIconView = Icon("spellQueueIconView", root);
+		// The mega combo views show themselves when they play.
+		view.comboBoneMegaView = Kit.Fill(Kit.Make<ComboBoneMegaView>("Combo Bone Mega", root, false));
+		view.comboToothMegaView = Kit.Fill(Kit.Make<ComboToothMegaView>("Combo Tooth Mega", root, false));
+		view.comboBoogerMegaView = Kit.Fill(Kit.Make<ComboBoogerMegaView>("Combo Booger Mega", root, false));
+		foreach (GameObject b in view.comboBoogerMegaView.bgBoogerObjects) Kit.Obj("Wave", b);
+		view.comboPeeMegaView = Kit.Fill(Kit.Make<ComboPeeMegaView>("Combo Pee Mega", root, false));
+		view.comboHeartMegaView = Kit.Fill(Kit.Make<ComboHeartMegaView>("Combo Heart Mega", root, false));
+		view.comboGunkView = Kit.Obj("Combo Gunk", root, false);
+		Kit.Add<MeshRenderer>(Kit.Obj("Gunk", view.comboGunkView));
 		MapView map = view.mapView = Kit.Make<MapView>("Map", root);
 		map.mapRoomViewTemplate = Kit.Fill(Kit.Make<MapRoomView>("Map Room Template", map.gameObject, false));
 		Kit.Fill(map);
 		Kit.Fill(view, "GUICamera", "monsterTurn", "ambushWarning", "primeWarning", "berserkWarning", "hearts", "combos", "actionPoints",
 			"manaView", "sideGUI", "tmpBoss", "coinCount", "blockBlock", "sideGUIIOSReturn", "IOSActionPoints", "statsView", "spellReadyView",
-			"bossDebug", "gamblingView", "coinTemplateView", "menuView");
+			"bossDebug", "gamblingView", "coinTemplateView", "menuView", "spells");
 		view.coinTemplateView = Kit.Fill(Kit.Make<CoinView>("Coin Template", root, false));
+		view.bowlingArrowView.faster = new bool[3];
+		// The boss sign: one picture per floor, boss and character, two tips per boss.
+		Kit.Arr(view.bossSignView, "floors", 5);
+		Kit.Arr(view.bossSignView, "bosses", 10);
+		Kit.Arr(view.bossSignView, "tips", 20);
+		view.manaDebrisView.debris.Add(Kit.Make<MeshRenderer>("Debris", view.manaDebrisView.gameObject).gameObject);
 
 		foreach (Component part in new Component[] { ctl.mapController, ctl.boxController, ctl.mainCameraController, ctl.aiController, ctl.signController,
 			ctl.spellController, ctl.debugController, ctl.needleController, ctl.boneGameController, ctl.tutorialController, ctl.trinketController })
@@ -131,13 +157,32 @@ static partial class Scenes
 		Kit.Add<FloorStarter>(Kit.Obj("Floor Start")).app = app;
 	}
 
-	// The board: 9 columns of 4 tiles on a plate tilted toward the camera, with the box collider
-	// its drag reads (on only while a tile is dragged).
+	// The pause menu (its buttons call PauseButtonView) and the button that opens it.
+	static GameObject PauseMenu(GameObject root)
+	{
+		Kit.Make<MenuButtonView>("Menu Button", root);
+		GameObject menu = Kit.Obj("Pause Menu", root, false);
+		PauseButtonView pause = Kit.Add<PauseButtonView>(menu);
+		Menu("Pause Buttons", menu, true, ("New Game", pause.NewGame), ("Continue", pause.Continue), ("Exit", pause.ExitGame));
+		return menu;
+	}
+
+	static ComboQueueIconView Icon(string name, GameObject parent)
+	{
+		ComboQueueIconView icon = Kit.Make<ComboQueueIconView>(name, parent, false);
+		Kit.Add<MeshRenderer>(Kit.Obj("Icon", icon.gameObject));
+		return Kit.Fill(icon);
+	}
+
+	// The board: 9 columns of 4 tiles on a plate tilted toward the camera (so its rows stand apart
+	// on the screen) and drawn out in depth (so a row is as deep as a column is wide, as on a flat
+	// board), with the box collider its drag reads (on only while a tile is dragged).
 	static Puzzle Puzzle()
 	{
 		GameObject p = Kit.Obj("Puzzle");
 		p.transform.position = new Vector3(0f, 0.6f, -3.9f);
 		p.transform.rotation = Quaternion.Euler(-45f, 0f, 0f);
+		p.transform.localScale = new Vector3(1f, 1f, (float)System.Math.Sqrt(2));
 		Puzzle puzzle = Kit.Add<Puzzle>(p);
 		puzzle.width = 9;
 		puzzle.height = 4;
@@ -146,9 +191,6 @@ static partial class Scenes
 		puzzle.heartVariation = 0.5f;
 		BoxCollider box = Kit.Box(p, new Vector3(4.5f, 0.084f, 2f));
 		box.enabled = false;
-		puzzle.action_points = Kit.Obj("Action Points", p);
-		puzzle.mana_object = Kit.Obj("Mana", p);
-		puzzle.combos_object = Kit.Obj("Combos", p);
 		Kit.Fill(puzzle, "selected_block");
 		return puzzle;
 	}
@@ -193,7 +235,7 @@ static partial class Scenes
 			b.health = 20f;
 			b.enemySprites = Kit.Obj("Sprites", go);
 			Kit.Add<Animator>(b.enemySprites);
-			Kit.Obj("Bullet Origin", go);
+			b.bulletOrigin = Kit.Obj("Bullet Origin", go).transform;
 			Kit.Box(go, new Vector3(1f, 1.5f, 1f));
 			Kit.Fill(b);
 			return b;

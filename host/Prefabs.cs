@@ -128,7 +128,7 @@ static class Prefabs
 			Kit.Arr(sv, "spellMana3", 3);
 			Kit.Fill(sv);
 		}
-		ManaCountObject mana = Kit.Make<ManaCountObject>("Mana", side);
+		ManaCountObject mana = Kit.Make<ManaCountObject>("Mana", p);
 		mana.mana_objects = Enum.GetNames(typeof(ManaType)).Select(n => Kit.Make<TextMeshPro>(n, mana.gameObject).gameObject).ToArray();
 		ActionPointObject ap = Kit.Make<ActionPointObject>("Action Points", side);
 		Kit.Add<Animator>(ap.gameObject);
@@ -193,9 +193,11 @@ static class Prefabs
 		s.spellNameObject = Kit.Make<TextMeshPro>("Spell Name", sp).gameObject;
 		s.spellDescriptionObject = Kit.Make<TextMeshPro>("Spell Description", sp).gameObject;
 		s.spellHolderObject = Kit.Make<MeshRenderer>("Spell Holder", sp).gameObject;
-		s.spellHolderObject.GetComponent<MeshRenderer>().sharedMaterials = new[] { new Material(), new Material(), new Material(), new Material() };
+		s.manaCost1 = Kit.Obj("Mana Cost 1", sp);
 		Kit.Arr(s, "manaCost2", 2);
 		Kit.Arr(s, "manaCost3", 3);
+		// Each cost shows its number on its first child.
+		foreach (GameObject m in s.manaCost2.Concat(s.manaCost3).Prepend(s.manaCost1)) Kit.Add<TextMeshPro>(Kit.Obj("Amount", m));
 		Kit.Arr(s, "manaIconViews", 6);
 		Kit.Fill(s);
 
@@ -223,7 +225,7 @@ static class Prefabs
 		e.enemySprites = Kit.Obj("Sprites", p);
 		Kit.Add<Animator>(e.enemySprites);
 		Kit.Add<MeshRenderer>(e.enemySprites);
-		Kit.Obj("Bullet Origin", p);
+		e.bulletOrigin = Kit.Obj("Bullet Origin", p).transform;
 		e.enemyType = flying.Contains(name) ? Enemy.EnemyType.Flying : Enemy.EnemyType.Ground;
 		if (Enum.TryParse(name, out EnemyName en)) e.enemyName = en;
 		e.health = 1f;
@@ -243,6 +245,7 @@ static class Prefabs
 		Block b = Kit.Add<Block>(block);
 		b.goo = Kit.Fill(Kit.Make<SplatView>("Goo", block, false));
 		b.darkness = Kit.Fill(Kit.Make<SplatView>("Darkness", block, false));
+		Kit.Add<MeshRenderer>(b.goo.gameObject);
 		Kit.Box(block, new Vector3(0.4f, 0.4f, 0.1f));
 		Kit.Fill(b, "blockObject");
 		BlockPool.Add(block.transform);
@@ -266,6 +269,10 @@ static class Prefabs
 		}
 		StatusPool.Add(Kit.Fill(Kit.Add<BoomView>(Kit.Prefab("Boom"))).transform);
 		StatusPool.Add(Kit.Fill(Kit.Add<LoseMoveView>(Kit.Prefab("Lose_Move"))).transform);
+		GameObject fog = Kit.Prefab("Fog");
+		Kit.Add<MeshRenderer>(Kit.Obj("Cloud", fog));
+		StatusPool.Add(Kit.Fill(Kit.Add<FogEffectView>(fog)).transform);
+		StatusPool.Add(Kit.Fill(Kit.Add<BloodShieldEffectView>(Kit.Prefab("Blood Shield"))).transform);
 		foreach (string n in new[] { "Bullets Red", "Corn_Bullet" }) BulletPool.Add(Kit.Prefab(n).transform);
 		GameObject col = Kit.Prefab("Clickable Column");
 		Kit.Box(col, new Vector3(1f, 3f, 1f));

@@ -37,7 +37,6 @@ static class Program
 					if (float.TryParse(arg, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out s)) Frames((int)Math.Ceiling(s / Engine.Step));
 					break;
 				case "quit": return 0;
-				case "dbg": foreach (BumboApplication a in UnityEngine.Object.FindObjectsOfType<BumboApplication>()) Console.WriteLine("event " + a.model.bumboEvent + " ap " + a.model.actionPoints + " sel " + a.view.puzzle.selected_block); break;
 				default: Console.WriteLine("commands: look [name], click <id|name>, drag <id> <id>, key <KeyCode>, wait <seconds>, quit"); break;
 			}
 		}
@@ -80,11 +79,12 @@ static class Program
 	static void Drag(GameObject from, GameObject to)
 	{
 		if (from == null || to == null || Camera.main == null) return;
+		// Both points are taken before the press: what is dragged may carry the other one along.
+		Vector3 a = Camera.main.WorldToScreenPoint(from.transform.position), b = Camera.main.WorldToScreenPoint(to.transform.position);
 		Engine.MouseDown(from);
 		Frames(1);
 		for (int i = 1; i <= 10; i++)
 		{
-			Vector3 a = Camera.main.WorldToScreenPoint(from.transform.position), b = Camera.main.WorldToScreenPoint(to.transform.position);
 			Engine.MouseMove(Vector3.Lerp(a, b, i / 10f));
 			Frames(1);
 		}
@@ -103,15 +103,19 @@ static class Program
 	static void Print(Transform t, int depth, string filter)
 	{
 		bool match = filter == "" || t.name.IndexOf(filter, StringComparison.OrdinalIgnoreCase) >= 0;
+		bool shown = false;
 		if (match)
 		{
 			string text = string.Join(" | ", t.GetComponents<Component>().Select(Text).Where(x => !string.IsNullOrEmpty(x)));
 			// A clickable object (an enabled collider) shows where it is on the screen.
-			string at = t.GetComponents<Collider>().Any(c => c.enabled) && Camera.main != null ? "  @" + Screen(t.position) : "";
-			Console.WriteLine(new string(' ', 2 * depth) + "[" + t.gameObject.GetInstanceID() + "] " + t.name + at + (text == "" ? "" : "  \"" + text.Replace("\n", "\\n") + "\""));
+			bool click = t.GetComponents<Collider>().Any(c => c.enabled);
+			string at = click && Camera.main != null ? "  @" + Screen(t.position) : "";
+			// Blank art placeholders are listed only when they show or take something.
+			shown = t.GetComponent<Blank>() == null || text != "" || click;
+			if (shown) Console.WriteLine(new string(' ', 2 * depth) + "[" + t.gameObject.GetInstanceID() + "] " + t.name + at + (text == "" ? "" : "  \"" + text.Replace("\n", "\\n") + "\""));
 		}
 		foreach (Transform c in t)
-			if (c.gameObject.activeSelf) Print(c, match ? depth + 1 : depth, match ? "" : filter);
+			if (c.gameObject.activeSelf) Print(c, shown ? depth + 1 : depth, match ? "" : filter);
 	}
 
 	static string Screen(Vector3 world)

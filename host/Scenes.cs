@@ -1,7 +1,6 @@
 // The scenes the game loads, by name, and the small ones: the intro (the first scene), the
 // cutscenes, "End of Pax" and the room-data tool.
 using System;
-using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Video;
@@ -47,13 +46,30 @@ static partial class Scenes
 		app.view.introPaperView = pv;
 	}
 
+	// An unlock or ending cutscene: its video on the paper under the moving camera, then the
+	// unlock papers, one per click, then the title.
 	static void Cutscene(string name)
 	{
 		GameObject root = Kit.Obj("Cutscene Application");
 		BumboUnlockApplication app = Kit.Add<BumboUnlockApplication>(root);
-		Kit.Fill(app);
-		Kit.Obj("Cutscene Camera").tag = "MainCamera";
-		Kit.Add<Camera>(GameObject.Find("Cutscene Camera") ?? root);
+		GameObject cam = Kit.Obj("Cutscene Camera");
+		cam.tag = "MainCamera";
+		Kit.Add<Camera>(cam);
+		BumboUnlockView view = name.EndsWith("_unlock") ? Kit.Make<BumboUnlockView>("View", root) : Kit.Make<BumboCutsceneView>("View", root);
+		app.view = view;
+		view.unlockCameraView = cam;
+		GameObject paper = Kit.Obj("Cutscene Paper");
+		view.introPaperView = Kit.Add<IntroPaperView>(paper);
+		view.introPaperView.video = Kit.Add<VideoPlayer>(paper);
+		view.introPaperView.video.clip = new VideoClip { name = name, length = 20, frameRate = 24 };
+		Kit.Fill(view.introPaperView);
+		view.badUnlock = new VideoClip { name = name + " bad", length = 20, frameRate = 24 };
+		UnlockImageView image = view.unlockImageView = Kit.Make<UnlockImageView>("Unlock Paper", root);
+		Kit.Arr(image, "cutsceneLights", 2);
+		Kit.Fill(image);
+		view.cursorView = Kit.Obj("Cursor", root, false);
+		Kit.Fill(view);
+		app.controller = Kit.Make<BumboUnlockController>("Controller", root);
 	}
 
 	static void EndOfPax()
@@ -61,7 +77,7 @@ static partial class Scenes
 		GameObject cam = Kit.Obj("End of Pax Camera");
 		cam.tag = "MainCamera";
 		Kit.Add<Camera>(cam);
-		Kit.Add<TextMeshPro>(Kit.Obj("End of Pax", cam)).text = "Thanks for playing!";
+		Kit.Obj("End of Pax", cam);
 	}
 
 	// The room-data tool with its RoomDataModel settings: whatToDo, import and export file names.

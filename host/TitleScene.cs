@@ -58,6 +58,7 @@ static partial class Scenes
 		for (int i = 0; i < 2; i++)
 		{
 			GameObject arrow = Kit.Obj(i == 0 ? "Rotate Left" : "Rotate Right", choose);
+			arrow.transform.localPosition = new Vector3(i == 0 ? -2f : 2f, 0f, 0f);
 			Kit.Box(arrow, new Vector3(0.5f, 0.5f, 0.5f));
 			Kit.Add<Rigidbody>(arrow).isKinematic = true;
 			RotateCharacters rc = Kit.Add<RotateCharacters>(arrow);

@@ -3,7 +3,8 @@ namespace UnityEngine
 {
 	public static class Random
 	{
-		static System.Random rng = new System.Random();
+		// The setting BUMBO_SEED (a number) makes a run repeatable; without it each start differs.
+		static System.Random rng = int.TryParse(System.Environment.GetEnvironmentVariable("BUMBO_SEED"), out int seed) ? new System.Random(seed) : new System.Random();
 
 		public static void InitState(int seed) { rng = new System.Random(seed); }
 
