@@ -66,7 +66,9 @@ static partial class Scenes
 			price.priceText = Kit.Add<TextMeshPro>(price.gameObject);
 			Kit.Set(shop, "item" + i + "Price", price);
 		}
-		Kit.Make<ShopExitView>("Shop Exit", root);
+		// The exit sign the right arrow shows at the shop end.
+		gcv.rightArrow.exit.name = "Shop Exit";
+		Kit.Add<ShopExitView>(gcv.rightArrow.exit);
 
 		IntrosView intros = view.introsView = Kit.Make<IntrosView>("Chapter Intros", root);
 		intros.introCamera = rig.GetComponent<Camera>();

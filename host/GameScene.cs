@@ -52,9 +52,8 @@ static partial class Scenes
 		ctl.boneGameController = Kit.Make<BoneGameController>("Bone Game Controller", c);
 		ctl.tutorialController = Kit.Make<TutorialController>("Tutorial Controller", c);
 		ctl.trinketController = Kit.Make<TrinketController>("Trinket Controller", c);
-		GameObject loading = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Loading"));
-		loading.SetActive(false);
-		ctl.loadingController = loading.GetComponent<LoadingController>();
+		// loadingController stays unset: the code makes the loading screen from its prefab when it
+		// leaves the scene (an inactive one here would not be kept by the "Loading" tag search).
 
 		// The view: the camera rig (its parent moves, the camera shakes and sways).
 		BumboView view = app.view = Kit.Make<BumboView>("View", root);
@@ -73,6 +72,7 @@ static partial class Scenes
 		Kit.Add<AudioSource>(view.soundsView.gameObject);
 		view.levelMusicView = Kit.Make<LevelMusicView>("Level Music", root);
 		Kit.Add<AudioSource>(view.levelMusicView.gameObject);
+		Kit.Fill(view.levelMusicView);
 		// The demo timer: off until a run (not the tutorial) starts it.
 		view.timerView = Kit.Make<TimerView>("Timer", null);
 		view.timerView.active = false;
@@ -107,6 +107,8 @@ static partial class Scenes
 			Kit.Add<Animator>(bag);
 			view.rewardBags.Add(bag);
 		}
+		// The bags' spotlight, off until a reward.
+		Kit.Add<RewardsView>(bags).rewardSpotlight = Kit.Make<Light>("Reward Spotlight", bags, false);
 		ShitView shit = view.shitView = Kit.Make<ShitView>("Poop Barrier", root);
 		for (int i = 0; i < 7; i++) shit.shit.Add(Kit.Fill(Kit.Make<ShitController>("Poop " + (i + 1), shit.gameObject)));
 		view.castWhereSignView = Kit.Fill(Kit.Make<CastWhereView>("Cast Where Sign", root, false)).gameObject;
@@ -115,9 +117,22 @@ static partial class Scenes
 		foreach (BoneClueView b in view.boneCluesInRoom) b.gameObject.SetActive(false);
 		Kit.Arr(view, "cameraFrames", 4);
 		Kit.Arr(view, "bossRewardParents", 2);
+		// The bone game: its bones in a row, each with its index; hidden with its exit until a bone
+		// game room shows them.
 		Kit.Arr(view, "boneGames", 3);
+		foreach (BoneGameView g in view.boneGames)
+		{
+			for (int i = 0; i < g.bones.Length; i++)
+			{
+				g.bones[i].boneIndex = i;
+				g.bones[i].initialPosition = new Vector3(0.4f * i - 1f, 0.5f, -3.5f);
+			}
+			g.gameObject.SetActive(false);
+		}
+		model.boneGameModel.boneCount = view.boneGames[0].bones.Length;
+		view.boneGameExitButton = Kit.Make<ExitButtonView>("Bone Game Exit", root, false);
 		view.menuView = PauseMenu(root);
-		BumboDeadView dead = view.bumboDeadView = Kit.Make<BumboDeadView>("Bumbo Dead", root);
+		BumboDeadView dead = view.bumboDeadView = Kit.Make<BumboDeadView>("Bumbo Dead", root, false);
 		Kit.Make<GameOverButtonView>("Retry", dead.gameObject).type = GameOverButtonView.GameOverButtonType.Retry;
 		Kit.Make<GameOverButtonView>("Exit To Menu", dead.gameObject).type = GameOverButtonView.GameOverButtonType.ExitToMenu;
 		Kit.Fill(dead);
@@ -127,7 +142,11 @@ static partial class Scenes
 		view.flickQueueIconView = Icon("flickQueueIconView", root);
 		view.spellQueueIconView = Icon("spellQueueIconView", root);
 		// The mega combo views show themselves when they play.
-		view.comboBoneMegaView = Kit.Fill(Kit.Make<ComboBoneMegaView>("Combo Bone Mega", root, false));
+		view.comboBoneMegaView = Kit.Make<ComboBoneMegaView>("Combo Bone Mega", root, false);
+		// Three bones, one per end position, each spinning its first child.
+		Kit.Arr(view.comboBoneMegaView, "bones", 3);
+		foreach (GameObject b in view.comboBoneMegaView.bones) Kit.Obj("Bone", b);
+		Kit.Fill(view.comboBoneMegaView);
 		view.comboToothMegaView = Kit.Fill(Kit.Make<ComboToothMegaView>("Combo Tooth Mega", root, false));
 		view.comboBoogerMegaView = Kit.Fill(Kit.Make<ComboBoogerMegaView>("Combo Booger Mega", root, false));
 		foreach (GameObject b in view.comboBoogerMegaView.bgBoogerObjects) Kit.Obj("Wave", b);
@@ -138,15 +157,23 @@ static partial class Scenes
 		MapView map = view.mapView = Kit.Make<MapView>("Map", root);
 		map.mapRoomViewTemplate = Kit.Fill(Kit.Make<MapRoomView>("Map Room Template", map.gameObject, false));
 		Kit.Fill(map);
+		DebugViews(app, root);
 		Kit.Fill(view, "GUICamera", "monsterTurn", "ambushWarning", "primeWarning", "berserkWarning", "hearts", "combos", "actionPoints",
 			"manaView", "sideGUI", "tmpBoss", "coinCount", "blockBlock", "sideGUIIOSReturn", "IOSActionPoints", "statsView", "spellReadyView",
 			"bossDebug", "gamblingView", "coinTemplateView", "menuView", "spells");
 		view.coinTemplateView = Kit.Fill(Kit.Make<CoinView>("Coin Template", root, false));
 		view.bowlingArrowView.faster = new bool[3];
+		// The spell wand's default object (SpellName.None), shown for any attack spell.
+		view.spellWand.spellWandObjects = new[] { new SpellWandObject { spellName = SpellName.None, spellObject = Kit.Obj("Wand", view.spellWand.gameObject) } };
 		// The boss sign: one picture per floor, boss and character, two tips per boss.
 		Kit.Arr(view.bossSignView, "floors", 5);
 		Kit.Arr(view.bossSignView, "bosses", 10);
+		for (int i = 0; i < 10; i++) Kit.Add<TextMeshPro>(view.bossSignView.bosses[i]).text = ((BossName)i).ToString();
 		Kit.Arr(view.bossSignView, "tips", 20);
+		// The sign is seen through its own camera, on while it shows: its pictures show with it.
+		view.bossSignView.camera = Kit.Make<Camera>("Boss Sign Camera", view.bossSignView.gameObject, false);
+		foreach (GameObject pic in view.bossSignView.floors.Concat(view.bossSignView.bosses).Concat(view.bossSignView.bumbos).Concat(view.bossSignView.tips).ToArray())
+			pic.transform.SetParent(view.bossSignView.camera.transform, false);
 		view.manaDebrisView.debris.Add(Kit.Make<MeshRenderer>("Debris", view.manaDebrisView.gameObject).gameObject);
 
 		foreach (Component part in new Component[] { ctl.mapController, ctl.boxController, ctl.mainCameraController, ctl.aiController, ctl.signController,
@@ -204,7 +231,11 @@ static partial class Scenes
 		{
 			EnemyRoomView room = Kit.Make<EnemyRoomView>("Enemy Room Floor " + i, boxes.gameObject);
 			Kit.Arr(room, "coinDecoration", 3);
-			foreach (CoinDecorationView coin in room.coinDecoration) Kit.Box(coin.gameObject, new Vector3(0.3f, 0.3f, 0.3f));
+			for (int c = 0; c < 3; c++)
+			{
+				room.coinDecoration[c].coinIndex = c;
+				Kit.Box(room.coinDecoration[c].gameObject, new Vector3(0.3f, 0.3f, 0.3f));
+			}
 			Kit.Fill(room);
 			boxes.levels[i] = room.gameObject;
 		}
@@ -212,6 +243,11 @@ static partial class Scenes
 		TreasureRoom treasure = Kit.Make<TreasureRoom>("Treasure Room", boxes.gameObject, false);
 		Kit.Fill(treasure);
 		boxes.treasureRoom = treasure.gameObject;
+		// A needle for sale on its stand between the pedestals (priced as the shop's mana prick).
+		NeedleView needle = Kit.Make<NeedleView>("Needle", treasure.gameObject);
+		needle.transform.position = new Vector3(0.1f, 0.5f, -3.3f);
+		needle.price = 5;
+		Kit.Fill(needle);
 		ShopRoomView shop = Kit.Make<ShopRoomView>("Shop Room", boxes.gameObject, false);
 		Kit.Fill(shop);
 		boxes.shopRoom = shop.gameObject;
@@ -232,14 +268,32 @@ static partial class Scenes
 			Boss b = (Boss)Kit.Add(go, t.Item2);
 			b.bossName = t.Item1;
 			b.boss = true;
+			// The wide bosses hold their whole row from the start (their Init sets it after they are placed).
+			b.enemyWidth = b is LoafBoss || b is DukeBoss || b is GibsBoss ? 3 : 1;
 			b.health = 20f;
 			b.enemySprites = Kit.Obj("Sprites", go);
 			Kit.Add<Animator>(b.enemySprites);
 			b.bulletOrigin = Kit.Obj("Bullet Origin", go).transform;
 			Kit.Box(go, new Vector3(1f, 1.5f, 1f));
+			// Bygone passes the fight on to its ghost, a boss of its own waiting hidden beside it.
+			if (b is BygoneBoss) ((BygoneBoss)b).BygoneGhost = Ghost(holder);
 			Kit.Fill(b);
 			return b;
 		}).ToArray();
+	}
+
+	static BygoneGhostBoss Ghost(GameObject holder)
+	{
+		BygoneGhostBoss g = Kit.Make<BygoneGhostBoss>("Bygone Ghost", holder, false);
+		g.bossName = BossName.Bygone;
+		g.boss = true;
+		g.health = 5f;
+		g.enemyType = Enemy.EnemyType.Flying;
+		g.enemySprites = Kit.Obj("Sprites", g.gameObject);
+		Kit.Add<Animator>(g.enemySprites);
+		g.bulletOrigin = Kit.Obj("Bullet Origin", g.gameObject).transform;
+		Kit.Box(g.gameObject, new Vector3(1f, 1.5f, 1f));
+		return Kit.Fill(g);
 	}
 
 	// The spawn pools of the run, holding the prefabs by name.
@@ -247,7 +301,7 @@ static partial class Scenes
 	{
 		GameObject holder = Kit.Obj("Pools");
 		foreach ((string name, System.Collections.Generic.List<Transform> prefabs) in new[] { ("Enemies", Prefabs.EnemyPool), ("Blocks", Prefabs.BlockPool),
-			("Status Effects", Prefabs.StatusPool), ("Bullets", Prefabs.BulletPool), ("Pool", Prefabs.MiscPool), ("PuzzleLines", Prefabs.LinePool), ("Combos", new System.Collections.Generic.List<Transform>()) })
+			("Status Effects", Prefabs.StatusPool), ("Bullets", Prefabs.BulletPool), ("Pool", Prefabs.MiscPool), ("PuzzleLines", Prefabs.LinePool), ("Combos", new System.Collections.Generic.List<Transform>()), ("Spells", Prefabs.SpellPool) })
 		{
 			SpawnPool pool = Kit.Make<SpawnPool>(name + " Pool", holder);
 			pool.poolName = name;

@@ -37,7 +37,8 @@ static class Prefabs
 		"Hanger", "Spookie", "MirrorHauntLeft", "MirrorHauntRight", "PeepEye", "Screecher" };
 
 	public static readonly List<Transform> EnemyPool = new List<Transform>(), BlockPool = new List<Transform>(),
-		StatusPool = new List<Transform>(), BulletPool = new List<Transform>(), MiscPool = new List<Transform>(), LinePool = new List<Transform>();
+		StatusPool = new List<Transform>(), BulletPool = new List<Transform>(), MiscPool = new List<Transform>(), LinePool = new List<Transform>(),
+		SpellPool = new List<Transform>();
 
 	public static void Make()
 	{
@@ -122,11 +123,16 @@ static class Prefabs
 			sv.transform.localPosition = new Vector3(0f, 2.5f - i, 0f);
 			Kit.Box(sv.gameObject, new Vector3(1f, 0.8f, 0.1f));
 			sv.spellMana1 = Kit.Obj("spellMana1", sv.gameObject);
+			Kit.Add<MeshRenderer>(sv.spellMana1);
 			Kit.Add<TextMeshPro>(Kit.Obj("Charge", sv.spellMana1));
 			Kit.Arr(sv, "manaIconViews", 6);
+			// Each cost icon shows its own number, named by its mana colour.
+			for (int j = 0; j < 6; j++) { sv.manaIconViews[j].name = ((ManaType)j).ToString(); sv.manaIconViews[j].amount = Kit.Add<TextMeshPro>(sv.manaIconViews[j].gameObject); }
 			Kit.Arr(sv, "spellMana2", 2);
 			Kit.Arr(sv, "spellMana3", 3);
 			Kit.Fill(sv);
+			// The card's darkening (a disabled spell) is hidden until a spell is disabled.
+			sv.disableObject.SetActive(false);
 		}
 		ManaCountObject mana = Kit.Make<ManaCountObject>("Mana", p);
 		mana.mana_objects = Enum.GetNames(typeof(ManaType)).Select(n => Kit.Make<TextMeshPro>(n, mana.gameObject).gameObject).ToArray();
@@ -156,8 +162,15 @@ static class Prefabs
 		}
 		Kit.Arr(gui, "trinketUses", 4);
 		Kit.Arr(gui, "trinketUsesCount", 4);
+		// A slot's uses count sits on its uses badge and hides with it.
+		for (int i = 0; i < 4; i++) gui.trinketUsesCount[i].transform.SetParent(gui.trinketUses[i].transform, false);
 		foreach (string n in new[] { "enemyNotification", "generalNotification", "puzzleNotification", "spellNotification", "statsNotification", "trinketNotification" })
-			Kit.Set(gui, n, Kit.Fill(Kit.Make<GUINotificationView>(n, p)));
+		{
+			// Each notification shows its own text.
+			GUINotificationView nv = Kit.Make<GUINotificationView>(n, p);
+			nv.text = Kit.Make<TextMeshPro>("text", nv.gameObject);
+			Kit.Set(gui, n, Kit.Fill(nv));
+		}
 		gui.actionPointGain = Kit.Fill(Kit.Make<ComboPeeView>("actionPointGain", p, false)).gameObject;
 		foreach (string n in new[] { "manaDrainView", "manaGainView", "damageUpView", "loseMoveView", "doomedView" })
 			Kit.Set(gui, n, Kit.Make<ManaDrainView>(n, p, false).gameObject);
@@ -186,7 +199,9 @@ static class Prefabs
 
 	static void Pickups()
 	{
+		// The treasure room spawns it from the "Spells" pool.
 		GameObject sp = Kit.Prefab("Spell Pickup", "Pickups/Spell Pickup");
+		SpellPool.Add(sp.transform);
 		SpellPickup s = Kit.Add<SpellPickup>(sp);
 		Kit.Box(sp, new Vector3(0.5f, 0.7f, 0.1f));
 		Kit.Add<Animator>(sp);
@@ -196,8 +211,12 @@ static class Prefabs
 		s.manaCost1 = Kit.Obj("Mana Cost 1", sp);
 		Kit.Arr(s, "manaCost2", 2);
 		Kit.Arr(s, "manaCost3", 3);
-		// Each cost shows its number on its first child.
-		foreach (GameObject m in s.manaCost2.Concat(s.manaCost3).Prepend(s.manaCost1)) Kit.Add<TextMeshPro>(Kit.Obj("Amount", m));
+		// Each cost shows its number on its first child, its mana type on its own texture.
+		foreach (GameObject m in s.manaCost2.Concat(s.manaCost3).Prepend(s.manaCost1))
+		{
+			Kit.Add<TextMeshPro>(Kit.Obj("Amount", m));
+			Kit.Add<MeshRenderer>(m);
+		}
 		Kit.Arr(s, "manaIconViews", 6);
 		Kit.Fill(s);
 
@@ -229,11 +248,15 @@ static class Prefabs
 		e.enemyType = flying.Contains(name) ? Enemy.EnemyType.Flying : Enemy.EnemyType.Ground;
 		if (Enum.TryParse(name, out EnemyName en)) e.enemyName = en;
 		e.health = 1f;
+		// A poop pile is a target but not a living enemy.
+		e.isPoop = name == "Shit";
 		if (e is FloatingCultistEnemy)
 		{
 			((FloatingCultistEnemy)e).spawnGroundEnemies = new[] { EnemyName.Dip, EnemyName.Tado };
 			((FloatingCultistEnemy)e).spawnFlyingEnemies = new[] { EnemyName.Fly, EnemyName.Pooter };
 		}
+		// The poop pile's three looks, one per health point.
+		if (e is ShitEnemy) ((ShitEnemy)e).shitStates = Enumerable.Range(1, 3).Select(i => new Enemy.EnemySprite { spriteObject = Kit.Obj("State " + i, e.enemySprites) }).ToArray();
 		Kit.Fill(e);
 		return p;
 	}

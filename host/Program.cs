@@ -71,7 +71,13 @@ static class Program
 		Frames(1);
 		Engine.MouseUp();
 		Button b = go.GetComponent<Button>();
-		if (b != null && b.enabled) b.onClick.Invoke();
+		// As in Unity, an exception in a click handler is logged, the game goes on.
+		try
+		{
+			if (b != null && b.enabled) b.onClick.Invoke();
+			foreach (UnityEngine.EventSystems.IPointerClickHandler h in go.GetComponents<UnityEngine.EventSystems.IPointerClickHandler>()) h.OnPointerClick(new UnityEngine.EventSystems.PointerEventData());
+		}
+		catch (Exception e) { Console.Error.WriteLine("exception: " + e); }
 		Frames(1);
 	}
 
@@ -124,7 +130,8 @@ static class Program
 		return Mathf.RoundToInt(p.x) + "," + Mathf.RoundToInt(p.y);
 	}
 
-	// Visible text, and the frame a textured object shows (its main texture offset, when not 0,0).
+	// Visible text, the frame a textured object shows (its main texture offset, when not 0,0) and a
+	// playing video.
 	static string Text(Component c)
 	{
 		if (c is MeshRenderer && ((MeshRenderer)c).sharedMaterial != null && ((MeshRenderer)c).sharedMaterial.mainTextureOffset != Vector2.zero)
@@ -132,6 +139,7 @@ static class Program
 		if (c is TMPro.TMP_Text && ((TMPro.TMP_Text)c).enabled) return ((TMPro.TMP_Text)c).text;
 		if (c is Text && ((Text)c).enabled) return ((Text)c).text;
 		if (c is TextMesh) return ((TextMesh)c).text;
+		if (c is UnityEngine.Video.VideoPlayer && ((UnityEngine.Video.VideoPlayer)c).isPlaying) return "video " + ((UnityEngine.Video.VideoPlayer)c).clip.name + " frame " + ((UnityEngine.Video.VideoPlayer)c).frame;
 		return null;
 	}
 }

@@ -78,6 +78,9 @@ static partial class Scenes
 		cam.tag = "MainCamera";
 		Kit.Add<Camera>(cam);
 		Kit.Obj("End of Pax", cam);
+		// The demo's end screen: its menu starts a new game, goes back to the title or quits.
+		MenuController mc = Kit.Make<MenuController>("Menu Controller", cam);
+		Menu("End Menu", cam, true, ("Start Game", mc.startGame), ("Main Menu", mc.menuScreen), ("Quit", mc.quitGame));
 	}
 
 	// The room-data tool with its RoomDataModel settings: whatToDo, import and export file names.
@@ -94,7 +97,12 @@ static partial class Scenes
 		GameObject root = Kit.Obj("Room Data Application");
 		RoomDataToCSVApplication app = Kit.Add<RoomDataToCSVApplication>(root);
 		app.model = Kit.Make<RoomDataModel>("Model", root);
-		Kit.Add<RoomDataTemplateModel>(app.model.gameObject);
+		RoomDataTemplateModel templates = Kit.Add<RoomDataTemplateModel>(app.model.gameObject);
+		// Its enemy lists (which the tool joins): the enemies of its key by kind, but Shit and Stone,
+		// which a template places itself (p, s).
+		for (EnemyName n = EnemyName.Arsemouth; n <= EnemyName.WillOWisp; n++)
+			if (n != EnemyName.Shit && n != EnemyName.Stone)
+				(((GameObject)Resources.Load("Enemies/" + n)).GetComponent<Enemy>().enemyType == Enemy.EnemyType.Flying ? templates.easyAirEnemies : templates.easyGroundEnemies).Add(n);
 		app.view = Kit.Make<RoomDataView>("View", root);
 		app.controller = Kit.Make<RoomDataController>("Controller", root);
 		app.view.onScreenText = Kit.Make<Text>("Log", root);

@@ -26,9 +26,14 @@ static partial class Scenes
 		for (int i = 0; i < 6; i++) Kit.Set(carousel, names[i], Character((CharacterSheet.BumboType)i, templates, sheet));
 		WinSignView wins = Kit.Make<WinSignView>("Win Sign", choose);
 		Kit.Arr(wins, "signs", 2);
+		// The win signs carry their faces; the stickers their names.
+		for (int i = 0; i < 2; i++) { Kit.Add<TextMeshPro>(wins.signs[i]).text = i == 0 ? "1 win" : "2 wins"; Kit.Add<SignFace>(wins.signs[i]); }
 		carousel.winSignView = wins;
 		Kit.Arr(carousel, "unlockStickerObject", 10);
 		Kit.Fill(carousel);
+		foreach (GameObject s in new[] { carousel.terribleStickerObject, carousel.basementStickerObject, carousel.completeStickerObject })
+			Kit.Add<TextMeshPro>(s).text = s.name.Replace("StickerObject", " sticker");
+		foreach (GameObject s in carousel.unlockStickerObject) Kit.Add<TextMeshPro>(s).text = s.name.Replace("StickerObject", " sticker ");
 		CharDescView desc = Kit.Make<CharDescView>("Character Description", choose);
 		desc.text = new GameObject[6];
 		for (int i = 0; i < 6; i++)
@@ -146,4 +151,11 @@ static partial class Scenes
 		Kit.Fill(v);
 		return c;
 	}
+}
+
+// Art: a win sign is seen while it hangs down in the frame (at 0 or above); lowered (to -1.2) it
+// is out of view.
+public class SignFace : MonoBehaviour
+{
+	void LateUpdate() { GetComponent<TextMeshPro>().enabled = transform.localPosition.y > -0.6f; }
 }

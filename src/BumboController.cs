@@ -1301,7 +1301,7 @@ public class BumboController : BumboElement
 			Destroy(app.view.GUICamera.gameObject);
 			Destroy(app.model.characterSheet.gameObject);
 			app.controller.loadingController.gameObject.SetActive(true);
-			app.controller.loadingController.loadScene("bumbo_proto3");
+			app.controller.loadingController.loadScene("bumbo_proto3", true);
 			break;
 		case "gameover.exittomenu":
 			DOTween.KillAll(false);

@@ -26,11 +26,10 @@ public class CancelView : BumboElement {
 	}
 
 	public void Show(Where _where = Where.OverSpells) {
-		gameObject.SetActive(true);
-
 		// Completes any running show or hide so its OnComplete cannot deactivate the button after
 		// it is shown.
 		animationSequence.Kill(true);
+		gameObject.SetActive(true);
 		animationSequence = DOTween.Sequence();
 
 		animationSequence.Append(transform.DOLocalMoveY(-0.44f,0.5f).SetEase(Ease.InOutQuad));

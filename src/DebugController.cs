@@ -188,7 +188,7 @@ public class DebugController : BumboElement
 
     #region OPEN_CLOSE
 
-    private void OpenMenuDebug()
+    public void OpenMenuDebug()
     {
         Cursor.visible = true;
         old_camera_position = app.view.mainCameraView.transform.position;
@@ -343,7 +343,7 @@ public class DebugController : BumboElement
         // Removes the rows from the previous listing before the list is rebuilt.
         while (app.view.loadRoomDebugView.roomDetails.Count > 0)
         {
-            Destroy(app.view.loadRoomDebugView.roomDetails[0]);
+            Destroy(app.view.loadRoomDebugView.roomDetails[0].gameObject);
             app.view.loadRoomDebugView.roomDetails.RemoveAt(0);
         }
 
@@ -400,6 +400,7 @@ public class DebugController : BumboElement
             // Setting transform.parent keeps the world position rather than the local one.
             room.transform.parent = app.view.loadRoomDebugView.roomList;
             room.gameObject.SetActive(true);
+            app.view.loadRoomDebugView.roomDetails.Add(room);
         }
     }
 
@@ -934,7 +935,7 @@ public class DebugController : BumboElement
     {
         OpenDebug(DebugState.ChooseBoss);
         for (int i = 0; i < app.view.chooseBossDebugCanvasView.bossNameViews.Count; i++)
-            Destroy(app.view.chooseBossDebugCanvasView.bossNameViews[i]);
+            Destroy(app.view.chooseBossDebugCanvasView.bossNameViews[i].gameObject);
 
         app.view.chooseBossDebugCanvasView.bossNameViews.Clear();
 

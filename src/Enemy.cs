@@ -162,7 +162,8 @@ public class Enemy : BumboElement
 	#region Turn
 	public virtual void ResetTurn()
 	{
-		turnsMade = 0;
+		// A slowed round (StopWatch) gives every enemy one action less.
+		turnsMade = app.model.characterSheet.bumboRoundModifiers.slow ? 1 : 0;
 		conditions = EnemyReaction.ReactionCause.Nothing;
 		nextReaction = null;
 	}
@@ -512,9 +513,14 @@ public class Enemy : BumboElement
 			app.controller.RemoveBattlefieldEffect(position.x, position.y);
 			Resisted();
 		}
+		// A player's hit may crit (double damage) by the trinkets' crit chance; RoidRage's crit is
+		// spent by the next hit.
+		if (damage > 0 && player && (app.model.characterSheet.bumboRoundModifiers.crit || Random.Range(0f, 1f) < app.controller.trinketController.GetCrit())) damage *= 2;
+		if (damage > 0 && player) app.model.characterSheet.bumboRoundModifiers.crit = false;
 		if (damage > 0)
 		{
 			health -= damage;
+			if (player) AttackLanded();
 			app.view.soundsView.PlaySound(SoundsView.SoundName.EnemiesHurt);
 			healthIndicator.GetComponent<HealthIndicatorView>().SetHealth((int)Mathf.Max(health, 0f));
 			if (health <= 0)
@@ -539,7 +545,30 @@ public class Enemy : BumboElement
 			if (_status_effect.poison) Poison(1);
 			if (Random.Range(0f, 1f) < _status_effect.knockback) Knockback();
 		}
-		if (player) Counter();
+		if (player)
+		{
+			// The trinkets' attack effects land like a spell's status effect.
+			if (app.controller.trinketController.WillBlind()) Blind(1);
+			if (app.controller.trinketController.WillPoison()) Poison(1);
+			if (app.controller.trinketController.WillKnockback()) Knockback();
+			Counter();
+		}
+	}
+
+	/// <summary>
+	/// The trinkets' on-attack gains of a player's hit that lands; a splash hurts the enemies next
+	/// to this one by 1.
+	/// </summary>
+	void AttackLanded()
+	{
+		app.controller.trinketController.GainRandomManaFromAttack();
+		app.controller.trinketController.GainHealthFromAttack();
+		app.controller.trinketController.GainAPFromAttack();
+		if (!app.controller.trinketController.Splash()) return;
+		foreach (Enemy e in app.model.enemies.ToArray())
+		{
+			if (e != this && e.alive && Mathf.Abs(e.position.x - position.x) + Mathf.Abs(e.position.y - position.y) == 1) e.Hurt(1f, AttackImmunity.SuperAttack);
+		}
 	}
 
 	/// <summary>
@@ -627,6 +656,9 @@ public class Enemy : BumboElement
 		if (!alive) return;
 		boogerCounter += _amount;
 		AnimateBoogered();
+		// Trinkets can make boogers hurt.
+		float damage = app.controller.trinketController.BoogerDamage();
+		if (damage > 0) Hurt(damage, AttackImmunity.ReducePuzzleDamage);
 	}
 
 	/// <summary>
@@ -739,6 +771,8 @@ public class Enemy : BumboElement
 		}
 		app.view.bumboHurt.Hurt();
 		app.controller.TakeDamage(berserk || brieflyBerserk > 0 ? -1f : -0.5f, this);
+		// TheVirus (for the room): an enemy that hits the player is poisoned.
+		if (app.model.characterSheet.bumboRoomModifiers.poisonOnHit) Poison(1);
 		app.controller.trinketController.OnHurt();
 		app.controller.UpdateStats();
 		if (drainCoinOnAttack > 0) app.controller.ModifyCoins(-drainCoinOnAttack);

@@ -41,14 +41,15 @@ public class EventsController : BumboElement
 			}
 			break;
 		case "cancel.spell":
-			// A shop prick is dropped and the shop comes back at once.
+			// A shop prick is given back (its coins and its pickup) and the shop comes back at once.
 			if (app.model.bumboEvent is SpellModifyEvent)
 			{
+				app.controller.gamblingController.RestoreShopState();
 				SetEvent(new SpellModifyDelayEvent(false));
 				break;
 			}
-			// The cast was paid already: a use spell gets its charge back, any other spell a
-			// free next cast.
+			// The cast was paid already and is given back: a use spell its charge, any other
+			// spell the mana CastSpell took.
 			SpellElement spell = app.model.spellModel.currentSpell;
 			if (spell.Category == SpellElement.SpellCategory.Use)
 			{
@@ -57,7 +58,8 @@ public class EventsController : BumboElement
 			}
 			else
 			{
-				spell.CostOverride = true;
+				for (short i = 0; i < 6; i++) app.model.mana[i] += (short)(spell.Cost[i] + spell.CostModifier[i]);
+				app.controller.UpdateMana(true);
 			}
 			app.model.spellModel.spellQueued = false;
 			app.controller.HideNotifications(false);
@@ -109,11 +111,24 @@ public class EventsController : BumboElement
 				}
 			}
 			break;
+		case "select.spell":
+			// The shop prick changes the picked spell, then the shop comes back.
+			if (app.model.bumboEvent is SpellModifyEvent)
+			{
+				app.model.gamblingModel.prick.UpdateSpell(((SpellView)_target).spellIndex);
+				EndEvent();
+			}
+			break;
 		case "debug.done.shopping":
-			// An uncleared shop waits in its start event until the player leaves it.
+			// An uncleared shop waits in its start event until the player leaves it; the gambling
+			// shop's exit sign leaves the stop as the arrow past that end does.
 			if (app.model.bumboEvent is ShopStartEvent)
 			{
 				EndEvent();
+			}
+			else if (app.model.bumboEvent is GamblingEvent)
+			{
+				app.view.gamblingView.gamblingCameraView.rightArrow.SendMessage("OnMouseDown");
 			}
 			break;
 		}

@@ -405,11 +405,11 @@ public class LarryEnemy : Enemy
         
 
         // EndEvent is called only after this sequence plays through, so killing it early by
-        // another animation skips the call.
+        // another animation skips the call. It comes before AnimateIdle, which kills this sequence.
         union.AppendInterval(this.AttackAnimTime(0.5f)).AppendCallback(delegate() { 
-			this.AnimateIdle();
-		}).AppendCallback(delegate() {
 			this.app.controller.eventsController.EndEvent();
+		}).AppendCallback(delegate() {
+			this.AnimateIdle();
 		}).SetId(this.tweenID);
 		this.animations.Add(union);
 	}

@@ -68,6 +68,7 @@ public class Puzzle : BumboElement
 
         if(app.controller.debugController.debugButtonEnabled && Input.GetKeyDown(KeyCode.P))
         {
+            app.controller.debugController.OpenMenuDebug();
         }
     }
 
@@ -908,6 +909,11 @@ public class Puzzle : BumboElement
             app.model.puzzleModel.shapesToClear.Add(new PuzzleShape(cloned_list, shape_type));
         }
 
+        // The cleared tiles of the six mana colours go to this Bumbo's tile history.
+        int[] tiles_broken = new int[6];
+        foreach (Block block in blocks_in_combos) if (block.block_type < Block.BlockType.Wild) tiles_broken[(int)block.block_type]++;
+        app.model.characterSheet.bumboBaseInfo.UpdateTileHistory(tiles_broken);
+
         short[] matched_combos = new short[6];
 
         List<Block.BlockType> shape_types = new List<Block.BlockType>();
@@ -1593,7 +1599,7 @@ public class Puzzle : BumboElement
     {
         // Shuffle keeps the same tile counts: each cell takes the most plentiful type left that
         // doesn't equal its left or lower neighbour.
-        int[] types = new int[7];
+        int[] types = new int[10];
         for(short y = 0; y < app.view.puzzle.height; y++)
         {
             for (short x = 0; x < app.view.puzzle.width; x++)

@@ -516,6 +516,8 @@ public class TrinketController : BumboElement
 
 		GainAPFromKill ();
 
+		GainHealthFromKill ();
+
 		RewardKill ();
 
 		ShuffleOnKill ();

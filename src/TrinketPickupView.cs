@@ -60,13 +60,17 @@ public class TrinketPickupView : BumboElement {
           rp = 1;
         }
 
-        if (app.model.bumboEvent.GetType().ToString() == "TreasureStartEvent") {
+        // A treasure trinket is taken while a slot is free, else it replaces a held one.
+        if (app.model.bumboEvent.GetType().ToString() == "TreasureStartEvent" && app.model.characterSheet.trinkets.Count < 4) {
+          Acquire();
+        }
+        else if (app.model.bumboEvent.GetType().ToString() == "TreasureStartEvent") {
           app.model.trinketReward = trinket.trinketName;
           app.controller.eventsController.SetEvent (new TrinketReplaceEvent ());
 
         }
         else if (app.view.gamblingView != null && app.model.bumboEvent.GetType().ToString() == "GamblingEvent") {
-          if (app.model.characterSheet.coins >= rp && (app.model.characterSheet.trinkets.Count < 4 || trinket.Category == TrinketElement.TrinketCategory.Prick || app.model.bumboEvent.GetType().ToString() != "SpellModifyEvent")) {
+          if (app.model.characterSheet.coins >= rp && (app.model.characterSheet.trinkets.Count < 4 || trinket.Category == TrinketElement.TrinketCategory.Prick) && (app.model.bumboEvent.GetType().ToString() != "SpellModifyEvent")) {
             if (app.view.gamblingView != null && app.model.bumboEvent.GetType().ToString() == "GamblingEvent") {
 
               // Purchases are ignored unless gamblingModel.cameraAt is 2.

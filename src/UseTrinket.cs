@@ -203,6 +203,7 @@ public class ThermosTrinket : UseTrinket
 
     override public void Use(int _index)
     {
+        base.Use(_index);
         for(short i = 0; i < app.model.characterSheet.spells.Count; i++)
         {
             if(app.model.characterSheet.spells[i].Category == SpellElement.SpellCategory.Use)

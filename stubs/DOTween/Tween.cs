@@ -169,6 +169,8 @@ namespace DG.Tweening
 
 		internal override bool Render(float from, float to, bool fire)
 		{
+			// At its end a sequence takes every item to its end (an item's float sum may pass it).
+			bool end = to >= duration;
 			if (ease != Ease.Linear && duration > 0) {
 				to = DOTween.Evaluate(ease, to / duration) * duration;
 				if (from > 0) from = DOTween.Evaluate(ease, from / duration) * duration;
@@ -184,7 +186,7 @@ namespace DG.Tweening
 				else if (to >= it.start && from < it.start + it.tween.FullDuration) {
 					double local = to - it.start;
 					// A nested tween that fails (destroyed target) leaves the sequence, which goes on.
-					if (!it.tween.Goto(local >= it.tween.FullDuration ? double.PositiveInfinity : local, fire)) {
+					if (!it.tween.Goto(end || local >= it.tween.FullDuration ? double.PositiveInfinity : local, fire)) {
 						it.tween.DoKill();
 						items.RemoveAt(i--);
 					}

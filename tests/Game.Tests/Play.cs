@@ -10,6 +10,7 @@ static class Play
 	{
 		get
 		{
+			if (Environment.GetEnvironmentVariable("BUMBO_DATA_PATH") != null) return Environment.GetEnvironmentVariable("BUMBO_DATA_PATH");
 			string dir = AppContext.BaseDirectory;
 			while (!File.Exists(Path.Combine(dir, "data", "enemyinfo.txt"))) dir = Path.GetDirectoryName(dir);
 			return Path.Combine(dir, "data");
@@ -24,12 +25,12 @@ static class Play
 	// What the last run wrote to standard error (the host prints exceptions there).
 	public static string Errors;
 
-	public static string Run(string commands, string saveFolder = null, string args = "")
+	public static string Run(string commands, string saveFolder = null, string args = "", string dataFolder = null)
 	{
 		ProcessStartInfo psi = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Host.dll") + " " + args);
 		psi.RedirectStandardInput = psi.RedirectStandardOutput = true;
 		psi.RedirectStandardError = true;
-		psi.Environment["BUMBO_DATA_PATH"] = DataPath;
+		psi.Environment["BUMBO_DATA_PATH"] = dataFolder ?? DataPath;
 		psi.Environment["BUMBO_PERSISTENT_PATH"] = saveFolder ?? NewSaveFolder();
 		psi.Environment["BUMBO_SEED"] = "1";
 		using (Process p = Process.Start(psi))
