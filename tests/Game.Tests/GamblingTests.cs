@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -7,113 +6,57 @@ using Xunit;
 // The gambling stop between floors (jobs 20-23): the player's visits go through the host; the rules
 // (prices, refusals, prizes, needles, trinket slots) are tried in-process on a stop reached as the
 // debug menu's "Finish Floor" reaches it.
-public class GamblingTests : IClassFixture<GamblingTests.Stop>
+public class GamblingTests
 {
 	// A player who finished floor 1 once: its unlock is saved, so the next floor end leads to the stop.
-	public class Stop : IDisposable
+	static readonly Lazy<string> unlocked = new Lazy<string>(() =>
 	{
-		public readonly string unlocked = Play.NewSaveFolder();
-		public BumboApplication app;
-		public StringWriter errors = new StringWriter();
-		readonly TextWriter stderr = Console.Error;
+		string save = Play.NewSaveFolder();
+		Play.Run(Play.StartFirstRun + "; key P; wait 1; click Finish Floor; wait 2", save);
+		return save;
+	});
 
-		public Stop()
-		{
-			Play.Run("click Intro Paper; wait 3; click Spell 6; wait 3; key Space; wait 2; click Start Game; wait 2; click Choose Bumbo; wait 15; key P; wait 1; click Finish Floor; wait 2", unlocked);
-			Console.SetError(errors);
-		}
+	static BumboApplication app;
 
-		public void Dispose() { Clear(); Console.SetError(stderr); }
-
-		static void Clear()
-		{
-			foreach (GameObject go in Engine.AllObjects.ToArray()) if (go.transform.parent == null) UnityEngine.Object.DestroyImmediate(go);
-			DG.Tweening.DOTween.KillAll();
-		}
-
-		// A new run as the Brave, ended on floor 1 by the debug menu's "Finish Floor": the stop, at the wheel.
-		public void New()
-		{
-			Clear();
-			Environment.SetEnvironmentVariable("BUMBO_PERSISTENT_PATH", Copy(unlocked));
-			Environment.SetEnvironmentVariable("BUMBO_DATA_PATH", Play.DataPath);
-			PlayerPrefs.SetInt("BUMBO_TUTORIAL", 0);
-			PlayerPrefs.SetInt("BUMBO_TYPE", 0);
-			UnityEngine.Random.InitState(1);
-			var build = typeof(FloorStarter).Assembly.GetType("Scenes").GetMethod("Build");
-			Engine.SceneBuilder = n => build.Invoke(null, new object[] { n });
-			Engine.LoadScene("bumbo_proto3");
-			app = GameObject.FindGameObjectWithTag("Application").GetComponent<BumboApplication>();
-			for (int i = 0; i < 60 && !(app.model.bumboEvent is IdleEvent); i++) Frames(0.5f);
-			app.controller.eventsController.SetEvent(new GrabBossRewardEvent());
-			for (int i = 0; i < 20 && UnityEngine.Object.FindObjectOfType<GamblingController>() == null; i++) Frames(0.5f);
-			Frames(1f);
-			errors.GetStringBuilder().Clear();
-		}
-
-		public CharacterSheet sheet { get { return app.model.characterSheet; } }
-		public GamblingModel model { get { return app.model.gamblingModel; } }
-		public Shop shop { get { return app.controller.gamblingController.shop; } }
-
-		public void Frames(float seconds)
-		{
-			for (int i = 0; i < seconds / Engine.Step; i++)
-			{
-				try { Engine.Frame(); }
-				catch (Exception e) { errors.WriteLine("exception: " + e); }
-			}
-		}
-
-		public void Click(Component c)
-		{
-			Engine.MouseDown(c.gameObject);
-			Frames(Engine.Step);
-			Engine.MouseUp();
-			Frames(Engine.Step);
-		}
-
-		// At a station (0 cups, 1 wheel, 2 shop) with these coins.
-		public void At(int station, int coins)
-		{
-			model.cameraAt = station;
-			sheet.coins = coins;
-		}
-
-		// The shop's slot, selling this trinket at this price.
-		public TrinketPickupView Pickup(int slot, TrinketName trinket, int price)
-		{
-			TrinketPickupView p = shop.GetPickup(slot).GetComponent<TrinketPickupView>();
-			p.SetTrinket(trinket, price);
-			p.removePickup = true;
-			p.clickable = true;
-			// Recorded as the stock, as Init records it.
-			app.controller.gamblingController.SaveShopState();
-			return p;
-		}
+	// A new run as the Brave, ended on floor 1 by the debug menu's "Finish Floor": the stop, at the wheel.
+	static void New()
+	{
+		app = Play.NewRun(Play.Copy(unlocked.Value));
+		app.controller.eventsController.SetEvent(new GrabBossRewardEvent());
+		Play.Frames(10f, () => UnityEngine.Object.FindObjectOfType<GamblingController>() != null);
+		Play.Frames(1f);
+		Play.Log.GetStringBuilder().Clear();
 	}
 
-	readonly Stop s;
-	public GamblingTests(Stop stop) { s = stop; }
+	static CharacterSheet sheet { get { return app.model.characterSheet; } }
+	static GamblingModel model { get { return app.model.gamblingModel; } }
+	static Shop shop { get { return app.controller.gamblingController.shop; } }
 
-	static string Copy(string folder)
+	// At a station (0 cups, 1 wheel, 2 shop) with these coins.
+	static void At(int station, int coins)
 	{
-		string to = Play.NewSaveFolder();
-		Directory.CreateDirectory(to);
-		foreach (string f in Directory.GetFiles(folder)) File.Copy(f, Path.Combine(to, Path.GetFileName(f)));
-		return to;
+		model.cameraAt = station;
+		sheet.coins = coins;
+	}
+
+	// The shop's slot, selling this trinket at this price.
+	static TrinketPickupView Pickup(int slot, TrinketName trinket, int price)
+	{
+		TrinketPickupView p = shop.GetPickup(slot).GetComponent<TrinketPickupView>();
+		p.SetTrinket(trinket, price);
+		p.removePickup = true;
+		p.clickable = true;
+		// Recorded as the stock, as Init records it.
+		app.controller.gamblingController.SaveShopState();
+		return p;
 	}
 
 	// The next run of that player: to the stop by the debug menu, with 999 coins.
-	string Visit(string then, string first = "")
+	static string Visit(string then, string first = "")
 	{
-		string screen = Play.Run("click Intro Paper; wait 3; key Space; wait 2; click Start Game; wait 2; click Choose Bumbo; wait 15; " + first + "key P; wait 1; click Max Out Coins; wait 1; key P; wait 1; click Finish Floor; wait 5; " + then, Copy(s.unlocked));
+		string screen = Play.Run(Play.StartRun + "; " + first + "key P; wait 1; click Max Out Coins; wait 1; key P; wait 1; click Finish Floor; wait 5; " + then, Play.Copy(unlocked.Value));
 		Assert.DoesNotContain("exception", Play.Errors);
 		return screen;
-	}
-
-	static string[] Looks(string screen)
-	{
-		return ("\n" + screen).Split("\n> ").Where(c => c.StartsWith("look")).Select(c => c.Contains('\n') ? c.Substring(c.IndexOf('\n') + 1) : "").ToArray();
 	}
 
 	// ---- the player's visits (host) ----
@@ -121,7 +64,7 @@ public class GamblingTests : IClassFixture<GamblingTests.Stop>
 	[Fact]
 	public void TheArrowsMoveToTheCupsAndLeavingPastTheLeftEndStartsTheNextFloor()
 	{
-		string[] looks = Looks(Visit("look Cup 2; click Left Arrow; wait 1.5; look Cup 2; click Left Arrow; wait 1; look Chapter; wait 12; look"));
+		string[] looks = Play.Looks(Visit("look Cup 2; click Left Arrow; wait 1.5; look Cup 2; click Left Arrow; wait 1; look Chapter; wait 12; look"));
 		Assert.Contains("Cup 2  @960,440", looks[0]);
 		Assert.Contains("Cup 2  @1040,440", looks[1]);
 		Assert.Contains("Chapter 2 Intro", looks[2]);
@@ -132,7 +75,7 @@ public class GamblingTests : IClassFixture<GamblingTests.Stop>
 	[Fact]
 	public void TheWheelTakes15CoinsAndShowsThePrizeItGives()
 	{
-		string[] looks = Looks(Visit("click Wheel Spin; wait 8.5; look Wheel; look Money"));
+		string[] looks = Play.Looks(Visit("click Wheel Spin; wait 8.5; look Wheel; look Money"));
 		string[] prizes = { "Puzzle\\nDamage\\nUp!", "+1 move", "HP UP!", "Spell\\nDamage\\nUP!", "LUCK UP!", "+20\\nCoins!" };
 		Assert.Contains(prizes, p => looks[0].Contains(p));
 		Assert.Contains(looks[0].Contains("+20") ? "\"1004\"" : "\"984\"", looks[1]);
@@ -141,7 +84,7 @@ public class GamblingTests : IClassFixture<GamblingTests.Stop>
 	[Fact]
 	public void TheCupGameTakes5ShowsItsPrizeShufflesAndTheChosenCupPays()
 	{
-		string[] looks = Looks(Visit("click Left Arrow; wait 1.5; click Cup Game; wait 1; look Trinket Pickup; look Money; wait 8; click Cup 3; wait 2; look textObject; look Heart 4"));
+		string[] looks = Play.Looks(Visit("click Left Arrow; wait 1.5; click Cup Game; wait 1; look Trinket Pickup; look Money; wait 8; click Cup 3; wait 2; look textObject; look Heart 4"));
 		// The shop's three and the prize shown under the middle cup.
 		Assert.Equal(4, looks[0].Split("trinketName").Length - 1);
 		Assert.Contains("\"994\"", looks[1]);
@@ -153,7 +96,7 @@ public class GamblingTests : IClassFixture<GamblingTests.Stop>
 	public void TheShopSellsANeedleThatChangesThePickedSpellAHeartAndItsExitLeaves()
 	{
 		// Hurt once on floor 1 (key D), so that a heart can be bought.
-		string[] looks = Looks(Visit("click Right Arrow; wait 1.5; look Shop; click Trinket Pickup; wait 1; look spellNotification; look Spell 2; click Spell 2; wait 4; "
+		string[] looks = Play.Looks(Visit("click Right Arrow; wait 1.5; look Shop; click Trinket Pickup; wait 1; look spellNotification; look Spell 2; click Spell 2; wait 4; "
 			+ "click Trinket Pickup; wait 1; look Spell 2; click cancelView; wait 3; click Heart Pickup; wait 2; look Heart 3; click Shop Exit; wait 1; look Chapter", "key D; wait 1; "));
 		Assert.Contains("Item 4 Price", looks[0]);
 		Assert.Equal(3, looks[0].Split("trinketName").Length - 1);
@@ -185,11 +128,11 @@ public class GamblingTests : IClassFixture<GamblingTests.Stop>
 
 	int[] Spin()
 	{
-		s.At(1, 15);
-		int[] before = Stats(s.sheet);
-		s.Click(UnityEngine.Object.FindObjectOfType<WheelSpin>());
-		s.Frames(9f);
-		return Stats(s.sheet).Zip(before, (a, b) => a - b).ToArray();
+		At(1, 15);
+		int[] before = Stats(sheet);
+		Play.Click(UnityEngine.Object.FindObjectOfType<WheelSpin>());
+		Play.Frames(9f);
+		return Stats(sheet).Zip(before, (a, b) => a - b).ToArray();
 	}
 
 	[Theory]
@@ -201,20 +144,20 @@ public class GamblingTests : IClassFixture<GamblingTests.Stop>
 	[InlineData(WheelView.WheelSlices.Health)]
 	public void TheWheelGivesThePrizeOfItsSlices(WheelView.WheelSlices prize)
 	{
-		s.New();
-		s.model.wheelSlices = Enumerable.Repeat(prize, 6).ToArray();
+		New();
+		model.wheelSlices = Enumerable.Repeat(prize, 6).ToArray();
 		Assert.Equal(Gain(prize), Spin());
-		Assert.Equal("", s.errors.ToString());
+		Assert.Equal("", Play.Log.ToString());
 	}
 
 	// Slice n stops at 60n + 30 degrees.
 	[Fact]
 	public void TheWheelGivesThePrizeOfTheSliceItStopsOn()
 	{
-		s.New();
+		New();
 		int[] gained = Spin();
-		int slice = (Mathf.RoundToInt((s.app.view.gamblingView.wheelView.wheelObject.transform.localRotation.eulerAngles.y - 30f) / 60f) % 6 + 6) % 6;
-		Assert.Equal(Gain(s.model.wheelSlices[slice]), gained);
+		int slice = (Mathf.RoundToInt((app.view.gamblingView.wheelView.wheelObject.transform.localRotation.eulerAngles.y - 30f) / 60f) % 6 + 6) % 6;
+		Assert.Equal(Gain(model.wheelSlices[slice]), gained);
 	}
 
 	// Too few coins, or the wrong station, and nothing is bought or played.
@@ -228,29 +171,29 @@ public class GamblingTests : IClassFixture<GamblingTests.Stop>
 	[InlineData("heart", 2, 0)]
 	public void NothingIsBoughtWithoutTheCoinsOrAwayFromItsStation(string what, int station, int coins)
 	{
-		s.New();
-		s.sheet.hitPoints = 2;
-		s.At(station, coins);
-		int[] before = Stats(s.sheet);
-		Component target = what == "wheel" ? (Component)UnityEngine.Object.FindObjectOfType<WheelSpin>() : what == "cups" ? s.app.controller.gamblingController.cupGamble
-			: what == "needle" ? s.Pickup(0, TrinketName.DamagePrick, 5) : (Component)s.shop.GetPickup(3).GetComponent<HeartPickupView>();
-		s.Click(target);
-		s.Frames(9f);
-		Assert.Equal(before, Stats(s.sheet));
-		Assert.IsType<GamblingEvent>(s.app.model.bumboEvent);
+		New();
+		sheet.hitPoints = 2;
+		At(station, coins);
+		int[] before = Stats(sheet);
+		Component target = what == "wheel" ? (Component)UnityEngine.Object.FindObjectOfType<WheelSpin>() : what == "cups" ? app.controller.gamblingController.cupGamble
+			: what == "needle" ? Pickup(0, TrinketName.DamagePrick, 5) : (Component)shop.GetPickup(3).GetComponent<HeartPickupView>();
+		Play.Click(target);
+		Play.Frames(9f);
+		Assert.Equal(before, Stats(sheet));
+		Assert.IsType<GamblingEvent>(app.model.bumboEvent);
 	}
 
 	[Fact]
 	public void TheShopPricesItsNeedlesAndHeart()
 	{
-		s.New();
-		ItemPriceView[] tags = { s.shop.item1Price, s.shop.item2Price, s.shop.item3Price };
+		New();
+		ItemPriceView[] tags = { shop.item1Price, shop.item2Price, shop.item3Price };
 		for (int i = 0; i < 3; i++)
 		{
-			TrinketName t = s.shop.GetPickup(i).GetComponent<TrinketPickupView>().trinket.trinketName;
+			TrinketName t = shop.GetPickup(i).GetComponent<TrinketPickupView>().trinket.trinketName;
 			Assert.Equal(t == TrinketName.ShufflePrick ? "2" : t == TrinketName.DamagePrick || t == TrinketName.ChargePrick ? "4" : "5", tags[i].priceText.text);
 		}
-		Assert.Equal(ProgressionController.LoadProgression().unlocks[(int)UnlockName.UpgradedHearts] ? "3" : "1", s.shop.item4Price.priceText.text);
+		Assert.Equal(ProgressionController.LoadProgression().unlocks[(int)UnlockName.UpgradedHearts] ? "3" : "1", shop.item4Price.priceText.text);
 	}
 
 	// A needle asks for a spell, changes that one, and costs its price.
@@ -261,34 +204,34 @@ public class GamblingTests : IClassFixture<GamblingTests.Stop>
 	[InlineData(TrinketName.ShufflePrick)]
 	public void ANeedleChangesThePickedSpell(TrinketName needle)
 	{
-		s.New();
-		s.At(2, 5);
-		SpellElement pliers = s.sheet.spells[1];
+		New();
+		At(2, 5);
+		SpellElement pliers = sheet.spells[1];
 		string before = string.Join(",", pliers.Cost) + "/" + pliers.baseDamage;
-		s.Click(s.Pickup(0, needle, 5));
-		Assert.IsType<SpellModifyEvent>(s.app.model.bumboEvent);
-		s.Click(s.app.view.spells[1]);
-		s.Frames(4f);
-		SpellElement now = s.sheet.spells[1];
+		Play.Click(Pickup(0, needle, 5));
+		Assert.IsType<SpellModifyEvent>(app.model.bumboEvent);
+		Play.Click(app.view.spells[1]);
+		Play.Frames(4f);
+		SpellElement now = sheet.spells[1];
 		Assert.NotEqual(before, now == pliers ? string.Join(",", now.Cost) + "/" + now.baseDamage : "another spell");
 		if (needle == TrinketName.ManaPrick) Assert.Equal(3, now.Cost[0]);
 		if (needle == TrinketName.DamagePrick) Assert.Equal(1, now.baseDamage);
-		Assert.Equal(0, s.sheet.coins);
-		Assert.IsType<GamblingEvent>(s.app.model.bumboEvent);
+		Assert.Equal(0, sheet.coins);
+		Assert.IsType<GamblingEvent>(app.model.bumboEvent);
 	}
 
 	[Fact]
 	public void CancellingANeedleGivesBackItsCoinsAndPutsItBack()
 	{
-		s.New();
-		s.At(2, 5);
-		s.Click(s.Pickup(1, TrinketName.DamagePrick, 5));
-		Assert.Equal(0, s.sheet.coins);
-		s.Click(s.app.view.GUICamera.GetComponent<GUISide>().cancelView);
-		s.Frames(3f);
-		Assert.Equal(5, s.sheet.coins);
-		Assert.NotNull(s.shop.GetPickup(1));
-		Assert.IsType<GamblingEvent>(s.app.model.bumboEvent);
+		New();
+		At(2, 5);
+		Play.Click(Pickup(1, TrinketName.DamagePrick, 5));
+		Assert.Equal(0, sheet.coins);
+		Play.Click(app.view.GUICamera.GetComponent<GUISide>().cancelView);
+		Play.Frames(3f);
+		Assert.Equal(5, sheet.coins);
+		Assert.NotNull(shop.GetPickup(1));
+		Assert.IsType<GamblingEvent>(app.model.bumboEvent);
 	}
 
 	// A bought trinket is held while a slot is free, else it replaces the one picked; the shop
@@ -296,19 +239,19 @@ public class GamblingTests : IClassFixture<GamblingTests.Stop>
 	[Fact]
 	public void ABoughtTrinketIsHeldOrReplacesOne()
 	{
-		s.New();
-		s.At(2, 21);
-		TrinketName[] t = s.app.model.trinketModel.validTrinkets.Where(n => s.app.model.trinketModel.trinkets[n].Category != TrinketElement.TrinketCategory.Prick).Take(6).ToArray();
-		for (int i = 0; i < 3; i++) s.sheet.trinkets.Add(s.app.model.trinketModel.trinkets[t[i]]);
-		s.Click(s.Pickup(0, t[3], 7));
-		Assert.Equal(t.Take(4), s.sheet.trinkets.Select(x => x.trinketName));
-		s.Click(s.Pickup(1, t[4], 7));
-		Assert.IsType<TrinketReplaceEvent>(s.app.model.bumboEvent);
-		s.Click(s.app.view.GUICamera.GetComponent<GUISide>().trinkets[1].GetComponent<TrinketView>());
-		s.Frames(1f);
-		Assert.Equal(new[] { t[0], t[4], t[2], t[3] }, s.sheet.trinkets.Select(x => x.trinketName));
-		s.Click(s.Pickup(2, t[5], 7));
-		Assert.Equal(0, s.sheet.coins);
-		Assert.IsType<TrinketReplaceEvent>(s.app.model.bumboEvent);
+		New();
+		At(2, 21);
+		TrinketName[] t = app.model.trinketModel.validTrinkets.Where(n => app.model.trinketModel.trinkets[n].Category != TrinketElement.TrinketCategory.Prick).Take(6).ToArray();
+		for (int i = 0; i < 3; i++) sheet.trinkets.Add(app.model.trinketModel.trinkets[t[i]]);
+		Play.Click(Pickup(0, t[3], 7));
+		Assert.Equal(t.Take(4), sheet.trinkets.Select(x => x.trinketName));
+		Play.Click(Pickup(1, t[4], 7));
+		Assert.IsType<TrinketReplaceEvent>(app.model.bumboEvent);
+		Play.Click(app.view.GUICamera.GetComponent<GUISide>().trinkets[1].GetComponent<TrinketView>());
+		Play.Frames(1f);
+		Assert.Equal(new[] { t[0], t[4], t[2], t[3] }, sheet.trinkets.Select(x => x.trinketName));
+		Play.Click(Pickup(2, t[5], 7));
+		Assert.Equal(0, sheet.coins);
+		Assert.IsType<TrinketReplaceEvent>(app.model.bumboEvent);
 	}
 }

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -8,8 +7,7 @@ public class ProgressionTests
 {
 	public ProgressionTests()
 	{
-		string dir = Path.Combine(Path.GetTempPath(), "bumbo-tests-" + Guid.NewGuid());
-		Environment.SetEnvironmentVariable("BUMBO_PERSISTENT_PATH", dir);
+		Environment.SetEnvironmentVariable("BUMBO_PERSISTENT_PATH", Play.NewSaveFolder());
 	}
 
 	[Fact]

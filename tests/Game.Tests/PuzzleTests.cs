@@ -1,11 +1,11 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
+using Board = Play.Board;
 
 // Jobs 5-7: a floor starts for each character; dragging tiles moves rows and columns, clears
 // matches into mana and refills; combos are thrown at the enemies of a chosen column and kill them.
@@ -16,17 +16,10 @@ public class PuzzleTests
 	// A save folder as the game leaves it after the tutorial, with every character unlocked.
 	static string UnlockedSave()
 	{
-		string dir = Play.NewSaveFolder(), old = Environment.GetEnvironmentVariable("BUMBO_PERSISTENT_PATH");
-		Environment.SetEnvironmentVariable("BUMBO_PERSISTENT_PATH", dir);
-		Progression p = new Progression();
-		p.completedTutorial = true;
-		foreach (int i in new[] { 0, 1, 2, 6, 8 }) p.unlocks[i] = true;
-		ProgressionController.SaveProgression(p);
-		Environment.SetEnvironmentVariable("BUMBO_PERSISTENT_PATH", old);
-		return dir;
+		return Play.SaveWith(p => { p.completedTutorial = true; foreach (int i in new[] { 0, 1, 2, 6, 8 }) p.unlocks[i] = true; });
 	}
 
-	static int Number(string screen, string name) { return int.Parse(Regex.Match(screen, name + "  \"(\\d+)\"").Groups[1].Value); }
+	static int Number(string screen, string name) { return int.Parse(Play.Text(screen, name)); }
 
 	// Carousel turns to the right, then the character's hearts and stats (Eden's are rolled: its
 	// base of 5 plus 4 random points).
@@ -58,114 +51,17 @@ public class PuzzleTests
 		Assert.DoesNotContain("exception", Play.Errors);
 	}
 
-	// The board as the screen shows it: tile types and block ids by column and row.
-	class Board
-	{
-		public string[,] type = new string[9, 4];
-		public string[,] id = new string[9, 4];
-		public int Count;
-
-		public Board(string screen)
-		{
-			MatchCollection m = Regex.Matches(screen, "\\[(\\d+)\\] Block\\(Clone\\)  @(\\d+),(\\d+)\\n\\s*\\[\\d+\\] Tile (\\w+)");
-			int[] xs = m.Select(b => int.Parse(b.Groups[2].Value)).Distinct().OrderBy(v => v).ToArray();
-			int[] ys = m.Select(b => int.Parse(b.Groups[3].Value)).Distinct().OrderBy(v => v).ToArray();
-			foreach (Match b in m)
-			{
-				int x = Array.IndexOf(xs, int.Parse(b.Groups[2].Value)), y = Array.IndexOf(ys, int.Parse(b.Groups[3].Value));
-				if (x > 8 || y > 3) continue;
-				type[x, y] = b.Groups[4].Value;
-				id[x, y] = b.Groups[1].Value;
-				Count++;
-			}
-		}
-
-		// Row y (or column x) moved k places, wrapping round.
-		public string[,] Moved(bool row, int i, int k)
-		{
-			string[,] t = (string[,])type.Clone();
-			for (int j = 0; j < (row ? 9 : 4); j++)
-				if (row) t[(j + k + 9) % 9, i] = type[j, i]; else t[i, (j + k + 4) % 4] = type[i, j];
-			return t;
-		}
-
-		// The types of the lines of four or more (a column is four high).
-		public static List<string> Matches(string[,] t)
-		{
-			List<string> found = new List<string>();
-			for (int y = 0; y < 4; y++)
-				for (int x = 0, n = 1; x < 9; x++, n = x < 9 && t[x, y] == t[x - 1, y] ? n + 1 : 1)
-					if (n == 4 && t[x, y] != "Wild") found.Add(t[x, y]);
-			for (int x = 0; x < 9; x++)
-				if (t[x, 0] == t[x, 1] && t[x, 1] == t[x, 2] && t[x, 2] == t[x, 3] && t[x, 0] != "Wild") found.Add(t[x, 0]);
-			return found;
-		}
-
-		// Every drag of one tile along a row or a column, and the board it leaves.
-		public IEnumerable<(bool row, int i, int k, string[,] after)> Drags()
-		{
-			for (int y = 0; y < 4; y++)
-				for (int k = -4; k <= 4; k++)
-					if (k != 0) yield return (true, y, k, Moved(true, y, k));
-			for (int x = 0; x < 9; x++)
-				for (int k = -2; k <= 2; k++)
-					if (k != 0) yield return (false, x, k, Moved(false, x, k));
-		}
-
-		// The command that drags a tile k places along row (column) i.
-		public string Drag((bool row, int i, int k, string[,] after) d)
-		{
-			int a = Math.Max(0, -d.k);
-			return d.row ? "drag " + id[a, d.i] + " " + id[a + d.k, d.i] : "drag " + id[d.i, a] + " " + id[d.i, a + d.k];
-		}
-
-		public static Board Of(string[,] t) { return new Board("") { type = t }; }
-
-		public static bool Same(string[,] a, string[,] b) { return a.Cast<string>().SequenceEqual(b.Cast<string>()); }
-	}
-
-	// The host run as a player plays it: commands in, the screen read back after each batch.
-	sealed class Session : IDisposable
-	{
-		readonly Process p;
-		public readonly System.Text.StringBuilder Errors = new System.Text.StringBuilder();
-
-		public Session(string save)
-		{
-			ProcessStartInfo psi = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Host.dll"));
-			psi.RedirectStandardInput = psi.RedirectStandardOutput = psi.RedirectStandardError = true;
-			psi.Environment["BUMBO_DATA_PATH"] = Play.DataPath;
-			psi.Environment["BUMBO_PERSISTENT_PATH"] = save;
-			psi.Environment["BUMBO_SEED"] = "1";
-			p = Process.Start(psi);
-			p.ErrorDataReceived += (s, e) => { lock (Errors) Errors.AppendLine(e.Data); };
-			p.BeginErrorReadLine();
-		}
-
-		// An unknown command answers with the command list: the mark that the batch is done.
-		public string Do(string commands)
-		{
-			p.StandardInput.Write(commands.Replace("; ", "\n") + "\nsync\n");
-			p.StandardInput.Flush();
-			System.Text.StringBuilder screen = new System.Text.StringBuilder();
-			for (string l; (l = p.StandardOutput.ReadLine()) != null && !l.StartsWith("commands:");) screen.AppendLine(l);
-			return screen.ToString();
-		}
-
-		public void Dispose() { p.StandardInput.Close(); p.WaitForExit(); }
-	}
-
 	static int[] Mana(string screen)
 	{
-		return new[] { "Bone", "Heart", "Poop", "Booger", "Tooth", "Pee" }.Select(m => Number(screen, "\\] " + m)).ToArray();
+		return new[] { "Bone", "Heart", "Poop", "Booger", "Tooth", "Pee" }.Select(m => Number(screen, m)).ToArray();
 	}
 
 	[Fact]
 	public void DraggingATileMovesItsRowRoundThenAMatchGivesManaAndRefills()
 	{
-		using (Session s = new Session(UnlockedSave()))
+		using (Play.Session s = new Play.Session(UnlockedSave()))
 		{
-			s.Do(Title + "; click Choose Bumbo; wait 15");
+			s.Do(Play.StartRun);
 			string screen = s.Do("look Puzzle; look Mana; look Action Points");
 			Board b = new Board(screen);
 			Assert.Equal(36, b.Count);
@@ -200,11 +96,11 @@ public class PuzzleTests
 	[Fact]
 	public void BoneAndToothCombosThrownAtAColumnHurtAndKillItsEnemy()
 	{
-		using (Session s = new Session(UnlockedSave()))
+		using (Play.Session s = new Play.Session(UnlockedSave()))
 		{
-			s.Do(Title + "; click Choose Bumbo; wait 15");
+			s.Do(Play.StartRun);
 			string first = s.Do("look Enemies Pool");
-			int enemies = Regex.Matches(first, "\\(Clone\\)  @").Count, total = Regex.Matches(first, "healthText  \"(\\d+)\"").Sum(m => int.Parse(m.Groups[1].Value));
+			int enemies = Regex.Matches(first, "\\(Clone\\)  @").Count, total = Play.Health(first);
 			string[] throwing = { "Bone", "Tooth" };
 			string screen = first;
 			for (int step = 0; step < 40 && Regex.Matches(screen, "\\(Clone\\)  @").Count == enemies; step++)
@@ -233,7 +129,7 @@ public class PuzzleTests
 				screen = s.Do("look Enemies Pool");
 			}
 			Assert.True(Regex.Matches(screen, "\\(Clone\\)  @").Count < enemies);
-			Assert.True(Regex.Matches(screen, "healthText  \"(\\d+)\"").Sum(m => int.Parse(m.Groups[1].Value)) < total);
+			Assert.True(Play.Health(screen) < total);
 			Assert.DoesNotContain("exception", s.Errors.ToString());
 		}
 	}
@@ -244,35 +140,13 @@ public class PuzzleTests
 public class PuzzleRuleTests
 {
 	static BumboApplication app;
-	static readonly StringWriter errors = new StringWriter();
-
-	static void Frames(float seconds, Func<bool> done = null)
-	{
-		for (int i = 0; i < seconds / Engine.Step && (done == null || !done()); i++)
-		{
-			try { Engine.Frame(); }
-			catch (Exception e) { errors.WriteLine("exception: " + e); }
-		}
-	}
 
 	static bool Idle() { return app.model.bumboEvent is IdleEvent; }
 
 	static void Ready()
 	{
-		errors.GetStringBuilder().Clear();
-		if (app != null && app.model != null && Idle() && app.model.actionPoints > 0 && app.model.enemies.Count > 0) return;
-		foreach (GameObject go in Engine.AllObjects.ToArray()) if (go.transform.parent == null) UnityEngine.Object.DestroyImmediate(go);
-		DG.Tweening.DOTween.KillAll();
-		Environment.SetEnvironmentVariable("BUMBO_PERSISTENT_PATH", Play.NewSaveFolder());
-		Environment.SetEnvironmentVariable("BUMBO_DATA_PATH", Play.DataPath);
-		PlayerPrefs.SetInt("BUMBO_TUTORIAL", 0);
-		PlayerPrefs.SetInt("BUMBO_TYPE", 0);
-		UnityEngine.Random.InitState(1);
-		var build = typeof(FloorStarter).Assembly.GetType("Scenes").GetMethod("Build");
-		Engine.SceneBuilder = n => build.Invoke(null, new object[] { n });
-		Engine.LoadScene("bumbo_proto3");
-		app = GameObject.FindGameObjectWithTag("Application").GetComponent<BumboApplication>();
-		Frames(30f, Idle);
+		Play.Log.GetStringBuilder().Clear();
+		if (!(app != null && app.model != null && Idle() && app.model.actionPoints > 0 && app.model.enemies.Count > 0)) app = Play.NewRun();
 	}
 
 	// Bone takes three tiles off (small hits of the puzzle damage, large from 7); booger gives a
@@ -311,10 +185,10 @@ public class PuzzleRuleTests
 		app.model.combos.Clear();
 		app.view.puzzle.AddCombo(type, 8);
 		app.controller.eventsController.SetEvent(new StartCombosEvent());
-		Frames(15f, () => app.model.combos.Count == 0 && !(app.model.bumboEvent is NextComboEvent) && !(app.model.bumboEvent.GetType().Name.Contains("Mega")));
+		Play.Frames(15f, () => app.model.combos.Count == 0 && !(app.model.bumboEvent is NextComboEvent) && !(app.model.bumboEvent.GetType().Name.Contains("Mega")));
 		Assert.True(app.model.enemies.Sum(e => e.alive ? e.health : 0) < health);
 		app = null;
-		Assert.DoesNotContain("exception", errors.ToString());
+		Assert.DoesNotContain("exception", Play.Log.ToString());
 	}
 
 	// Each pool is clamped to 0-9 and its counter shows it; each Sucker in the room takes one off
@@ -333,7 +207,7 @@ public class PuzzleRuleTests
 		app.controller.UpdateMana(new short[] { 0, 0, 3, 0, 0, 1 });
 		Assert.Equal(new short[] { 9, 0, 2, 0, 0, 2 }, app.model.mana);
 		app = null;
-		Assert.DoesNotContain("exception", errors.ToString());
+		Assert.DoesNotContain("exception", Play.Log.ToString());
 	}
 
 	// A line of hearts heals half a heart a tile past three (7 or more: all hearts and a soul
@@ -359,13 +233,13 @@ public class PuzzleRuleTests
 			for (int x = 0; x < 9; x++)
 				app.view.puzzle.blocks[x, y].GetComponent<Block>().setBlockType(y == 0 && x < tiles ? type : others[(x + 2 * y) % 4]);
 		app.controller.eventsController.SetEvent(new ClearPuzzleEvent());
-		Frames(15f, () => Idle() || app.model.bumboEvent is SelectColumnEvent);
+		Play.Frames(15f, () => Idle() || app.model.bumboEvent is SelectColumnEvent);
 		Assert.Equal(new[] { hearts, soulHearts }, new[] { sheet.hitPoints, sheet.soulHearts });
 		Assert.Equal(3 + points, app.model.actionPoints);
 		Assert.Equal(tiles, app.model.mana[(int)type]);
 		Assert.Equal(history + tiles, sheet.bumboBaseInfo.GetTileHistory()[(int)type]);
 		Assert.Equal(36, app.view.puzzle.blocks.Cast<GameObject>().Count(b => b != null));
-		Assert.DoesNotContain("exception", errors.ToString());
+		Assert.DoesNotContain("exception", Play.Log.ToString());
 	}
 
 	// Clearing the pee line lets the hearts above it fall in beside a heart: a second line, cleared
@@ -382,10 +256,10 @@ public class PuzzleRuleTests
 				app.view.puzzle.blocks[x, y].GetComponent<Block>().setBlockType(y == 0 && x >= 1 && x <= 4 ? Block.BlockType.Pee
 					: (y == 0 && x == 0) || (y == 1 && x >= 1 && x <= 3) ? Block.BlockType.Heart : others[(x + 2 * y) % 4]);
 		app.controller.eventsController.SetEvent(new ClearPuzzleEvent());
-		Frames(20f, () => Idle() || app.model.bumboEvent is SelectColumnEvent);
+		Play.Frames(20f, () => Idle() || app.model.bumboEvent is SelectColumnEvent);
 		Assert.Equal(4, app.model.actionPoints);
 		Assert.Equal(new short[] { 0, 4, 0, 0, 0, 4 }, app.model.mana);
-		Assert.DoesNotContain("exception", errors.ToString());
+		Assert.DoesNotContain("exception", Play.Log.ToString());
 	}
 
 	// Issue 4: NewRoundEvent ends the round's bonuses (its action points went to the round it
@@ -405,7 +279,7 @@ public class PuzzleRuleTests
 		sheet.bumboRoomModifiers.damage = 1;
 		Assert.Equal(damage + 3, sheet.getPuzzleDamage());
 		app.controller.eventsController.SetEvent(new NewRoundEvent());
-		Frames(5f, Idle);
+		Play.Frames(5f, Idle);
 		Assert.Equal(ap + 1, app.model.actionPoints);
 		Assert.Equal(new object[] { damage + 1, 0, 1, true }, new object[] { sheet.getPuzzleDamage(), sheet.bumboRoundModifiers.actionPoints, sheet.bumboRoundModifiers.dodgeRounds, sheet.bumboRoundModifiers.crit });
 		app.model.combos.Clear();
@@ -413,8 +287,8 @@ public class PuzzleRuleTests
 		Assert.Equal(damage + 1, app.model.combos[0].Amount);
 		app.model.combos.Clear();
 		app.controller.eventsController.SetEvent(new RoomStartEvent(true));
-		Frames(10f, Idle);
+		Play.Frames(10f, Idle);
 		Assert.Equal(new object[] { damage, 0, false }, new object[] { sheet.getPuzzleDamage(), sheet.bumboRoundModifiers.dodgeRounds, sheet.bumboRoundModifiers.crit });
-		Assert.DoesNotContain("exception", errors.ToString());
+		Assert.DoesNotContain("exception", Play.Log.ToString());
 	}
 }

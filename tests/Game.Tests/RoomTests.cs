@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -9,7 +8,7 @@ using Xunit;
 public class RoomTests
 {
 	// A new player's first run as the Brave (past the tutorial's exit card), then the debug menu.
-	const string Start = "click Intro Paper; wait 3; click Spell 6; wait 3; key Space; wait 2; click Start Game; wait 2; click Choose Bumbo; wait 15";
+	const string Start = Play.StartFirstRun;
 	const string Debug = "; key P; wait 1; click ";
 	// The start room won: the run goes on into the first treasure room.
 	const string ToTreasure = Debug + "Clear Room; wait 6";
@@ -18,13 +17,7 @@ public class RoomTests
 	static string[] Looks(string screen)
 	{
 		Assert.DoesNotContain("exception", Play.Errors);
-		return ("\n" + screen).Split("\n> ").Where(c => c.StartsWith("look")).Select(c => c.Contains('\n') ? c.Substring(c.IndexOf('\n') + 1) : "").ToArray();
-	}
-
-	static string Text(string look, string name)
-	{
-		Match m = Regex.Match(look, "\\] " + Regex.Escape(name) + "  \"([^\"]*)\"");
-		return m.Success ? m.Groups[1].Value : null;
+		return Play.Looks(screen);
 	}
 
 	[Fact]
@@ -33,11 +26,11 @@ public class RoomTests
 		// Past the treasure room, the first fight: its Tado leaves a Hopper, so it is cleared twice.
 		string[] looks = Looks(Play.Run(Start + ToTreasure + "; click Spell Pickup; wait 5; look Enemies Pool; look Money Count"
 			+ Debug + "Clear Room; wait 3" + Debug + "Clear Room; wait 2; look Reward Bags; wait 1.5; look door; wait 5; look Money Count; look Enemies Pool"));
-		Assert.Equal("0", Text(looks[1], "Money Count"));
+		Assert.Equal("0", Play.Text(looks[1], "Money Count"));
 		Assert.Matches(@"Reward Bag \d  @", looks[2]);
 		// The room's doors (north and west) slide open.
 		Assert.Equal(2, Regex.Matches(looks[3], @"\] door  ""frame 0\.2\d?,0""").Count);
-		Assert.True(int.Parse(Text(looks[4], "Money Count")) >= 2);
+		Assert.True(int.Parse(Play.Text(looks[4], "Money Count")) >= 2);
 		// The next room's enemies wait there.
 		Func<string, string> enemies = l => string.Join(",", Regex.Matches(l, @"\] (\w+)\(Clone\)").Select(m => m.Groups[1].Value));
 		Assert.NotEqual("", enemies(looks[5]));
@@ -62,10 +55,10 @@ public class RoomTests
 		string[] looks = Looks(Play.Run(Start + fill + "; look Spell 6" + ToTreasure + "; look Spell Pickup; click Spell Pickup; wait 1; look spellNotification; look Spell 1; "
 			+ "click Spell 1; wait 6; look Spell 1; look Spell Pickup"));
 		Assert.Matches(@"Spell 6  @.*\n\s+\[", looks[0]);
-		Assert.Equal("Pick A Spell To Replace", Text(looks[2], "text"));
-		string taken = Text(looks[1], "Spell Description");
-		Assert.NotEqual(taken, Text(looks[3], "spellName"));
-		Assert.Equal(taken, Text(looks[4], "spellName"));
+		Assert.Equal("Pick A Spell To Replace", Play.Text(looks[2], "text"));
+		string taken = Play.Text(looks[1], "Spell Description");
+		Assert.NotEqual(taken, Play.Text(looks[3], "spellName"));
+		Assert.Equal(taken, Play.Text(looks[4], "spellName"));
 		Assert.Equal("", looks[5]);
 	}
 
@@ -75,11 +68,11 @@ public class RoomTests
 		// Pliers (4 bone) is the dearest of the Brave's spells.
 		string[] looks = Looks(Play.Run(Start + "; look Spell 2" + Debug + "Max Out Coins" + ToTreasure + "; look Money Count; click Needle; wait 1; look Money Count; look Needle; "
 			+ "click Spell Pickup; wait 6; look Spell 2"));
-		Assert.Equal("4", Text(looks[0], "Bone"));
-		Assert.Equal("999", Text(looks[1], "Money Count"));
-		Assert.Equal("994", Text(looks[2], "Money Count"));
+		Assert.Equal("4", Play.Text(looks[0], "Bone"));
+		Assert.Equal("999", Play.Text(looks[1], "Money Count"));
+		Assert.Equal("994", Play.Text(looks[2], "Money Count"));
 		Assert.DoesNotContain("] Needle  @", looks[3]);
-		Assert.Equal("3", Text(looks[4], "Bone"));
+		Assert.Equal("3", Play.Text(looks[4], "Bone"));
 	}
 
 	[Fact]
@@ -92,80 +85,44 @@ public class RoomTests
 		Assert.Contains("] Loaf", looks[1]);
 		// The first floor won for the first time: the Nimble is unlocked and its cutscene plays.
 		Assert.Contains("video cutscene_ending_nimble_unlock", looks[2]);
-		Environment.SetEnvironmentVariable("BUMBO_PERSISTENT_PATH", save);
-		Progression p = ProgressionController.LoadProgression();
+		Progression p = Play.Load(save);
 		Assert.True(p.unlocks[0] && p.unlocks[3]);
 
 		// Again, with nothing left to unlock: the boss leaves its coins and two trinkets, one is
 		// taken and the run goes on to the gambling scene.
-		looks = Looks(Play.Run("click Intro Paper; wait 3; key Space; wait 2; click Start Game; wait 2; click Choose Bumbo; wait 15" + Boss
+		looks = Looks(Play.Run(Play.StartRun + Boss
 			+ " Trinket Pickup; look Money Count; click Trinket Pickup; wait 4; look Gambling", save));
 		Assert.Equal(2, Regex.Matches(looks[2], @"Trinket Pickup\(Clone\)  @").Count);
-		Assert.True(int.Parse(Text(looks[3], "Money Count")) >= 12);
+		Assert.True(int.Parse(Play.Text(looks[3], "Money Count")) >= 12);
 		Assert.Contains("Gambling Controller", looks[4]);
 	}
 
 	// ---- in the process: the game scene built as the host builds it, run by the game's code ----
 
 	static BumboApplication app;
-	static readonly StringWriter errors = new StringWriter();
-
-	static void Frames(float seconds, Func<bool> until = null)
-	{
-		for (int i = 0; i < seconds / Engine.Step && (until == null || !until()); i++)
-		{
-			try { Engine.Frame(); }
-			catch (Exception e) { errors.WriteLine("exception: " + e); }
-		}
-	}
-
-	// A fresh run on the first floor, waiting for the player in its first room.
-	static void NewRun()
-	{
-		Console.SetError(errors);
-		foreach (GameObject go in Engine.AllObjects.ToArray()) if (go.transform.parent == null) UnityEngine.Object.DestroyImmediate(go);
-		DG.Tweening.DOTween.KillAll();
-		Environment.SetEnvironmentVariable("BUMBO_PERSISTENT_PATH", Play.NewSaveFolder());
-		Environment.SetEnvironmentVariable("BUMBO_DATA_PATH", Play.DataPath);
-		UnityEngine.Random.InitState(1);
-		System.Reflection.MethodInfo build = typeof(FloorStarter).Assembly.GetType("Scenes").GetMethod("Build");
-		Engine.SceneBuilder = n => build.Invoke(null, new object[] { n });
-		Engine.LoadScene("bumbo_proto3");
-		app = GameObject.FindGameObjectWithTag("Application").GetComponent<BumboApplication>();
-		Frames(30, () => app.model.bumboEvent is IdleEvent);
-		errors.GetStringBuilder().Clear();
-	}
-
-	static void Click(GameObject go)
-	{
-		Engine.MouseDown(go);
-		Frames(Engine.Step);
-		Engine.MouseUp();
-		Frames(Engine.Step);
-	}
 
 	[Theory]
 	[InlineData(true)]
 	[InlineData(false)]
 	public void TheBoneGameWinsItsSpellOnTheWinningBoneOnlyThenTheDoorsLeadOn(bool win)
 	{
-		NewRun();
+		app = Play.NewRun();
 		// The bone game room east of the start, with a door north to the first fight.
 		MapRoom room = app.model.mapModel.rooms[1, 0];
 		room.roomType = MapRoom.RoomType.BoneGame;
 		room.AddDoor(MapRoom.Direction.N);
 		app.controller.mapController.SetCurrentRoom(room);
 		app.controller.eventsController.SetEvent(new MoveIntoRoomEvent(NavigationArrowView.Direction.Right));
-		Frames(2);
+		Play.Frames(2);
 		Assert.IsType<BoneGameEvent>(app.model.bumboEvent);
 		BoneGameBoneView[] bones = app.view.boneGames[0].bones;
 		Assert.All(bones, b => Assert.True(b.gameObject.activeInHierarchy));
 		Assert.True(app.view.boneGameExitButton.gameObject.activeSelf);
 		int spells = app.model.characterSheet.spells.Count, winner = app.model.boneGameModel.winningBoneIndex;
-		Click(bones[win ? winner : (winner + 1) % bones.Length].gameObject);
+		Play.Click(bones[win ? winner : (winner + 1) % bones.Length].gameObject);
 		// A second pick counts for nothing.
-		Click(bones[winner].gameObject);
-		Frames(3, () => app.model.bumboEvent is NavigationEvent);
+		Play.Click(bones[winner].gameObject);
+		Play.Frames(3, () => app.model.bumboEvent is NavigationEvent);
 		Assert.Equal(spells + (win ? 1 : 0), app.model.characterSheet.spells.Count);
 		Assert.Equal(win, app.model.boneGameModel.reward.found);
 		Assert.True(room.cleared);
@@ -173,11 +130,11 @@ public class RoomTests
 		Assert.False(app.view.boneGameExitButton.gameObject.activeSelf);
 		Assert.True(app.view.navigation.arrowNorth.activeSelf && !app.view.navigation.arrowEast.activeSelf);
 		// The arrow leads through the north door into the fight.
-		Click(app.view.navigation.arrowNorth);
-		Frames(5, () => app.model.bumboEvent is IdleEvent);
+		Play.Click(app.view.navigation.arrowNorth);
+		Play.Frames(5, () => app.model.bumboEvent is IdleEvent);
 		Assert.Same(app.model.mapModel.rooms[1, 1], app.model.mapModel.currentRoom);
 		Assert.NotEmpty(app.model.enemies);
-		Assert.Equal("", errors.ToString());
+		Assert.Equal("", Play.Log.ToString());
 	}
 
 	// A fourth floor treasure room may offer trinkets: one is taken into a free slot, or, with all
@@ -187,7 +144,7 @@ public class RoomTests
 	[InlineData(true)]
 	public void ATreasureTrinketIsTakenOrReplacesAHeldOneWhenAllSlotsAreFull(bool full)
 	{
-		NewRun();
+		app = Play.NewRun();
 		app.model.characterSheet.currentFloor = 4;
 		for (int i = 0; full && i < 4; i++) app.model.characterSheet.trinkets.Add(app.model.trinketModel.trinkets[app.model.trinketModel.validTrinkets[i + 1]]);
 		app.controller.UpdateTrinkets();
@@ -195,35 +152,35 @@ public class RoomTests
 		for (int i = 0; i < 10 && pickup == null; i++)
 		{
 			app.controller.debugController.GoToTreasure();
-			Frames(1);
+			Play.Frames(1);
 			pickup = UnityEngine.Object.FindObjectOfType<TrinketPickupView>();
 		}
 		Assert.IsType<TreasureStartEvent>(app.model.bumboEvent);
 		int held = app.model.characterSheet.trinkets.Count;
-		Click(pickup.gameObject);
+		Play.Click(pickup.gameObject);
 		if (full)
 		{
 			Assert.IsType<TrinketReplaceEvent>(app.model.bumboEvent);
-			Click(app.view.GUICamera.GetComponent<GUISide>().trinkets[2]);
+			Play.Click(app.view.GUICamera.GetComponent<GUISide>().trinkets[2]);
 		}
 		Assert.IsType<TreasureChosenEvent>(app.model.bumboEvent);
 		Assert.Equal(full ? 4 : held + 1, app.model.characterSheet.trinkets.Count);
 		Assert.Equal(pickup.trinket.trinketName, app.model.characterSheet.trinkets[full ? 2 : held].trinketName);
-		Frames(3, () => app.model.bumboEvent is IdleEvent);
+		Play.Frames(3, () => app.model.bumboEvent is IdleEvent);
 		Assert.Same(app.model.mapModel.rooms[2, 3], app.model.mapModel.currentRoom);
-		Assert.DoesNotContain("exception", errors.ToString());
+		Assert.DoesNotContain("exception", Play.Log.ToString());
 	}
 
 	[Fact]
 	public void AMapCoinGivesOneCoinAndLeavesTheRoomSpent()
 	{
-		NewRun();
+		app = Play.NewRun();
 		EnemyRoomView box = app.view.boxes.enemyRoom3x3.GetComponent<EnemyRoomView>();
 		app.model.mapModel.currentRoom.roomType = MapRoom.RoomType.Coin;
 		box.coinDecoration[1].gameObject.SetActive(true);
 		int coins = app.model.characterSheet.coins;
-		Click(box.coinDecoration[1].gameObject);
-		Click(box.coinDecoration[1].gameObject);
+		Play.Click(box.coinDecoration[1].gameObject);
+		Play.Click(box.coinDecoration[1].gameObject);
 		Assert.Equal(coins + 1, app.model.characterSheet.coins);
 		Assert.Equal(MapRoom.RoomType.Default, app.model.mapModel.currentRoom.roomType);
 		Assert.False(box.coinDecoration[1].gameObject.activeSelf);
@@ -242,7 +199,7 @@ public class RoomTests
 	[InlineData(4, CharacterSheet.BumboType.TheDead, 31, "cutscene_ending_final", "")]
 	public void TheEndOfAFloorSavesWhatItUnlocksAndChoosesTheNextScene(int floor, CharacterSheet.BumboType bumbo, int unlocked, string scene, string unlocks)
 	{
-		NewRun();
+		app = Play.NewRun();
 		Progression p = new Progression();
 		// The unlocks in the order the floors give them.
 		int[] order = { 0, 1, 2, 5 };
@@ -252,7 +209,7 @@ public class RoomTests
 		app.model.characterSheet.currentFloor = floor;
 		app.model.characterSheet.bumboType = bumbo;
 		new GrabBossRewardEvent().EndFloor();
-		Frames(2);
+		Play.Frames(2);
 		Assert.Equal(scene, SceneManager.GetActiveScene().name);
 		Progression saved = ProgressionController.LoadProgression();
 		if (unlocks != "") Assert.Equal(unlocks, string.Join(",", Enumerable.Range(0, 31).Where(i => saved.unlocks[i])));
@@ -267,10 +224,10 @@ public class RoomTests
 	[MemberData(nameof(Bosses))]
 	public void EveryBossFightsInItsRoomThroughItsOwnClassAndItsDeathEndsTheFloor(string name)
 	{
-		NewRun();
+		app = Play.NewRun();
 		app.model.bossName = (BossName)Enum.Parse(typeof(BossName), name);
 		app.controller.debugController.GoToBoss();
-		Frames(10, () => app.model.bumboEvent is IdleEvent);
+		Play.Frames(10, () => app.model.bumboEvent is IdleEvent);
 		Assert.IsType<IdleEvent>(app.model.bumboEvent);
 		Boss boss = app.model.enemies.OfType<Boss>().Single(b => b.bossName == app.model.bossName);
 		Assert.NotEqual(typeof(Boss), boss.GetType());
@@ -279,10 +236,10 @@ public class RoomTests
 		// Fallen (each by its own rule: the player's fights), it dies, leaves its coins and the floor ends.
 		app.controller.eventsController.SetEvent(new RoomEndEvent());
 		Assert.IsType<BossDyingEvent>(app.model.bumboEvent);
-		Frames(10, () => app.model.bumboEvent is GrabBossRewardEvent);
+		Play.Frames(10, () => app.model.bumboEvent is GrabBossRewardEvent);
 		Assert.True(app.model.characterSheet.coins >= 12);
-		Frames(5, () => SceneManager.GetActiveScene().name != "bumbo_proto3");
+		Play.Frames(5, () => SceneManager.GetActiveScene().name != "bumbo_proto3");
 		Assert.Equal("cutscene_ending_nimble_unlock", SceneManager.GetActiveScene().name);
-		Assert.Equal("", errors.ToString());
+		Assert.Equal("", Play.Log.ToString());
 	}
 }

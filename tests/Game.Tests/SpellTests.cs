@@ -1,138 +1,79 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
 // Casting spells (job 11). The player's casts go through the host; every spell class is then cast
 // in-process in a run of the game scene built as the host builds it, by a click on its card.
-public class SpellTests : IClassFixture<SpellTests.World>
+public class SpellTests
 {
 	// One run of the game scene at a time, rebuilt when a cast left it off the player's turn.
-	public class World : IDisposable
+	static BumboApplication app;
+	static readonly HashSet<string> events = new HashSet<string>();
+	static float started;
+
+	static void NewRun()
 	{
-		public BumboApplication app;
-		public StringWriter errors = new StringWriter();
-		readonly TextWriter stderr = Console.Error;
-		public HashSet<string> events = new HashSet<string>();
-		float started;
-
-		public World() { Console.SetError(errors); }
-
-		public void Dispose()
-		{
-			Clear();
-			Console.SetError(stderr);
-		}
-
-		static void Clear()
-		{
-			foreach (GameObject go in Engine.AllObjects.ToArray()) if (go.transform.parent == null) UnityEngine.Object.DestroyImmediate(go);
-			DG.Tweening.DOTween.KillAll();
-		}
-
-		// A fresh run as the host starts one (a new program: nothing of the last run is kept), on
-		// floor 1 as the Brave, waiting in the first room.
-		public void NewRun()
-		{
-			Clear();
-			Environment.SetEnvironmentVariable("BUMBO_PERSISTENT_PATH", Play.NewSaveFolder());
-			Environment.SetEnvironmentVariable("BUMBO_DATA_PATH", Play.DataPath);
-			PlayerPrefs.SetInt("BUMBO_TUTORIAL", 0);
-			PlayerPrefs.SetInt("BUMBO_TYPE", 0);
-			UnityEngine.Random.InitState(1);
-			var build = typeof(FloorStarter).Assembly.GetType("Scenes").GetMethod("Build");
-			Engine.SceneBuilder = n => build.Invoke(null, new object[] { n });
-			Engine.LoadScene("bumbo_proto3");
-			app = GameObject.FindGameObjectWithTag("Application").GetComponent<BumboApplication>();
-			started = Time.time;
-			Frames(30f, () => app.model.bumboEvent is IdleEvent);
-		}
-
-		public void Ready()
-		{
-			errors.GetStringBuilder().Clear();
-			if (app == null || app.model == null || !(app.model.bumboEvent is IdleEvent) || !app.model.enemies.Any(e => e.alive) || Time.time - started > 300f) NewRun();
-			events.Clear();
-		}
-
-		// Frames until done says so (at most the given seconds), noting the events passed.
-		public void Frames(float seconds, Func<bool> done = null)
-		{
-			for (int i = 0; i < seconds / Engine.Step && (done == null || !done()); i++)
-			{
-				try { Engine.Frame(); }
-				catch (Exception e) { errors.WriteLine("exception: " + e); }
-				if (app.model != null && app.model.bumboEvent != null) events.Add(app.model.bumboEvent.GetType().Name);
-			}
-		}
-
-		public void Click(GameObject go)
-		{
-			Engine.MouseDown(go);
-			Frames(Engine.Step);
-			Engine.MouseUp();
-			Frames(Engine.Step);
-		}
-
-		// The spell in the first slot (SetSpell, as a spell taken in a treasure room fills its slot),
-		// with full mana and charge (as the debug menu's "max out mana").
-		public SpellElement Give(string spellClass)
-		{
-			SpellElement spell = (SpellElement)Activator.CreateInstance(typeof(SpellElement).Assembly.GetType(spellClass));
-			app.model.characterSheet.spells[0] = spell;
-			app.controller.SetSpell(0, app.controller.SetSpellCost(spell));
-			app.controller.UpdateMana(new short[] { 9, 9, 9, 9, 9, 9 });
-			spell.FullCharge();
-			app.controller.SetActiveSpells(true, true);
-			return spell;
-		}
-
-		// Clicks the card, then answers what the game asks: a column, a tile or another spell,
-		// until the player's turn comes back (or the room is over).
-		public void Cast()
-		{
-			Click(app.view.spells[0].gameObject);
-			for (int i = 0; i < 40 && !Back(); i++)
-			{
-				BumboEvent e = app.model.bumboEvent;
-				if (e is SelectSpellColumn || e is SelectColumnEvent) Click(app.view.clickableColumnViews.First(c => c.gameObject.activeSelf && app.controller.ClosestEnemy(c.column) != null).gameObject);
-				else if (e is PuzzleSpellEvent) Click(app.view.puzzle.blocks[2, 1]);
-				else if (e is SpellModifySpellEvent) Click(app.view.spells[1].gameObject);
-				Frames(0.5f, Back);
-			}
-			Frames(1f);
-		}
-
-		public bool Back()
-		{
-			return app.model.bumboEvent is IdleEvent || app.model.bumboEvent is RoomEndEvent || app.model.bumboEvent is TreasureStartEvent || app.model.bumboEvent is GamblingEvent;
-		}
-
-		public int Mana() { return app.model.mana.Sum(m => m); }
+		app = Play.NewRun();
+		started = Time.time;
 	}
 
-	readonly World w;
-	public SpellTests(World world) { w = world; }
+	static void Ready()
+	{
+		Play.Log.GetStringBuilder().Clear();
+		if (app == null || app.model == null || !(app.model.bumboEvent is IdleEvent) || !app.model.enemies.Any(e => e.alive) || Time.time - started > 300f) NewRun();
+		events.Clear();
+	}
+
+	// Frames until done says so (at most the given seconds), noting the events passed.
+	static void Frames(float seconds, Func<bool> done = null)
+	{
+		Play.Frames(seconds, () => { if (app.model != null && app.model.bumboEvent != null) events.Add(app.model.bumboEvent.GetType().Name); return done != null && done(); });
+	}
+
+	// The spell in the first slot (SetSpell, as a spell taken in a treasure room fills its slot),
+	// with full mana and charge (as the debug menu's "max out mana").
+	static SpellElement Give(string spellClass)
+	{
+		SpellElement spell = (SpellElement)Activator.CreateInstance(typeof(SpellElement).Assembly.GetType(spellClass));
+		app.model.characterSheet.spells[0] = spell;
+		app.controller.SetSpell(0, app.controller.SetSpellCost(spell));
+		app.controller.UpdateMana(new short[] { 9, 9, 9, 9, 9, 9 });
+		spell.FullCharge();
+		app.controller.SetActiveSpells(true, true);
+		return spell;
+	}
+
+	// Clicks the card, then answers what the game asks: a column, a tile or another spell,
+	// until the player's turn comes back (or the room is over).
+	static void Cast()
+	{
+		Play.Click(app.view.spells[0].gameObject);
+		for (int i = 0; i < 40 && !Back(); i++)
+		{
+			BumboEvent e = app.model.bumboEvent;
+			if (e is SelectSpellColumn || e is SelectColumnEvent) Play.Click(app.view.clickableColumnViews.First(c => c.gameObject.activeSelf && app.controller.ClosestEnemy(c.column) != null).gameObject);
+			else if (e is PuzzleSpellEvent) Play.Click(app.view.puzzle.blocks[2, 1]);
+			else if (e is SpellModifySpellEvent) Play.Click(app.view.spells[1].gameObject);
+			Frames(0.5f, Back);
+		}
+		Frames(1f);
+	}
+
+	static bool Back()
+	{
+		return app.model.bumboEvent is IdleEvent || app.model.bumboEvent is RoomEndEvent || app.model.bumboEvent is TreasureStartEvent || app.model.bumboEvent is GamblingEvent;
+	}
+
+	static int Mana() { return app.model.mana.Sum(m => m); }
 
 	// ---- the player's casts, through the host ----
 
 	// A new player's first run (past the tutorial's exit card) as the Brave: Lil Rock and Pliers.
-	const string Start = "click Intro Paper; wait 3; click Spell 6; wait 3; key Space; wait 2; click Start Game; wait 2; click Choose Bumbo; wait 15";
+	const string Start = Play.StartFirstRun;
 	const string Editor = "; key P; wait 1; click Edit Spells; wait 1";
-
-	// What each "look" printed, in order.
-	static string[] Looks(string screen)
-	{
-		return ("\n" + screen).Split("\n> ").Where(c => c.StartsWith("look")).Select(c => c.Contains('\n') ? c.Substring(c.IndexOf('\n') + 1) : "").ToArray();
-	}
-
-	static string Text(string look, string name)
-	{
-		System.Text.RegularExpressions.Match m = System.Text.RegularExpressions.Regex.Match(look, "\\] " + System.Text.RegularExpressions.Regex.Escape(name) + "  \"([^\"]*)\"");
-		return m.Success ? m.Groups[1].Value : null;
-	}
 
 	// The first room and the debug spell editor's list, from a run with the same start (ids and
 	// places are the same in every run that starts so).
@@ -142,33 +83,32 @@ public class SpellTests : IClassFixture<SpellTests.World>
 	// mana.
 	static string[] WithSpell(string spell, string then)
 	{
-		string id = System.Text.RegularExpressions.Regex.Match(list.Value, "\\[(\\d+)\\] [^\\n]*\\n\\s*\\[\\d+\\] Name  \"" + spell + "\"").Groups[1].Value;
+		string id = Regex.Match(list.Value, "\\[(\\d+)\\] [^\\n]*\\n\\s*\\[\\d+\\] Name  \"" + spell + "\"").Groups[1].Value;
 		string screen = Play.Run(Start + Editor + "; click " + id + "; click Spell Slot 3; click Apply; wait 1; key P; wait 1; click Max Out Mana; wait 1; " + then);
 		Assert.DoesNotContain("exception", Play.Errors);
-		return Looks(screen);
+		return Play.Looks(screen);
 	}
 
 	[Fact]
 	public void AnAttackSpellIsRefusedWithoutManaGivesItBackOnCancelAndHurtsTheEnemyInTheColumn()
 	{
 		// The column (1 to 3, at x 860, 960, 1060 on the screen) of the first enemy.
-		int x = int.Parse(System.Text.RegularExpressions.Regex.Match(Looks(list.Value)[0], "@(\\d+),").Groups[1].Value);
+		int x = int.Parse(Regex.Match(Play.Looks(list.Value)[0], "@(\\d+),").Groups[1].Value);
 		int column = (x - 810) / 100 + 1;
-		string[] looks = Looks(Play.Run(Start + "; look Mana; click Spell 1; wait 1; look Column; key P; wait 1; click Max Out Mana; wait 1; "
+		string[] looks = Play.Looks(Play.Run(Start + "; look Mana; click Spell 1; wait 1; look Column; key P; wait 1; click Max Out Mana; wait 1; "
 			+ "click Spell 1; wait 1; look Column; look Mana; click cancelView; wait 2; look Mana; look Column; "
 			+ "look Enemies Pool; click Spell 1; wait 1; click Column " + column + "; wait 4; look Enemies Pool"));
 		Assert.DoesNotContain("exception", Play.Errors);
 		// No tooth mana: Lil Rock (2 tooth) does not ask for a column.
-		Assert.Equal("0", Text(looks[0], "Tooth"));
+		Assert.Equal("0", Play.Text(looks[0], "Tooth"));
 		Assert.DoesNotContain("Column 1", looks[1]);
 		// Paid, it asks for a column; cancelled, the mana comes back and the columns go.
 		Assert.Contains("Column 3", looks[2]);
-		Assert.Equal("7", Text(looks[3], "Tooth"));
-		Assert.Equal("9", Text(looks[4], "Tooth"));
+		Assert.Equal("7", Play.Text(looks[3], "Tooth"));
+		Assert.Equal("9", Play.Text(looks[4], "Tooth"));
 		Assert.DoesNotContain("Column 1", looks[5]);
 		// Cast on the enemy's column: the last enemy in it loses a point of health.
-		Func<string, int> health = l => System.Text.RegularExpressions.Regex.Matches(l, "healthText  \"(\\d+)\"").Sum(m => int.Parse(m.Groups[1].Value));
-		Assert.Equal(health(looks[6]) - 1, health(looks[7]));
+		Assert.Equal(Play.Health(looks[6]) - 1, Play.Health(looks[7]));
 	}
 
 	[Fact]
@@ -176,7 +116,7 @@ public class SpellTests : IClassFixture<SpellTests.World>
 	{
 		// Mom's Lipstick turns the picked tile (the first of the board) into a heart.
 		string[] looks = WithSpell("MomsLipstick", "look Puzzle; click Spell 3; wait 1; look cancelView; click Block(Clone); wait 3; look Puzzle");
-		Func<string, string> first = l => System.Text.RegularExpressions.Regex.Match(l, "Block\\(Clone\\)  @760,313\\n\\s*\\[\\d+\\] (Tile \\w+)").Groups[1].Value;
+		Func<string, string> first = l => Regex.Match(l, "Block\\(Clone\\)  @760,313\\n\\s*\\[\\d+\\] (Tile \\w+)").Groups[1].Value;
 		Assert.NotEqual("Tile Heart", first(looks[0]));
 		Assert.Contains("cancelView", looks[1]);
 		Assert.Equal("Tile Heart", first(looks[2]));
@@ -187,10 +127,10 @@ public class SpellTests : IClassFixture<SpellTests.World>
 	{
 		// The Wooden Nickel finds a coin or two.
 		string[] looks = WithSpell("WoodenNickel", "look Spell 3; look Money Count; click Spell 3; wait 2; look Spell 3; look Money Count");
-		Assert.Equal("2 / 2", Text(looks[0], "Charge"));
-		Assert.Equal("0", Text(looks[1], "Money Count"));
-		Assert.Equal("0 / 2", Text(looks[2], "Charge"));
-		Assert.Contains(Text(looks[3], "Money Count"), new[] { "1", "2" });
+		Assert.Equal("2 / 2", Play.Text(looks[0], "Charge"));
+		Assert.Equal("0", Play.Text(looks[1], "Money Count"));
+		Assert.Equal("0 / 2", Play.Text(looks[2], "Charge"));
+		Assert.Contains(Play.Text(looks[3], "Money Count"), new[] { "1", "2" });
 	}
 
 	[Fact]
@@ -199,8 +139,8 @@ public class SpellTests : IClassFixture<SpellTests.World>
 		// The D6 rerolls the picked spell (Pliers, in the second slot).
 		string[] looks = WithSpell("D6", "look Spell 2; click Spell 3; wait 1; look cancelView; click Spell 2; wait 3; look Spell 2; look Spell 3");
 		Assert.Contains("cancelView", looks[1]);
-		Assert.NotEqual(Text(looks[0], "spellName"), Text(looks[2], "spellName"));
-		Assert.Equal("0 / 1", Text(looks[3], "Charge"));
+		Assert.NotEqual(Play.Text(looks[0], "spellName"), Play.Text(looks[2], "spellName"));
+		Assert.Equal("0 / 1", Play.Text(looks[3], "Charge"));
 	}
 
 	// ---- the rules the casts rest on, in-process ----
@@ -213,20 +153,20 @@ public class SpellTests : IClassFixture<SpellTests.World>
 	[InlineData("D6Spell", "SpellModifySpellEvent")]
 	public void ACancelledCastGivesBackWhatItTook(string spellClass, string waitsIn)
 	{
-		w.Ready();
-		SpellElement spell = w.Give(spellClass);
-		w.app.controller.UpdateMana(new short[] { -4, -4, -4, -4, -4, -4 });
-		int mana = w.Mana();
-		w.Click(w.app.view.spells[0].gameObject);
-		Assert.Equal(waitsIn, w.app.model.bumboEvent.GetType().Name);
-		Assert.True(w.Mana() < mana || spell.charge < spell.requiredCharge);
-		w.Click(w.app.view.GUICamera.GetComponent<GUISide>().cancelView.gameObject);
-		w.Frames(3f, w.Back);
-		Assert.IsType<IdleEvent>(w.app.model.bumboEvent);
-		Assert.Equal(mana, w.Mana());
+		Ready();
+		SpellElement spell = Give(spellClass);
+		app.controller.UpdateMana(new short[] { -4, -4, -4, -4, -4, -4 });
+		int mana = Mana();
+		Play.Click(app.view.spells[0].gameObject);
+		Assert.Equal(waitsIn, app.model.bumboEvent.GetType().Name);
+		Assert.True(Mana() < mana || spell.charge < spell.requiredCharge);
+		Play.Click(app.view.GUICamera.GetComponent<GUISide>().cancelView.gameObject);
+		Frames(3f, Back);
+		Assert.IsType<IdleEvent>(app.model.bumboEvent);
+		Assert.Equal(mana, Mana());
 		Assert.Equal(spell.requiredCharge, spell.charge);
 		Assert.True(spell.IsReady());
-		Assert.DoesNotContain("exception", w.errors.ToString());
+		Assert.DoesNotContain("exception", Play.Log.ToString());
 	}
 
 	// RoidRage's crit, StopWatch's slow and TheVirus's poison on hit are read where the enemies
@@ -234,12 +174,12 @@ public class SpellTests : IClassFixture<SpellTests.World>
 	[Fact]
 	public void TheModifiersSpellsSetAreReadByTheEnemies()
 	{
-		w.NewRun();
-		w.Ready();
-		BumboModel model = w.app.model;
+		NewRun();
+		Ready();
+		BumboModel model = app.model;
 		Enemy[] enemies = model.enemies.Where(e => e.alive && e.health >= 2).ToArray();
-		w.Give("RoidRageSpell");
-		w.Cast();
+		Give("RoidRageSpell");
+		Cast();
 		float health = enemies[0].health;
 		enemies[0].Hurt(1f);
 		Assert.Equal(health - 2, enemies[0].health);
@@ -247,20 +187,20 @@ public class SpellTests : IClassFixture<SpellTests.World>
 		enemies[1].Hurt(1f);
 		Assert.Equal(health - 1, enemies[1].health);
 
-		w.Give("StopWatchSpell");
-		w.Cast();
+		Give("StopWatchSpell");
+		Cast();
 		enemies[1].ResetTurn();
 		Assert.Equal(1, enemies[1].turnsMade);
 		model.characterSheet.bumboRoundModifiers.NewRound();
 		enemies[1].ResetTurn();
 		Assert.Equal(0, enemies[1].turnsMade);
 
-		w.Give("TheVirusSpell");
-		w.Cast();
+		Give("TheVirusSpell");
+		Cast();
 		enemies[1].Attack();
-		w.Frames(3f);
+		Frames(3f);
 		Assert.Equal(1, enemies[1].poison);
-		Assert.DoesNotContain("exception", w.errors.ToString());
+		Assert.DoesNotContain("exception", Play.Log.ToString());
 	}
 
 	// ---- every spell class, cast in-process ----
@@ -275,12 +215,12 @@ public class SpellTests : IClassFixture<SpellTests.World>
 	// without an exception and gives the turn back.
 	void CastsThroughItsOwnCode(string spellClass)
 	{
-		w.Ready();
-		SpellElement spell = w.Give(spellClass);
-		w.Cast();
-		string log = spellClass + ": " + string.Join(" ", w.events) + "\n" + w.errors;
+		Ready();
+		SpellElement spell = Give(spellClass);
+		Cast();
+		string log = spellClass + ": " + string.Join(" ", events) + "\n" + Play.Log;
 		Assert.True(spell.usedInRound || spell.charge < spell.requiredCharge, log);
-		Assert.True(w.Back(), log);
+		Assert.True(Back(), log);
 		Assert.DoesNotContain("exception", log);
 		Assert.DoesNotContain("error", log);
 	}

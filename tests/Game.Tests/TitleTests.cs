@@ -11,46 +11,17 @@ public class TitleTests
 	// The way from the intro to the title's open menu, for a player who finished the tutorial.
 	const string ToMenu = "click Intro Paper; wait 2; key Space; wait 2; ";
 
-	// A save folder holding a progression (as the game writes it) and, if given, PlayerPrefs lines.
-	static string Saved(Action<Progression> change, params string[] prefs)
-	{
-		string dir = Play.NewSaveFolder();
-		string old = Environment.GetEnvironmentVariable("BUMBO_PERSISTENT_PATH");
-		Environment.SetEnvironmentVariable("BUMBO_PERSISTENT_PATH", dir);
-		Progression p = new Progression();
-		change(p);
-		ProgressionController.SaveProgression(p);
-		Environment.SetEnvironmentVariable("BUMBO_PERSISTENT_PATH", old);
-		File.WriteAllLines(Path.Combine(dir, "playerprefs.txt"), prefs);
-		return dir;
-	}
-
-	static Progression Load(string dir)
-	{
-		string old = Environment.GetEnvironmentVariable("BUMBO_PERSISTENT_PATH");
-		Environment.SetEnvironmentVariable("BUMBO_PERSISTENT_PATH", dir);
-		Progression p = ProgressionController.LoadProgression();
-		Environment.SetEnvironmentVariable("BUMBO_PERSISTENT_PATH", old);
-		return p;
-	}
-
 	static string Prefs(string dir) { return File.ReadAllText(Path.Combine(dir, "playerprefs.txt")); }
-
-	// What each "look" printed, in order.
-	static string[] Looks(string screen)
-	{
-		return ("\n" + screen).Split("\n> ").Where(c => c.StartsWith("look")).Select(c => c.Contains('\n') ? c.Substring(c.IndexOf('\n') + 1) : "").ToArray();
-	}
 
 	[Fact]
 	public void TheIntroEndsIntoTheTutorialOrTheTitleAsTheSaveSays()
 	{
 		// A new player waits the video out and lands in the tutorial.
-		string[] looks = Looks(Play.Run("look Intro Paper; wait 57; look Tutorial("));
+		string[] looks = Play.Looks(Play.Run("look Intro Paper; wait 57; look Tutorial("));
 		Assert.Contains("video intro frame", looks[0]);
 		Assert.Contains("Tutorial(Clone)", looks[1]);
 		// A player who finished it clicks the video away and lands on the title.
-		looks = Looks(Play.Run("wait 1; click Intro Paper; wait 2; look Title; look Tutorial(", Saved(p => p.completedTutorial = true)));
+		looks = Play.Looks(Play.Run("wait 1; click Intro Paper; wait 2; look Title; look Tutorial(", Play.SaveWith(p => p.completedTutorial = true)));
 		Assert.Contains("Title Controller", looks[0]);
 		Assert.Equal("", looks[1]);
 		Assert.DoesNotContain("exception", Play.Errors);
@@ -59,8 +30,8 @@ public class TitleTests
 	[Fact]
 	public void AnyKeyOpensTheMenuAndAnUnlockedCharacterStartsARun()
 	{
-		string dir = Saved(p => { p.completedTutorial = true; p.unlocks[0] = true; p.braveWins = 2; p.nimbleWins = 1; });
-		string[] looks = Looks(Play.Run("click Intro Paper; wait 2; look Main Menu; key Space; wait 2; look Main Menu; click Start Game; wait 1; "
+		string dir = Play.SaveWith(p => { p.completedTutorial = true; p.unlocks[0] = true; p.braveWins = 2; p.nimbleWins = 1; });
+		string[] looks = Play.Looks(Play.Run("click Intro Paper; wait 2; look Main Menu; key Space; wait 2; look Main Menu; click Start Game; wait 1; "
 			+ "look Win Sign; look Character Description; click Rotate Left; wait 1; look Win Sign; look Character Description; "
 			+ "click Choose Bumbo; wait 6.7; look Loading; wait 7; look Spell 1", dir));
 		Assert.Equal("", looks[0]);
@@ -79,8 +50,8 @@ public class TitleTests
 	[Fact]
 	public void ALockedCharacterCannotBeChosen()
 	{
-		string dir = Saved(p => p.completedTutorial = true);
-		string[] looks = Looks(Play.Run(ToMenu + "click Start Game; wait 1; click Rotate Left; wait 1; look Character Description; click Choose Bumbo; wait 8; look Characters", dir));
+		string dir = Play.SaveWith(p => p.completedTutorial = true);
+		string[] looks = Play.Looks(Play.Run(ToMenu + "click Start Game; wait 1; click Rotate Left; wait 1; look Character Description; click Choose Bumbo; wait 8; look Characters", dir));
 		Assert.Contains("TheNimble", looks[0]);
 		Assert.Contains("\"Locked\"", looks[1]);
 		Assert.DoesNotContain("BUMBO_TYPE", Prefs(dir));
@@ -127,7 +98,7 @@ public class TitleTests
 	public void StartTutorialPlaysFloorZeroAsTheBrave()
 	{
 		// The last run was the Nimble's; the tutorial still gives the Brave (dexterity 3, not 4).
-		string[] looks = Looks(Play.Run(ToMenu + "click Tutorial; wait 3; look Tutorial(; look dexterityText", Saved(p => p.completedTutorial = true, "BUMBO_TYPE=1")));
+		string[] looks = Play.Looks(Play.Run(ToMenu + "click Tutorial; wait 3; look Tutorial(; look dexterityText", Play.SaveWith(p => p.completedTutorial = true, "BUMBO_TYPE=1")));
 		Assert.Contains("Tutorial(Clone)", looks[0]);
 		Assert.Contains("\"3\"", looks[1]);
 	}
@@ -136,8 +107,8 @@ public class TitleTests
 	public void TheProgressMenuAndUnlockAllCharacters()
 	{
 		// The saved counts show on the carousel: the Brave's two win signs.
-		string dir = Saved(p => { p.completedTutorial = true; p.braveWins = 2; });
-		string[] looks = Looks(Play.Run(ToMenu + "click Progress; look Progress Menu; click Back; click Debug; click Unlock All Characters; click Start Game; wait 1; "
+		string dir = Play.SaveWith(p => { p.completedTutorial = true; p.braveWins = 2; });
+		string[] looks = Play.Looks(Play.Run(ToMenu + "click Progress; look Progress Menu; click Back; click Debug; click Unlock All Characters; click Start Game; wait 1; "
 			+ "look Win Sign; click Rotate Left; wait 1; click Rotate Left; wait 1; look Character Description; click Choose Bumbo; wait 14; look Spell 1", dir));
 		Assert.Contains("Delete Progress", looks[0]);
 		Assert.Contains("2 wins", looks[1]);
@@ -145,21 +116,21 @@ public class TitleTests
 		Assert.Contains("攻击最远处的敌人 + 击退", looks[3]);
 		Assert.Contains("BUMBO_TYPE=2", Prefs(dir));
 		// Unlocking all is for this visit only.
-		Assert.False(Load(dir).unlocks[1]);
+		Assert.False(Play.Load(dir).unlocks[1]);
 	}
 
 	[Fact]
 	public void TheCutsceneMenuPlaysEachCutsceneAndReturnsAndExitEnds()
 	{
 		// The first cutscene also shows the unlock not shown yet, once, on its paper.
-		string dir = Saved(p => { p.completedTutorial = true; p.unlocks[0] = true; });
+		string dir = Play.SaveWith(p => { p.completedTutorial = true; p.unlocks[0] = true; });
 		string[] names = { "Credits Roll", "Mini Credits", "Ending Basement", "Ending Mom", "Ending Final", "Ending Nimble", "Ending Stout", "Ending Weird" };
 		string[] scenes = { "credits_roll", "mini_credits", "ending_basement", "ending_mom", "ending_final", "ending_nimble_unlock", "ending_stout_unlock", "ending_weird_unlock" };
 		string commands = "click Intro Paper; wait 2; ";
 		for (int i = 0; i < 8; i++)
 			commands += "key Space; wait 2; click Debug; click Cutscenes; click " + names[i] + "; wait 1; look Cutscene Paper; wait " + (i == 0 ? "22; look Unlock Paper; click Cursor; wait 1; " : "20; ") + "look Title Controller; ";
 		string screen = Play.Run(commands + "key Space; wait 2; click Exit; look", dir);
-		string[] looks = Looks(screen);
+		string[] looks = Play.Looks(screen);
 		Assert.Contains("frame 0,0.67", looks[1]);
 		looks = looks.Where(l => !l.Contains("Unlock Paper")).ToArray();
 		for (int i = 0; i < 8; i++)
@@ -167,7 +138,7 @@ public class TitleTests
 			Assert.Contains("video cutscene_" + scenes[i] + " frame", looks[2 * i]);
 			Assert.Contains("Title Controller", looks[2 * i + 1]);
 		}
-		Assert.True(Load(dir).cutscenes[0]);
+		Assert.True(Play.Load(dir).cutscenes[0]);
 		Assert.EndsWith("> click Exit", screen.TrimEnd());
 		Assert.DoesNotContain("exception", Play.Errors);
 	}
@@ -176,18 +147,18 @@ public class TitleTests
 	[Fact]
 	public void ProgressSurvivesTwoStartsUntilDeleted()
 	{
-		string dir = Saved(p => { p.unlocks[0] = true; p.braveWins = 2; });
+		string dir = Play.SaveWith(p => { p.unlocks[0] = true; p.braveWins = 2; });
 		// First start: the tutorial, left by its exit card, saves it completed with the rest.
 		Play.Run("click Intro Paper; wait 3; click Spell 6; wait 3", dir);
 		// Second start: the title, the wins on the Brave's sign, the Nimble free; then delete.
-		string[] looks = Looks(Play.Run(ToMenu + "look Win Sign; look TheNimble(Clone); click Progress; click Delete Progress; wait 1; look Win Sign; look TheNimble(Clone)", dir));
+		string[] looks = Play.Looks(Play.Run(ToMenu + "look Win Sign; look TheNimble(Clone); click Progress; click Delete Progress; wait 1; look Win Sign; look TheNimble(Clone)", dir));
 		Assert.Contains("2 wins", looks[0]);
 		Assert.Contains("Mana Gaining Attack", looks[1]);
 		Assert.DoesNotContain("1 win", looks[2]);
 		Assert.Contains("\"Locked\"", looks[3]);
 		// Third start: a new player again.
 		Assert.Contains("Tutorial(Clone)", Play.Run("click Intro Paper; wait 3; look Tutorial(", dir));
-		Progression saved = Load(dir);
+		Progression saved = Play.Load(dir);
 		Assert.False(saved.completedTutorial || saved.unlocks.Any(u => u));
 		Assert.Equal(0, saved.braveWins);
 	}

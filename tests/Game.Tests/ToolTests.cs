@@ -11,16 +11,7 @@ using Xunit;
 public class ToolTests
 {
 	// From the intro through the tutorial's exit card and the title into a floor 1 room.
-	const string ToFloor1 = "click Intro Paper; wait 3; click Spell 6; wait 3; key Space; wait 2; click Start Game; wait 2; click Choose Bumbo; wait 15; ";
-
-	// A data folder of its own: a copy of the shipped one (or an empty one).
-	static string DataCopy(bool empty = false)
-	{
-		string dir = Path.Combine(Path.GetTempPath(), "bumbo-data-" + Guid.NewGuid());
-		Directory.CreateDirectory(dir);
-		if (!empty) foreach (string f in Directory.GetFiles(Play.DataPath)) File.Copy(f, Path.Combine(dir, Path.GetFileName(f)));
-		return dir;
-	}
+	const string ToFloor1 = Play.StartFirstRun + "; ";
 
 	static List<EnemyLayout> Layouts(string file)
 	{
@@ -71,7 +62,7 @@ public class ToolTests
 	[Fact]
 	public void PDuringAFightOpensTheDebugMenuWhoseButtonsAct()
 	{
-		string data = DataCopy();
+		string data = Play.Copy(Play.DataPath);
 		int rooms = Layouts(Path.Combine(data, "layouts_floor_1.dat")).Count;
 		string s = Play.Run(ToFloor1 + "key P; wait 1; look Debug Menu; click Max Out Coins; wait 1; look Money Count; " +
 			"key P; wait 1; click Save New Room; wait 1; key P; wait 1; click Load Room; wait 1; click Exit; key P; wait 1; click Load Room; wait 1; look Debug Room List", null, "", data);
@@ -88,7 +79,7 @@ public class ToolTests
 	[Fact]
 	public void TheRoomEditorPlacesAnEnemyAndSaveRoomWritesTheLayout()
 	{
-		string data = DataCopy();
+		string data = Play.Copy(Play.DataPath);
 		string s = Play.Run(ToFloor1 + "key P; wait 1; click Edit Room; wait 1; click Fly; click Air 1,1; click Done; click Apply; wait 2; look Enemies Pool; key P; wait 1; click Save Room; wait 1", null, "", data);
 		Assert.Contains("Fly(Clone)", s);
 		List<EnemyLayout> before = Layouts(Path.Combine(Play.DataPath, "layouts_floor_1.dat")), after = Layouts(Path.Combine(data, "layouts_floor_1.dat"));
@@ -100,7 +91,7 @@ public class ToolTests
 	[Fact]
 	public void TheRoomDataToolWritesTheEnemyKey()
 	{
-		string data = DataCopy(true);
+		string data = Play.Copy(null);
 		string s = Play.Run("look Log", null, "roomdata SaveEnemyKey - key.csv", data);
 		Assert.Contains(data + "/key.csv\" Updated.", s);
 		string[] key = File.ReadAllLines(Path.Combine(data, "key.csv"));
@@ -111,7 +102,7 @@ public class ToolTests
 	[Fact]
 	public void ACsvRoundTripKeepsTheRooms()
 	{
-		string data = DataCopy();
+		string data = Play.Copy(Play.DataPath);
 		Play.Run("", null, "roomdata ExportCSV layouts_floor_2.dat out.csv", data);
 		Assert.Equal(File.ReadAllText(Path.Combine(data, "layouts_floor_2.csv")), File.ReadAllText(Path.Combine(data, "out.csv")));
 		Play.Run("", null, "roomdata ImportCSV out.csv back.dat", data);
@@ -121,7 +112,7 @@ public class ToolTests
 	[Fact]
 	public void BuildRoomsByTemplateGivesALayoutPerEnemyChoice()
 	{
-		string data = DataCopy(true);
+		string data = Play.Copy(null);
 		// Two templates: a fixed one (poop and stone on the top row) and one with a ground and an
 		// air slot; each takes every pairing of the 12 ground and 3 air enemies of the tool's key.
 		File.WriteAllText(Path.Combine(data, "t.csv"), "p,0,s,,0,0,0\n0,0,0,,0,0,0\n0,0,0,,0,0,0\n\n0,1,0,,0,0,0\n0,0,0,,0,1,0\n1,0,1,,0,0,0\n");
@@ -147,7 +138,7 @@ public class ToolTests
 	[Fact]
 	public void ImportedSoundsReplaceTheBuiltInOnesInNumberOrder()
 	{
-		string data = DataCopy(true), old = Environment.GetEnvironmentVariable("BUMBO_DATA_PATH");
+		string data = Play.Copy(null), old = Environment.GetEnvironmentVariable("BUMBO_DATA_PATH");
 		Directory.CreateDirectory(Path.Combine(data, "ImportSounds"));
 		// _1 and _2 load; _4 is past the gap and stays out.
 		foreach (string f in new[] { "puzzle_slide_1", "puzzle_slide_2", "puzzle_slide_4", "clear_room_1" }) File.WriteAllBytes(Path.Combine(data, "ImportSounds", f + ".ogg"), new byte[0]);

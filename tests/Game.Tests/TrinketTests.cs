@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
@@ -10,7 +9,7 @@ using Xunit;
 public class TrinketTests
 {
 	// From the start to a run's first room, then the debug menu's trinket editor.
-	const string Start = "click Intro Paper; wait 3; click Spell 6; wait 3; key Space; wait 2; click Start Game; wait 2; click Choose Bumbo; wait 15; key P; wait 1; click Edit Trinkets; wait 1";
+	const string Start = Play.StartFirstRun + "; key P; wait 1; click Edit Trinkets; wait 1";
 
 	// Puts the named trinkets into the first slots with the editor (its entries are told apart by
 	// their labels: a first run of the same input reads their ids), applies, then plays on.
@@ -21,7 +20,7 @@ public class TrinketTests
 		string screen = Play.Run(Start + pick + "; click Apply; wait 1; " + then);
 		Assert.DoesNotContain("exception", Play.Errors);
 		// What each "look" of the commands after the editor printed.
-		return screen.Substring(screen.IndexOf("> click Apply")).Split("\n> ").Where(b => b.StartsWith("look")).ToArray();
+		return Play.Looks(screen.Substring(screen.IndexOf("> click Apply")));
 	}
 
 	[Fact]
@@ -52,36 +51,10 @@ public class TrinketTests
 	// --- In the process: a run's first room, played through the game's own code.
 
 	static BumboApplication app;
-	static readonly StringWriter errors = new StringWriter();
-
-	static void Frames(float seconds)
-	{
-		for (int i = 0; i < seconds / Engine.Step; i++)
-		{
-			try { Engine.Frame(); }
-			catch (Exception e) { errors.WriteLine("exception: " + e); }
-		}
-	}
-
-	static void NewRun()
-	{
-		Console.SetError(errors);
-		foreach (GameObject go in Engine.AllObjects.ToArray()) if (go.transform.parent == null) UnityEngine.Object.DestroyImmediate(go);
-		DG.Tweening.DOTween.KillAll();
-		Environment.SetEnvironmentVariable("BUMBO_PERSISTENT_PATH", Path.Combine(Path.GetTempPath(), "bumbo-tests-" + Guid.NewGuid()));
-		Environment.SetEnvironmentVariable("BUMBO_DATA_PATH", Play.DataPath);
-		UnityEngine.Random.InitState(1);
-		MethodInfo build = typeof(FloorStarter).Assembly.GetType("Scenes").GetMethod("Build");
-		Engine.SceneBuilder = n => build.Invoke(null, new object[] { n });
-		Engine.LoadScene("bumbo_proto3");
-		app = GameObject.FindGameObjectWithTag("Application").GetComponent<BumboApplication>();
-		Until<IdleEvent>();
-		errors.GetStringBuilder().Clear();
-	}
 
 	static void Until<T>()
 	{
-		for (int i = 0; i < 300 && !(app.model.bumboEvent is T); i++) Frames(0.1f);
+		Play.Frames(30f, () => app.model.bumboEvent is T);
 	}
 
 	static void Event(BumboEvent e)
@@ -160,19 +133,11 @@ public class TrinketTests
 				// A use costs one (the ticks only when they find a cost to lower, the clay copies
 				// another trinket held).
 				int uses = t.uses;
-				Click(app.view.GUICamera.GetComponent<GUISide>().trinkets[0]);
+				Play.Click(app.view.GUICamera.GetComponent<GUISide>().trinkets[0]);
 				if (!(t is BrownTickTrinket || t is ModelingClayTrinket)) Assert.Equal(uses - 1, t.uses);
 				break;
 			case "death": app.controller.TakeDamage(-20f); break;
 		}
-	}
-
-	static void Click(GameObject go)
-	{
-		Engine.MouseDown(go);
-		Frames(Engine.Step);
-		Engine.MouseUp();
-		Frames(Engine.Step);
 	}
 
 	[Theory]
@@ -183,12 +148,12 @@ public class TrinketTests
 		string[] hooks = t.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly).Where(m => m.GetBaseDefinition() != m).Select(m => m.Name).ToArray();
 		string[] moments = Moments.Where(m => hooks.Any(h => m.Split(' ').Contains(h))).Select(m => m.Split(':')[0]).ToArray();
 		Assert.All(hooks, h => Assert.Contains(Moments, m => m.Split(' ').Contains(h)));
-		NewRun();
+		app = Play.NewRun();
 		app.model.characterSheet.trinkets.Add(t);
 		app.controller.UpdateTrinkets();
 		foreach (string m in moments) Act(m, t);
-		Frames(0.5f);
-		Assert.DoesNotContain("exception", errors.ToString());
+		Play.Frames(0.5f);
+		Assert.DoesNotContain("exception", Play.Log.ToString());
 	}
 
 	// --- The rules of the hooks that join the trinkets to the player's attacks.
@@ -218,7 +183,7 @@ public class TrinketTests
 	[InlineData(TrinketName.BloodyBattery, 4, 5)]
 	public void APlayersHitCarriesTheHeldTrinketsAttackEffect(TrinketName name, int copies, int effect)
 	{
-		NewRun();
+		app = Play.NewRun();
 		Enemy[] e = TwoTados();
 		Hold(name, copies);
 		// poison, blind, row, the neighbour's health, all mana, action points
@@ -229,14 +194,14 @@ public class TrinketTests
 		e[0].Hurt(1, Enemy.AttackImmunity.ReducePuzzleDamage);
 		float[] after = state();
 		for (int i = 0; i < before.Length; i++) Assert.Equal(before[i] + (i != effect ? 0 : i == 2 || i == 3 ? -1 : 1), after[i]);
-		Frames(1);
-		Assert.DoesNotContain("exception", errors.ToString());
+		Play.Frames(1);
+		Assert.DoesNotContain("exception", Play.Log.ToString());
 	}
 
 	[Fact]
 	public void BoogersHurtWithSinusInfection()
 	{
-		NewRun();
+		app = Play.NewRun();
 		Enemy[] e = TwoTados();
 		e[0].Booger(1);
 		Hold(TrinketName.SinusInfection, 1);
@@ -249,7 +214,7 @@ public class TrinketTests
 	[Fact]
 	public void CritsAndKillHealsComeByTheirChance()
 	{
-		NewRun();
+		app = Play.NewRun();
 		Enemy[] e = TwoTados();
 		e[0].health = 100;
 		for (int i = 0; i < 20; i++) e[0].Hurt(1, Enemy.AttackImmunity.ReducePuzzleDamage);
@@ -271,7 +236,7 @@ public class TrinketTests
 	[InlineData(4)]
 	public void APickedUpTrinketIsHeldOrReplacesOne(int held)
 	{
-		NewRun();
+		app = Play.NewRun();
 		Hold(TrinketName.Clover, held);
 		app.controller.UpdateTrinkets();
 		app.controller.debugController.GoToTreasure();
@@ -279,16 +244,16 @@ public class TrinketTests
 		TrinketPickupView pickup = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("Pickups/Trinket Pickup"))).GetComponent<TrinketPickupView>();
 		pickup.SetTrinket(TrinketName.Magnet, 0);
 		pickup.SetClickable(true);
-		Click(pickup.gameObject);
+		Play.Click(pickup.gameObject);
 		if (held == 4)
 		{
 			Assert.IsType<TrinketReplaceEvent>(app.model.bumboEvent);
-			Click(app.view.GUICamera.GetComponent<GUISide>().trinkets[2]);
+			Play.Click(app.view.GUICamera.GetComponent<GUISide>().trinkets[2]);
 		}
-		Frames(1);
+		Play.Frames(1);
 		Assert.Equal(4, app.model.characterSheet.trinkets.Count);
 		Assert.Equal(held == 4 ? 2 : 3, app.model.characterSheet.trinkets.FindIndex(t => t.trinketName == TrinketName.Magnet));
 		Assert.IsNotType<TreasureStartEvent>(app.model.bumboEvent);
-		Assert.DoesNotContain("exception", errors.ToString());
+		Assert.DoesNotContain("exception", Play.Log.ToString());
 	}
 }

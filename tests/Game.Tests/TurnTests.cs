@@ -1,6 +1,4 @@
 using System;
-using System.Diagnostics;
-using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -10,84 +8,23 @@ using Xunit;
 // retry or exit, the pause menu.
 public class TurnTests
 {
-	const string Start = "click Intro Paper; wait 3; key Space; wait 2; click Start Game; wait 2; click Choose Bumbo; wait 15";
-
-	// A save as the game leaves it after the tutorial.
-	static string Save()
-	{
-		string dir = Play.NewSaveFolder(), old = Environment.GetEnvironmentVariable("BUMBO_PERSISTENT_PATH");
-		Environment.SetEnvironmentVariable("BUMBO_PERSISTENT_PATH", dir);
-		Progression p = new Progression();
-		p.completedTutorial = true;
-		ProgressionController.SaveProgression(p);
-		Environment.SetEnvironmentVariable("BUMBO_PERSISTENT_PATH", old);
-		return dir;
-	}
-
-	// The host as the player plays it: each batch of commands, then the screen it printed.
-	sealed class Session : IDisposable
-	{
-		readonly Process p;
-		public readonly System.Text.StringBuilder Errors = new System.Text.StringBuilder();
-
-		public Session()
-		{
-			ProcessStartInfo psi = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Host.dll"));
-			psi.RedirectStandardInput = psi.RedirectStandardOutput = psi.RedirectStandardError = true;
-			psi.Environment["BUMBO_DATA_PATH"] = Play.DataPath;
-			psi.Environment["BUMBO_PERSISTENT_PATH"] = Save();
-			psi.Environment["BUMBO_SEED"] = "1";
-			p = Process.Start(psi);
-			p.ErrorDataReceived += (s, e) => { lock (Errors) Errors.AppendLine(e.Data); };
-			p.BeginErrorReadLine();
-		}
-
-		// An unknown command answers with the command list: the end of the batch.
-		public string Do(string commands)
-		{
-			p.StandardInput.Write(commands.Replace("; ", "\n") + "\nsync\n");
-			p.StandardInput.Flush();
-			System.Text.StringBuilder screen = new System.Text.StringBuilder();
-			for (string l; (l = p.StandardOutput.ReadLine()) != null && !l.StartsWith("commands:");) screen.AppendLine(l);
-			return screen.ToString();
-		}
-
-		public void Dispose() { p.StandardInput.Close(); p.WaitForExit(); }
-	}
-
-	// A drag of one place along a row that lines up no four (a wild tile goes with any): the ids to
-	// drag from and to.
+	// The drag of one place along a row that lines up no four (a wild tile goes with any).
 	static string QuietDrag(string screen)
 	{
-		MatchCollection m = Regex.Matches(screen, "\\[(\\d+)\\] Block\\(Clone\\)  @(\\d+),(\\d+)\\n\\s*\\[\\d+\\] Tile (\\w+)");
-		int[] xs = m.Select(b => int.Parse(b.Groups[2].Value)).Distinct().OrderBy(v => v).ToArray(), ys = m.Select(b => int.Parse(b.Groups[3].Value)).Distinct().OrderBy(v => v).ToArray();
-		string[,] type = new string[9, 4], id = new string[9, 4];
-		foreach (Match b in m)
-		{
-			int x = Array.IndexOf(xs, int.Parse(b.Groups[2].Value)), y = Array.IndexOf(ys, int.Parse(b.Groups[3].Value));
-			type[x, y] = b.Groups[4].Value;
-			id[x, y] = b.Groups[1].Value;
-		}
+		Play.Board b = new Play.Board(screen);
 		Func<string[], bool> four = line => line.Where(t => t != "Wild").Distinct().Count() <= 1;
-		for (int y = 0; y < 4; y++)
-			for (int k = -1; k <= 1; k += 2)
-			{
-				string[,] t = (string[,])type.Clone();
-				for (int x = 0; x < 9; x++) t[(x + k + 9) % 9, y] = type[x, y];
-				bool match = Enumerable.Range(0, 4).Any(r => Enumerable.Range(0, 6).Any(x => four(Enumerable.Range(x, 4).Select(i => t[i, r]).ToArray())))
-					|| Enumerable.Range(0, 9).Any(x => four(Enumerable.Range(0, 4).Select(r => t[x, r]).ToArray()));
-				if (!match) return id[k > 0 ? 0 : 1, y] + " " + id[k > 0 ? 1 : 0, y];
-			}
-		return null;
+		return b.Drag(b.Drags().First(d => d.row && Math.Abs(d.k) == 1
+			&& !Enumerable.Range(0, 4).Any(r => Enumerable.Range(0, 6).Any(x => four(Enumerable.Range(x, 4).Select(i => d.after[i, r]).ToArray())))
+			&& !Enumerable.Range(0, 9).Any(x => four(Enumerable.Range(0, 4).Select(r => d.after[x, r]).ToArray()))));
 	}
 
 	[Fact]
 	public void EndingTheTurnLetsEveryEnemyActThenThePlayerGoesOn()
 	{
-		using (Session s = new Session())
+		using (Play.Session s = new Play.Session(Play.SaveWith(p => p.completedTutorial = true)))
 		{
-			s.Do(Start + "; key P; wait 1; click Max Out Mana; wait 1");
-			for (int i = 0; i < 3; i++) s.Do("drag " + QuietDrag(s.Do("look Puzzle")) + "; wait 3");
+			s.Do(Play.StartRun + "; key P; wait 1; click Max Out Mana; wait 1");
+			for (int i = 0; i < 3; i++) s.Do(QuietDrag(s.Do("look Puzzle")) + "; wait 3");
 			// No points left but spells to cast: the end-turn sign waits for the player.
 			string before = s.Do("look Enemies Pool; look Action Points; look endTurnView");
 			Assert.DoesNotContain("action_point_objects", before);
@@ -106,8 +43,8 @@ public class TurnTests
 	[Fact]
 	public void DamageKillsThePlayerThenRetryPlaysAgainAndExitGoesToTheMenu()
 	{
-		string screen = Play.Run(Start + "; key D; wait 2; look Hearts; key D; key D; wait 3; look Bumbo Dead; click Retry; wait 12; look Application; look Hearts; "
-			+ "key D; key D; key D; wait 3; click Exit To Menu; wait 6; key Space; wait 2; look Main Menu", Save());
+		string screen = Play.Run(Play.StartRun + "; key D; wait 2; look Hearts; key D; key D; wait 3; look Bumbo Dead; click Retry; wait 12; look Application; look Hearts; "
+			+ "key D; key D; key D; wait 3; click Exit To Menu; wait 6; key Space; wait 2; look Main Menu", Play.SaveWith(p => p.completedTutorial = true));
 		string[] part = Regex.Split(screen, "> look ");
 		Assert.Equal(2, Regex.Matches(part[1], "\\] Full").Count);
 		Assert.Matches("\\] time  \"0:\\d\\d\"", part[2]);
@@ -121,8 +58,8 @@ public class TurnTests
 	[Fact]
 	public void EscapeOrTheMenuButtonOpensThePauseMenuWithItsThreeChoices()
 	{
-		string screen = Play.Run(Start + "; key Escape; look Pause Menu; click Continue; look Pause Menu; click Menu Button; click New Game; wait 6; key Space; wait 2; look Main Menu; "
-			+ "click Start Game; wait 2; click Choose Bumbo; wait 15; key Escape; click Exit; look", Save());
+		string screen = Play.Run(Play.StartRun + "; key Escape; look Pause Menu; click Continue; look Pause Menu; click Menu Button; click New Game; wait 6; key Space; wait 2; look Main Menu; "
+			+ "click Start Game; wait 2; click Choose Bumbo; wait 15; key Escape; click Exit; look", Play.SaveWith(p => p.completedTutorial = true));
 		string[] part = Regex.Split(screen, "> look ");
 		Assert.Contains("New Game", part[1]);
 		Assert.Contains("Continue", part[1]);
@@ -136,33 +73,12 @@ public class TurnTests
 
 	// In-process: the game scene built as the host builds it, driven through the game's code.
 	static BumboApplication app;
-	static StringWriter errors = new StringWriter();
-
-	static void Frames(float seconds)
-	{
-		for (int i = 0; i < seconds / Engine.Step; i++)
-		{
-			try { Engine.Frame(); }
-			catch (Exception e) { errors.WriteLine("exception: " + e); }
-		}
-	}
 
 	// The game scene of a fresh run, waiting for the player in its first room (a new one well
 	// before the demo timer ends the run at 720 s).
 	static void Run()
 	{
-		if (app != null && app.model.bumboEvent is IdleEvent && app.view.timerView.timeSoFar < 400) return;
-		Console.SetError(errors);
-		foreach (GameObject go in Engine.AllObjects.ToArray()) if (go.transform.parent == null) UnityEngine.Object.DestroyImmediate(go);
-		DG.Tweening.DOTween.KillAll();
-		Environment.SetEnvironmentVariable("BUMBO_PERSISTENT_PATH", Play.NewSaveFolder());
-		Environment.SetEnvironmentVariable("BUMBO_DATA_PATH", Play.DataPath);
-		UnityEngine.Random.InitState(1);
-		var build = typeof(FloorStarter).Assembly.GetType("Scenes").GetMethod("Build");
-		Engine.SceneBuilder = n => build.Invoke(null, new object[] { n });
-		Engine.LoadScene("bumbo_proto3");
-		app = GameObject.FindGameObjectWithTag("Application").GetComponent<BumboApplication>();
-		for (int i = 0; i < 60 && !(app.model.bumboEvent is IdleEvent); i++) Frames(0.5f);
+		if (app == null || !(app.model.bumboEvent is IdleEvent) || app.view.timerView.timeSoFar >= 400) app = Play.NewRun();
 	}
 
 	// The room holding only these enemies (layouts are [column, row], row 0 the front).
@@ -173,7 +89,7 @@ public class TurnTests
 		app.controller.RemoveEnemies();
 		app.model.mapModel.currentRoom.roomType = MapRoom.RoomType.EnemyEncounter;
 		app.controller.CreateEnemies(ground, air ?? new EnemyName[3, 3]);
-		errors.GetStringBuilder().Clear();
+		Play.Log.GetStringBuilder().Clear();
 	}
 
 	// The player has spent the turn: the enemies' turn runs until the player's next; the events
@@ -186,7 +102,7 @@ public class TurnTests
 		for (int i = 0; i < 80 && !(app.model.bumboEvent is IdleEvent && app.model.actionPoints > 0); i++)
 		{
 			if (!events.EndsWith(app.model.bumboEvent.GetType().Name + " ")) events += app.model.bumboEvent.GetType().Name + " ";
-			Frames(0.25f);
+			Play.Frames(0.25f);
 		}
 		return events;
 	}
@@ -203,11 +119,11 @@ public class TurnTests
 		// The chain by hand: the chance to cast waits, ending it starts the monsters' turn.
 		app.model.actionPoints = 0;
 		app.controller.eventsController.SetEvent(new ChanceToCastSpellEvent());
-		Frames(1);
+		Play.Frames(1);
 		Assert.IsType<ChanceToCastSpellEvent>(app.model.bumboEvent);
 		app.controller.eventsController.EndEvent();
 		Assert.IsType<StartMonsterTurnEvent>(app.model.bumboEvent);
-		for (int i = 0; i < 40 && !(app.model.bumboEvent is IdleEvent); i++) Frames(0.25f);
+		Play.Frames(10f, () => app.model.bumboEvent is IdleEvent);
 		Assert.Equal(1, dip.position.y);
 		Assert.Equal(3, app.model.actionPoints);
 		Assert.Contains("EnemiesMoveEvent", EnemyTurn());
@@ -218,7 +134,7 @@ public class TurnTests
 		Assert.Matches("EnemiesAttackEvent .*NewRoundEvent", EnemyTurn());
 		Assert.False(dip.primed);
 		Assert.Equal(2.5f, app.model.characterSheet.hitPoints);
-		Assert.Equal("", errors.ToString());
+		Assert.Equal("", Play.Log.ToString());
 	}
 
 	[Fact]
@@ -230,18 +146,18 @@ public class TurnTests
 		Enemy dip = app.model.enemies[0];
 		Assert.Equal(2f, dip.health);
 		dip.Hurt(1f, Enemy.AttackImmunity.None, null, 0);
-		Frames(1);
+		Play.Frames(1);
 		Assert.True(dip.alive);
 		Assert.Equal("1", dip.healthIndicator.GetComponentInChildren<TMPro.TMP_Text>().text);
 		dip.Hurt(1f, Enemy.AttackImmunity.None, null, 0);
-		Frames(1);
+		Play.Frames(1);
 		Assert.False(dip.alive);
 		Assert.Empty(app.model.enemies);
 		Assert.False(dip.gameObject.activeSelf);
 		Assert.Null(app.model.aiModel.battlefieldPositions[app.model.aiModel.battlefieldPositionIndex[0, 2]].owner_ground);
 		app.controller.eventsController.SetEvent(new IdleEvent());
 		Assert.IsNotType<IdleEvent>(app.model.bumboEvent);
-		Assert.Equal("", errors.ToString());
+		Assert.Equal("", Play.Log.ToString());
 	}
 
 	// Damage: the room's multiplier, then a block, then soul hearts before hearts; the hearts shown
@@ -257,14 +173,14 @@ public class TurnTests
 	public void DamageGoesThroughMultiplierBlocksAndSoulHearts(float hp, float soul, float damage, float multiplier, int blocks, float hpAfter, float soulAfter, string hearts, bool dead)
 	{
 		Run();
-		errors.GetStringBuilder().Clear();
+		Play.Log.GetStringBuilder().Clear();
 		CharacterSheet sheet = app.model.characterSheet;
 		sheet.hitPoints = hp;
 		sheet.soulHearts = soul;
 		sheet.bumboRoomModifiers.damageMultiplier = multiplier;
 		sheet.bumboRoomModifiers.blocks = blocks;
 		app.controller.TakeDamage(damage, null);
-		Frames(3);
+		Play.Frames(3);
 		Assert.Equal(hpAfter, sheet.hitPoints);
 		Assert.Equal(soulAfter, sheet.soulHearts);
 		Assert.Equal(0, sheet.bumboRoomModifiers.blocks);
@@ -272,7 +188,7 @@ public class TurnTests
 		Assert.Equal(dead, app.model.bumboEvent is GameOverEvent);
 		Assert.Equal(dead, app.view.bumboDeadView.gameObject.activeSelf);
 		sheet.bumboRoomModifiers.damageMultiplier = 1f;
-		Assert.Equal("", errors.ToString());
+		Assert.Equal("", Play.Log.ToString());
 	}
 
 	public static System.Collections.Generic.IEnumerable<object[]> Enemies()
@@ -314,12 +230,12 @@ public class TurnTests
 				target.Hurt(1f, Enemy.AttackImmunity.None, null, target.position.x);
 				if (app.model.enemies.Count == 0) break;
 				app.controller.eventsController.SetEvent(app.model.isEnemyCountering || app.model.isFogCountering ? new MonsterCounterEvent(new ResetCameraEvent()) : new ResetCameraEvent());
-				for (int i = 0; i < 40 && !(app.model.bumboEvent is IdleEvent); i++) Frames(0.25f);
+				Play.Frames(10f, () => app.model.bumboEvent is IdleEvent);
 			}
 			EnemyTurn();
 			Assert.True(app.model.bumboEvent is IdleEvent && app.model.actionPoints > 0, name + " turn " + turn + ": " + app.model.bumboEvent.GetType().Name);
 		}
-		Assert.DoesNotContain("exception", errors.ToString());
-		Assert.DoesNotContain("error", errors.ToString());
+		Assert.DoesNotContain("exception", Play.Log.ToString());
+		Assert.DoesNotContain("error", Play.Log.ToString());
 	}
 }
