@@ -1,19 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-/// Walks to the front row, primes there and attacks a turn later.
+/// Walks to the front row, primes there and attacks a turn later, as a Boney does, striking up close.
 /// </summary>
-public class StonyEnemy : Enemy
+public class StonyEnemy : BoneyEnemy
 {
-	public override void Init()
-	{
-		base.Init();
-		turns = 1;
-		reactions.Add(new EnemyReaction(EnemyReaction.ReactionCause.CanAttack | EnemyReaction.ReactionCause.InFrontRow | EnemyReaction.ReactionCause.Primed, Attack, EnemyReaction.ReactionCause.Attacking));
-		reactions.Add(new EnemyReaction(EnemyReaction.ReactionCause.CanAttack | EnemyReaction.ReactionCause.InFrontRow, Prime, EnemyReaction.ReactionCause.Primed));
-		reactions.Add(new EnemyReaction(EnemyReaction.ReactionCause.CanMove, MoveToFront, EnemyReaction.ReactionCause.Moving));
-	}
-
 	public override void AnimateAttack()
 	{
 		AnimateMelee();

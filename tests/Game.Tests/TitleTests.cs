@@ -162,4 +162,19 @@ public class TitleTests
 		Assert.False(saved.completedTutorial || saved.unlocks.Any(u => u));
 		Assert.Equal(0, saved.braveWins);
 	}
+
+	// The demo timer stays in force: at its end the run gives way to "End of Pax", whose menu
+	// (MenuController) goes back to the title.
+	[Fact]
+	public void TheDemoTimerEndsTheRunAndItsMenuLeadsToTheTitle()
+	{
+		BumboApplication app = Play.NewRun();
+		app.view.timerView.timeSoFar = app.view.timerView.timeToRestart - 0.5f;
+		Play.Frames(5f, () => GameObject.Find("End Menu") != null);
+		Assert.Null(GameObject.FindGameObjectWithTag("Application"));
+		GameObject.Find("Main Menu").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+		Play.Frames(3f);
+		Assert.NotNull(UnityEngine.Object.FindObjectOfType<TitleController>());
+		Play.Clear();
+	}
 }
