@@ -94,21 +94,7 @@ public class EventsController : BumboElement
 			// The arrows lead on only while the room waits for the player to choose a door.
 			if (app.model.bumboEvent is NavigationEvent)
 			{
-				switch ((NavigationArrowView.Direction)_data[0])
-				{
-				case NavigationArrowView.Direction.Up:
-					SetEvent(new MoveToRoomEvent(MapRoom.Direction.N));
-					break;
-				case NavigationArrowView.Direction.Down:
-					SetEvent(new MoveToRoomEvent(MapRoom.Direction.S));
-					break;
-				case NavigationArrowView.Direction.Left:
-					SetEvent(new MoveToRoomEvent(MapRoom.Direction.W));
-					break;
-				case NavigationArrowView.Direction.Right:
-					SetEvent(new MoveToRoomEvent(MapRoom.Direction.E));
-					break;
-				}
+				SetEvent(new MoveToRoomEvent((NavigationArrowView.Direction)_data[0]));
 			}
 			break;
 		case "select.spell":

@@ -9,12 +9,11 @@ public class MoveToRoomEvent : BumboEvent {
     }
 
     /// <summary>
-    /// Leaves direction at its default value, so Execute and NextEvent take the branch for that
-    /// enum value.
+    /// An arrow's direction on screen: up leads north, down south, left west, right east.
     /// </summary>
     public MoveToRoomEvent(NavigationArrowView.Direction _direction) : base()
     {
-
+        direction = new MapRoom.Direction[] { MapRoom.Direction.N, MapRoom.Direction.S, MapRoom.Direction.W, MapRoom.Direction.E }[(int)_direction];
     }
 
     public override void Execute()
