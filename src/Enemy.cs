@@ -515,8 +515,11 @@ public class Enemy : BumboElement
 		}
 		// A player's hit may crit (double damage) by the trinkets' crit chance; RoidRage's crit is
 		// spent by the next hit.
-		if (damage > 0 && player && (app.model.characterSheet.bumboRoundModifiers.crit || Random.Range(0f, 1f) < app.controller.trinketController.GetCrit())) damage *= 2;
-		if (damage > 0 && player) app.model.characterSheet.bumboRoundModifiers.crit = false;
+		if (damage > 0 && player)
+		{
+			if (app.model.characterSheet.bumboRoundModifiers.crit || Random.Range(0f, 1f) < app.controller.trinketController.GetCrit()) damage *= 2;
+			app.model.characterSheet.bumboRoundModifiers.crit = false;
+		}
 		if (damage > 0)
 		{
 			health -= damage;
