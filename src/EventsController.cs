@@ -7,6 +7,11 @@ using UnityEngine;
 /// </summary>
 public class EventsController : BumboElement
 {
+	// The mana and the clicked spell's charge before the last cast, so that cancelling it gives
+	// back just what it took.
+	short[] manaBeforeCast = new short[6];
+	int chargeBeforeCast;
+
 	/// <summary>
 	/// Makes the event current before it runs, so an event that sets or ends another one inside
 	/// Execute hands over in order.
@@ -37,6 +42,8 @@ public class EventsController : BumboElement
 			{
 				app.model.spellModel.currentSpellIndex = ((SpellView)_target).spellIndex;
 				app.model.spellModel.currentSpell = app.model.characterSheet.spells[((SpellView)_target).spellIndex];
+				app.model.mana.CopyTo(manaBeforeCast, 0);
+				chargeBeforeCast = app.model.spellModel.currentSpell.charge;
 				app.model.spellModel.currentSpell.CastSpell();
 			}
 			break;
@@ -48,19 +55,16 @@ public class EventsController : BumboElement
 				SetEvent(new SpellModifyDelayEvent(false));
 				break;
 			}
-			// The cast was paid already and is given back: a use spell its charge, any other
-			// spell the mana CastSpell took.
-			SpellElement spell = app.model.spellModel.currentSpell;
+			// The cast was paid already and is given back to the clicked card (a spell it cast may
+			// have taken its place as current): a use spell its charge, and the mana as it was.
+			SpellElement spell = app.model.characterSheet.spells[app.model.spellModel.currentSpellIndex];
 			if (spell.Category == SpellElement.SpellCategory.Use)
 			{
-				spell.FullCharge();
+				spell.charge = chargeBeforeCast;
 				spell.usedInRound = false;
 			}
-			else
-			{
-				for (short i = 0; i < 6; i++) app.model.mana[i] += (short)(spell.Cost[i] + spell.CostModifier[i]);
-				app.controller.UpdateMana(true);
-			}
+			manaBeforeCast.CopyTo(app.model.mana, 0);
+			app.controller.UpdateMana(true);
 			app.model.spellModel.spellQueued = false;
 			app.controller.HideNotifications(false);
 			if (app.model.bumboEvent is SelectSpellColumn)
@@ -95,14 +99,6 @@ public class EventsController : BumboElement
 			if (app.model.bumboEvent is NavigationEvent)
 			{
 				SetEvent(new MoveToRoomEvent((NavigationArrowView.Direction)_data[0]));
-			}
-			break;
-		case "select.spell":
-			// The shop prick changes the picked spell, then the shop comes back.
-			if (app.model.bumboEvent is SpellModifyEvent)
-			{
-				app.model.gamblingModel.prick.UpdateSpell(((SpellView)_target).spellIndex);
-				EndEvent();
 			}
 			break;
 		case "debug.done.shopping":

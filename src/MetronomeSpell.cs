@@ -28,7 +28,10 @@ public class MetronomeSpell : SpecialSpell {
 		// The chosen spell is queued as current, so its own cast sees it as the active spell.
 		app.model.spellModel.currentSpell = app.model.spellModel.spells[newSpell];
 		app.model.spellModel.spellQueued = true;
-		app.model.spellModel.currentSpell.CastSpell();
+		// A cast that fails leaves nothing queued, so the turn goes on.
+		if (!app.model.spellModel.currentSpell.CastSpell()) {
+			app.model.spellModel.spellQueued = false;
+		}
 		return true;
 	}
 }

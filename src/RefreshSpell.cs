@@ -18,6 +18,8 @@ public class RefreshSpell : SpecialSpell {
 		if (!base.CastSpell()) {
 			return false;
 		}
+		app.model.spellModel.currentSpell = null;
+		app.model.spellModel.spellQueued = false;
 		
 		List<int> spells = new List<int>();
 		for (short i = 0; i < app.model.characterSheet.spells.Count; i++) {
@@ -26,7 +28,7 @@ public class RefreshSpell : SpecialSpell {
 				spells.Add (i);
 			}
 		}
-		// With no item that needs a charge, the cast fails and the queued spell is left as it was.
+		// With no item that needs a charge, the mana is spent and nothing is charged.
 		if (spells.Count > 0) {
 			int ran = Random.Range (0, spells.Count);
 			app.model.characterSheet.spells [spells[ran]].ChargeSpell ();
@@ -35,9 +37,6 @@ public class RefreshSpell : SpecialSpell {
 		} else {
 			return false;
 		}
-		
-		app.model.spellModel.currentSpell = null;
-		app.model.spellModel.spellQueued = false;
 		
 		app.controller.GUINotification ("Charge Spell!", GUINotificationView.NotifyType.Spell, this);
 		

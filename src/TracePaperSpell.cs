@@ -39,7 +39,11 @@ public class TracePaperSpell : UseSpell
             // spells wait for a tile pick in the usual way.
             this.app.model.spellModel.currentSpell = this.app.model.spellModel.spells[spellName];
             this.app.model.spellModel.spellQueued = true;
-            this.app.model.spellModel.currentSpell.CastSpell();
+            // A cast that fails leaves nothing queued, so the turn goes on.
+            if (!this.app.model.spellModel.currentSpell.CastSpell())
+            {
+                this.app.model.spellModel.spellQueued = false;
+            }
         }
         else
         {

@@ -75,9 +75,9 @@ public class SpellTests
 	const string Start = Play.StartFirstRun;
 	const string Editor = "; key P; wait 1; click Edit Spells; wait 1";
 
-	// The first room and the debug spell editor's list, from a run with the same start (ids and
-	// places are the same in every run that starts so).
-	static readonly Lazy<string> list = new Lazy<string>(() => Play.Run(Start + "; look Enemies Pool" + Editor + "; look Debug Spells"));
+	// The first room, its board and the debug spell editor's list, from a run with the same start
+	// (ids and places are the same in every run that starts so).
+	static readonly Lazy<string> list = new Lazy<string>(() => Play.Run(Start + "; look Enemies Pool; look Puzzle" + Editor + "; look Debug Spells"));
 
 	// Runs the start and the debug spell editor, puts the spell into the third slot and fills the
 	// mana.
@@ -143,23 +143,49 @@ public class SpellTests
 		Assert.Equal("0 / 1", Play.Text(looks[3], "Charge"));
 	}
 
+	[Fact]
+	public void ARefreshWithNothingToChargeLeavesTheTurnGoing()
+	{
+		// Nothing to charge: the mana is spent, and the next tile move and spell still go on.
+		Play.Board board = new Play.Board(list.Value);
+		string[] looks = WithSpell("Refresh", "click Spell 3; wait 2; look Action Points; drag " + board.id[0, 0] + " " + board.id[1, 0]
+			+ "; wait 3; look Action Points; click Spell 1; wait 1; look Column");
+		Assert.Equal(Regex.Matches(looks[0], "action_point_objects").Count - 1, Regex.Matches(looks[1], "action_point_objects").Count);
+		Assert.Contains("Column 1", looks[2]);
+	}
+
+	[Fact]
+	public void ACancelledMetronomeGivesBackItsMana()
+	{
+		// The spell the Metronome casts here (BUMBO_SEED=1) asks for a column.
+		string[] looks = WithSpell("Metronome", "wait 4; click Spell 3; wait 2; look cancelView; look Mana; click cancelView; wait 2; look Mana");
+		Assert.Contains("cancelView", looks[0]);
+		Assert.Equal("5", Play.Text(looks[1], "Booger"));
+		Assert.Equal("9", Play.Text(looks[2], "Booger"));
+	}
+
 	// ---- the rules the casts rest on, in-process ----
 
 	// Cancelled while it waits for a column, a tile or a spell, a cast gives back what it took and
 	// the turn goes back to the player, who can cast it again.
 	[Theory]
-	[InlineData("LilRockSpell", "SelectSpellColumn")]
-	[InlineData("MomsLipstickSpell", "PuzzleSpellEvent")]
-	[InlineData("D6Spell", "SpellModifySpellEvent")]
-	public void ACancelledCastGivesBackWhatItTook(string spellClass, string waitsIn)
+	// A free cast (a cost override) gives back no mana; Trace Paper's copy of another spell waits,
+	// and the Trace Paper gets its charge back.
+	[InlineData("LilRockSpell", "SelectSpellColumn", false)]
+	[InlineData("LilRockSpell", "SelectSpellColumn", true)]
+	[InlineData("MomsLipstickSpell", "PuzzleSpellEvent", false)]
+	[InlineData("D6Spell", "SpellModifySpellEvent", false)]
+	[InlineData("TracePaperSpell", "SelectSpellColumn", false)]
+	public void ACancelledCastGivesBackWhatItTook(string spellClass, string waitsIn, bool free)
 	{
 		Ready();
 		SpellElement spell = Give(spellClass);
 		app.controller.UpdateMana(new short[] { -4, -4, -4, -4, -4, -4 });
+		spell.CostOverride = free;
 		int mana = Mana();
 		Play.Click(app.view.spells[0].gameObject);
 		Assert.Equal(waitsIn, app.model.bumboEvent.GetType().Name);
-		Assert.True(Mana() < mana || spell.charge < spell.requiredCharge);
+		Assert.True(free || Mana() < mana || spell.charge < spell.requiredCharge);
 		Play.Click(app.view.GUICamera.GetComponent<GUISide>().cancelView.gameObject);
 		Frames(3f, Back);
 		Assert.IsType<IdleEvent>(app.model.bumboEvent);
