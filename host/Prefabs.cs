@@ -88,8 +88,8 @@ static class Prefabs
 		cs.bumboList = new List<BumboObject>
 		{
 			Bumbo(CharacterSheet.BumboType.TheBrave, 3, 0, 1, 1, 1, 3, TrinketName.BraveHiddenTrinket, Spell(SpellName.LilRock, tooth: 2), Spell(SpellName.Pliers, bone: 4)),
-			Bumbo(CharacterSheet.BumboType.TheNimble, 2, 0, 1, 1, 1, 4, TrinketName.NimbleHiddenTrinket, Spell(SpellName.FishHook, pee: 2), Spell(SpellName.TinyDice, booger: 3)),
 			Bumbo(CharacterSheet.BumboType.TheStout, 4, 0, 2, 0, 2, 2, TrinketName.StoutHiddenTrinket, Spell(SpellName.Rock, poop: 4), Spell(SpellName.Lemon, pee: 4)),
+			Bumbo(CharacterSheet.BumboType.TheNimble, 2, 0, 1, 1, 1, 4, TrinketName.NimbleHiddenTrinket, Spell(SpellName.FishHook, pee: 2), Spell(SpellName.TinyDice, booger: 3)),
 			Bumbo(CharacterSheet.BumboType.TheWeird, 2, 1, 1, 2, 1, 3, TrinketName.WeirdHiddenTrinket, Spell(SpellName.BeeButt, booger: 4), Spell(SpellName.Toothpick, bone: 2)),
 			Bumbo(CharacterSheet.BumboType.TheDead, 1, 2, 2, 1, 1, 3, TrinketName.DeadHiddenTrinket, Spell(SpellName.RubberBat, bone: 3), Spell(SpellName.Stick, tooth: 3)),
 			Bumbo(CharacterSheet.BumboType.Eden, 1, 0, 1, 0, 1, 2, TrinketName.EmptyHiddenTrinket, Spell(SpellName.LilRock, bone: 2), Spell(SpellName.Rock, poop: 3)),

@@ -22,7 +22,7 @@ static partial class Scenes
 
 		SelectCharacterView carousel = Kit.Make<SelectCharacterView>("Characters", choose);
 		GameObject templates = Kit.Obj("Character Templates", choose, false);
-		string[] names = { "brave", "nimble", "stout", "weird", "dead", "empty" };
+		string[] names = { "brave", "stout", "nimble", "weird", "dead", "empty" };
 		for (int i = 0; i < 6; i++) Kit.Set(carousel, names[i], Character((CharacterSheet.BumboType)i, templates, sheet));
 		WinSignView wins = Kit.Make<WinSignView>("Win Sign", choose);
 		Kit.Arr(wins, "signs", 2);

@@ -11,13 +11,14 @@ public class CharacterSheet : MonoBehaviour
 {
 	/// <summary>
 	/// Indexes bumboList and the per-character UI arrays, and is saved as PlayerPrefs BUMBO_TYPE,
-	/// so the order must not change.
+	/// so the order must not change. It is the order of SelectCharacterView.UpdatePlayable's
+	/// unlocked slots (1 the Stout, 2 the Nimble) and of Progression's win counters.
 	/// </summary>
 	public enum BumboType
 	{
 		TheBrave,
-		TheNimble,
 		TheStout,
+		TheNimble,
 		TheWeird,
 		TheDead,
 		Eden

@@ -68,8 +68,8 @@ public class SelectCharacterView : MonoBehaviour
         unlocked = new bool[6];
         // The first slot is always playable, whatever the save says.
         unlocked[0] = true;
-        unlocked[1] = _progression.unlocks[0];
-        unlocked[2] = _progression.unlocks[1];
+        unlocked[1] = _progression.unlocks[1];
+        unlocked[2] = _progression.unlocks[0];
         unlocked[3] = _progression.unlocks[2];
         unlocked[4] = _progression.unlocks[6];
         unlocked[5] = _progression.unlocks[8];

@@ -43,7 +43,7 @@ public class TitleTests
 		Assert.Contains("TheNimble", looks[5]);
 		Assert.Contains("Loading(Clone)", looks[6]);
 		Assert.Contains("Mana Gaining Attack", looks[7]);
-		Assert.Contains("BUMBO_TYPE=1", Prefs(dir));
+		Assert.Contains("BUMBO_TYPE=2", Prefs(dir));
 		Assert.DoesNotContain("exception", Play.Errors);
 	}
 
@@ -69,7 +69,7 @@ public class TitleTests
 	{
 		GameObject[] before = Engine.AllObjects.ToArray();
 		SelectCharacterView v = new GameObject("Characters").AddComponent<SelectCharacterView>();
-		string[] fields = { "brave", "nimble", "stout", "weird", "dead", "empty" };
+		string[] fields = { "brave", "stout", "nimble", "weird", "dead", "empty" };
 		for (int i = 0; i < 6; i++)
 		{
 			BumboSelectView b = new GameObject(fields[i]).AddComponent<BumboSelectView>();
@@ -98,7 +98,7 @@ public class TitleTests
 	public void StartTutorialPlaysFloorZeroAsTheBrave()
 	{
 		// The last run was the Nimble's; the tutorial still gives the Brave (dexterity 3, not 4).
-		string[] looks = Play.Looks(Play.Run(ToMenu + "click Tutorial; wait 3; look Tutorial(; look dexterityText", Play.SaveWith(p => p.completedTutorial = true, "BUMBO_TYPE=1")));
+		string[] looks = Play.Looks(Play.Run(ToMenu + "click Tutorial; wait 3; look Tutorial(; look dexterityText", Play.SaveWith(p => p.completedTutorial = true, "BUMBO_TYPE=2")));
 		Assert.Contains("Tutorial(Clone)", looks[0]);
 		Assert.Contains("\"3\"", looks[1]);
 	}
@@ -114,7 +114,7 @@ public class TitleTests
 		Assert.Contains("2 wins", looks[1]);
 		Assert.Contains("TheStout", looks[2]);
 		Assert.Contains("攻击最远处的敌人 + 击退", looks[3]);
-		Assert.Contains("BUMBO_TYPE=2", Prefs(dir));
+		Assert.Contains("BUMBO_TYPE=1", Prefs(dir));
 		// Unlocking all is for this visit only.
 		Assert.False(Play.Load(dir).unlocks[1]);
 	}
