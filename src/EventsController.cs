@@ -78,6 +78,7 @@ public class EventsController : BumboElement
 			// Taking a treasure room's pick ends the wait for it.
 			if (app.model.bumboEvent is TreasureStartEvent)
 			{
+				app.view.boxes.treasureRoom.GetComponent<TreasureRoom>().SetClickable(false);
 				EndEvent();
 			}
 			break;

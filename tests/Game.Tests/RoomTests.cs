@@ -49,6 +49,19 @@ public class RoomTests
 	}
 
 	[Fact]
+	public void TwoQuickClicksInATreasureRoomTakeOnlyOneSpell()
+	{
+		using (Play.Session s = new Play.Session(null))
+		{
+			string[] ids = Regex.Matches(s.Do(Start + ToTreasure + "; look Spell Pickup"), @"\[(\d+)\] Spell Pickup\(Clone\)  @").Select(m => m.Groups[1].Value).ToArray();
+			string[] looks = Play.Looks(s.Do("click " + ids[0] + "; click " + ids[1] + "; wait 8; look Spell 3; look Spell 4"));
+			Assert.Matches(@"\] (Bone|Heart|Poop|Booger|Tooth|Pee)  ""\d""", looks[0]);
+			Assert.DoesNotMatch(@"\n\s+\[", looks[1]);
+			Assert.DoesNotContain("exception", s.Errors.ToString());
+		}
+	}
+
+	[Fact]
 	public void WithAllSixSpellSlotsFullATreasureSpellReplacesThePickedOne()
 	{
 		string fill = string.Concat(Enumerable.Repeat(Debug + "Add Random Spell; wait 1", 4));
