@@ -1382,7 +1382,7 @@ public class DebugController : BumboElement
                         // Deletes the layout and its row but stays in delete mode, so several
                         // rooms can be removed in a row.
                         DeleteRoom(((DebugRoomDetailsView)_target).roomIndex);
-                        Destroy(((DebugRoomDetailsView)_target).gameObject);
+                        ListRoomLayouts();
                         break;
                     case "debug.exit":
                         CloseDebug();

@@ -77,6 +77,17 @@ public class ToolTests
 	}
 
 	[Fact]
+	public void DeleteRoomDeletesEachRowClickedInARow()
+	{
+		string data = Play.Copy(Play.DataPath);
+		List<EnemyLayout> before = Layouts(Path.Combine(data, "layouts_floor_1.dat"));
+		Play.Run(ToFloor1 + "key P; wait 1; click Delete Room; wait 1; click Room Row(Clone); wait 1; click Room Row(Clone); wait 1", null, "", data);
+		// The first row, then the one first after it: the first two rooms go.
+		Assert.Equal(Flat(before.Skip(2).ToList()), Flat(Layouts(Path.Combine(data, "layouts_floor_1.dat"))));
+		Assert.DoesNotContain("exception", Play.Errors);
+	}
+
+	[Fact]
 	public void TheRoomEditorPlacesAnEnemyAndSaveRoomWritesTheLayout()
 	{
 		string data = Play.Copy(Play.DataPath);
