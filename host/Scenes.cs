@@ -106,7 +106,7 @@ static partial class Scenes
 		app.view = Kit.Make<RoomDataView>("View", root);
 		app.controller = Kit.Make<RoomDataController>("Controller", root);
 		app.view.onScreenText = Kit.Make<Text>("Log", root);
-		if (roomDataSettings.Length > 0) app.model.whatToDo = (RoomDataModel.DataState)Enum.Parse(typeof(RoomDataModel.DataState), roomDataSettings[0], true);
+		if (roomDataSettings.Length > 0) Enum.TryParse(roomDataSettings[0], true, out app.model.whatToDo);
 		if (roomDataSettings.Length > 1) app.model.importFileName = roomDataSettings[1];
 		if (roomDataSettings.Length > 2) app.model.exportFileName = roomDataSettings[2];
 	}
