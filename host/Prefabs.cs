@@ -247,7 +247,8 @@ static class Prefabs
 		e.bulletOrigin = Kit.Obj("Bullet Origin", p).transform;
 		e.enemyType = flying.Contains(name) ? Enemy.EnemyType.Flying : Enemy.EnemyType.Ground;
 		if (Enum.TryParse(name, out EnemyName en)) e.enemyName = en;
-		e.health = 1f;
+		// Larry, Tader and Burfer, out of enemyinfo.txt's reach, start as a Tado and a DigDig do.
+		e.health = e is LarryEnemy || e is TaderEnemy ? 4f : e is BurferEnemy ? 3f : 1f;
 		// A poop pile is a target but not a living enemy.
 		e.isPoop = name == "Shit";
 		if (e is FloatingCultistEnemy)
