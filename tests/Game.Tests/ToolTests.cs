@@ -139,7 +139,7 @@ public class ToolTests
 	}
 
 	[Theory]
-	[InlineData("Nothing", "Error: No Operation Selected.")]
+	[InlineData("Bogus a b", "Error: No Operation Selected.")]
 	[InlineData("ImportCSV layouts_floor_1.csv", "Error: Must Fill Export File Name.")]
 	public void TheRoomDataToolSaysWhatIsMissing(string settings, string message)
 	{
