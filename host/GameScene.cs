@@ -1,6 +1,6 @@
 // "bumbo_proto3", the run: the object tagged "Application" with BumboApplication, its model, view
 // and controller parts, the camera rig, the puzzle board, the room boxes, the bosses, the spawn
-// pools and the blank views the code references. A starter's Start sets the first event,
+// pools and the blank views the code references. The game's starter sets the first event,
 // FloorStartEvent, as the scene did.
 using System;
 using System.Linq;
@@ -181,7 +181,7 @@ static partial class Scenes
 			Kit.Fill(part);
 
 		// The scene's start: the first event.
-		Kit.Add<FloorStarter>(Kit.Obj("Floor Start")).app = app;
+		Kit.Add<FloorStarter>(Kit.Obj("Floor Start"));
 	}
 
 	// The pause menu (its buttons call PauseButtonView) and the button that opens it.
@@ -307,18 +307,5 @@ static partial class Scenes
 			pool.poolName = name;
 			pool.prefabs = prefabs;
 		}
-	}
-}
-
-/// <summary>
-/// The game scene's starting script: sets the first event once the scene is up.
-/// </summary>
-public class FloorStarter : MonoBehaviour
-{
-	public BumboApplication app;
-
-	void Start()
-	{
-		app.controller.eventsController.SetEvent(new FloorStartEvent());
 	}
 }

@@ -229,7 +229,7 @@ static class Play
 		PlayerPrefs.SetInt("BUMBO_TUTORIAL", 0);
 		PlayerPrefs.SetInt("BUMBO_TYPE", 0);
 		UnityEngine.Random.InitState(1);
-		var build = typeof(FloorStarter).Assembly.GetType("Scenes").GetMethod("Build");
+		var build = typeof(Blank).Assembly.GetType("Scenes").GetMethod("Build");
 		Engine.SceneBuilder = n => build.Invoke(null, new object[] { n });
 		Engine.LoadScene("bumbo_proto3");
 		BumboApplication app = GameObject.FindGameObjectWithTag("Application").GetComponent<BumboApplication>();
