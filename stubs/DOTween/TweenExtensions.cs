@@ -74,11 +74,6 @@ namespace DG.Tweening
 		{
 			return s == null ? null : s.InsertCallback(s.duration, callback);
 		}
-
-		public static Sequence InsertCallback(this Sequence s, float atPosition, TweenCallback callback)
-		{
-			return s == null ? null : s.InsertCallback(atPosition, callback);
-		}
 	}
 
 	public static class TweenExtensions

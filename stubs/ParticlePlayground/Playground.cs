@@ -1,5 +1,5 @@
 // Stand-in for the half of Particle Playground that src/ParticlePlayground lacks: the manager with
-// its global delta time, the particle system component (keeps its emission switch, draws
+// its global delta time, the particle system component (takes its emission switch, draws
 // nothing), the event particle and its delegate, and the enums the src pieces name.
 using UnityEngine;
 
@@ -20,14 +20,8 @@ namespace ParticlePlayground
 
 	public class PlaygroundParticlesC : MonoBehaviour
 	{
-		/// <summary>
-		/// Whether the system emits.
-		/// </summary>
-		public bool emit;
-
 		public void Emit(bool setEmission)
 		{
-			emit = setEmission;
 		}
 	}
 

@@ -6,11 +6,8 @@ namespace System.Attributes
 	[AttributeUsage(AttributeTargets.Field | AttributeTargets.Property)]
 	public class DefaultAttribute : Attribute
 	{
-		public readonly bool value;
-
 		public DefaultAttribute(bool value)
 		{
-			this.value = value;
 		}
 	}
 }

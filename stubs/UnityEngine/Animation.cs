@@ -1,27 +1,16 @@
-// Stand-in for UnityEngine's animation types (Animator, AnimatorStateInfo, StateMachineBehaviour, AnimationCurve, Keyframe, Gradient): no controller runs; the Animator keeps its parameters and the state last played.
-using System.Collections.Generic;
-
+// Stand-in for UnityEngine's animation types (Animator, AnimatorStateInfo, StateMachineBehaviour, AnimationCurve, Keyframe, Gradient): no controller runs; the Animator takes its parameters and keeps none.
 namespace UnityEngine
 {
 	public class Animator : Behaviour
 	{
-		readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-		string state = "";
-		float stateStart;
+		public void SetTrigger(string name) { }
+		public void ResetTrigger(string name) { }
+		public void SetBool(string name, bool value) { }
+		public void SetInteger(string name, int value) { }
 
-		// A trigger stays set until reset (no state machine consumes it here).
-		public void SetTrigger(string name) { parameters[name] = true; }
-		public void ResetTrigger(string name) { parameters[name] = false; }
-		public void SetBool(string name, bool value) { parameters[name] = value; }
-		public bool GetBool(string name) => parameters.TryGetValue(name, out object v) && (bool)v;
-		public void SetInteger(string name, int value) { parameters[name] = value; }
-		public int GetInteger(string name) => parameters.TryGetValue(name, out object v) ? (int)v : 0;
-
-		// Enters the named state now (the host's placeholders set their starting state this way).
-		public void Play(string stateName) { state = stateName; stateStart = Time.time; }
-
-		// normalizedTime counts seconds in the state, one second to a loop of the placeholder clip.
-		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo(state, Time.time - stateStart);
+		// No state is ever entered: normalizedTime counts seconds since the start, one second to a
+		// loop of the placeholder clip.
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo("", Time.time);
 	}
 
 	public struct AnimatorStateInfo

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Camera: state only, and one fixed world<->screen mapping (CONTRACTS.md):
+// Stand-in for UnityEngine.Camera: state only, and one fixed world<->screen mapping:
 // 100 pixels per world unit around the camera's x/y, screen centre (960, 540), depth = z distance.
 // The camera's rotation is ignored.
 using System.Linq;

@@ -14,8 +14,6 @@ namespace UnityEngine
 		internal float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 
 	public abstract class CustomYieldInstruction : IEnumerator
 	{
@@ -24,46 +22,15 @@ namespace UnityEngine
 		public bool MoveNext() { return keepWaiting; }
 		public virtual void Reset() { }
 	}
-	public sealed class WaitUntil : CustomYieldInstruction
-	{
-		readonly Func<bool> predicate;
-		public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-		public override bool keepWaiting { get { return !predicate(); } }
-	}
-	public sealed class WaitWhile : CustomYieldInstruction
-	{
-		readonly Func<bool> predicate;
-		public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-		public override bool keepWaiting { get { return predicate(); } }
-	}
-	public class WaitForSecondsRealtime : CustomYieldInstruction
-	{
-		public float waitTime;
-		float until = -1f;
-		public WaitForSecondsRealtime(float time) { waitTime = time; }
-		public override bool keepWaiting
-		{
-			get
-			{
-				if (until < 0f) until = Time.realtimeSinceStartup + waitTime;
-				if (Time.realtimeSinceStartup < until) return true;
-				until = -1f;
-				return false;
-			}
-		}
-	}
 
 	public sealed class Coroutine : YieldInstruction
 	{
-		internal enum Phase { Fixed, Update, EndOfFrame }
 		static readonly List<Coroutine> running = new List<Coroutine>();
 
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
-		internal string methodName;
 		bool stopped, finished;
 		object wait;
-		Phase phase;
 		float until;
 		int stepFrame;
 
@@ -98,7 +65,6 @@ namespace UnityEngine
 				return;
 			}
 			wait = routine.Current;
-			phase = wait is WaitForFixedUpdate ? Phase.Fixed : wait is WaitForEndOfFrame ? Phase.EndOfFrame : Phase.Update;
 			if (wait is WaitForSeconds) until = Time.time + ((WaitForSeconds)wait).seconds;
 			else if (wait is IEnumerator && !(wait is CustomYieldInstruction))
 			{
@@ -112,17 +78,16 @@ namespace UnityEngine
 		{
 			if (wait is Coroutine) return ((Coroutine)wait).finished;
 			if (wait is AsyncOperation) return ((AsyncOperation)wait).isDone;
-			if (wait is WaitForEndOfFrame) return true;
 			if (Time.frameCount <= stepFrame) return false;
 			if (wait is WaitForSeconds) return Time.time >= until;
 			if (wait is CustomYieldInstruction) return !((CustomYieldInstruction)wait).keepWaiting;
 			return true;
 		}
 
-		internal static void Resume(Phase phase)
+		internal static void Resume()
 		{
 			foreach (Coroutine c in running.ToArray())
-				if (!c.stopped && c.phase == phase && c.Ready()) c.Step();
+				if (!c.stopped && c.Ready()) c.Step();
 		}
 	}
 }

@@ -1,7 +1,6 @@
 // Stand-in for the Unity player loop, driven by the console host. Host-facing API (all public):
-//   Engine.Frame()                 run one frame: Start, FixedUpdate, Update, Invoke/coroutines, DOTween,
-//                                  LateUpdate, end-of-frame coroutines, destroy queue, scene load, then
-//                                  Time.time += Step * Time.timeScale.
+//   Engine.Frame()                 run one frame: Start, FixedUpdate, Update, coroutines, DOTween,
+//                                  LateUpdate, destroy queue, scene load, then Time.time += Step.
 //   Engine.Step                    seconds per frame (fixed simulated clock, default 1/30).
 //   Engine.SceneBuilder            called with a scene name when SceneManager loads a scene (after the old
 //                                  scene's objects, but DontDestroyOnLoad ones, are destroyed).
@@ -147,8 +146,6 @@ namespace UnityEngine
 		}
 
 		// ---- the frame ----
-		internal class Invocation { public MonoBehaviour owner; public string method; public float due, repeat; }
-		internal static readonly List<Invocation> invokes = new List<Invocation>();
 		static readonly List<KeyValuePair<Object, float>> destroyQueue = new List<KeyValuePair<Object, float>>();
 		internal static string pendingScene;
 		internal static AsyncOperation pendingOp;
@@ -164,24 +161,15 @@ namespace UnityEngine
 		public static void Frame()
 		{
 			Time.frameCount++;
-			Time.deltaTime = Step * Time.timeScale;
+			Time.deltaTime = Step;
 			Time.unscaledDeltaTime = Step;
 			Behaviour[] all = objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Behaviour>().ToArray();
 			foreach (Behaviour b in all) Run(b, null);
 			foreach (Behaviour b in all) Run(b, "FixedUpdate");
-			Coroutine.Resume(Coroutine.Phase.Fixed);
 			foreach (Behaviour b in all) Run(b, "Update");
-			foreach (Invocation i in invokes.ToArray())
-			{
-				if (i.due > Time.time || !invokes.Contains(i)) continue;
-				if (i.owner.destroyed) { invokes.Remove(i); continue; }
-				if (i.repeat < 0f) invokes.Remove(i); else i.due += Math.Max(i.repeat, Step);
-				Call(i.owner, i.method);
-			}
-			Coroutine.Resume(Coroutine.Phase.Update);
+			Coroutine.Resume();
 			DG.Tweening.DOTween.Tick(Time.deltaTime);
 			foreach (Behaviour b in all) Run(b, "LateUpdate");
-			Coroutine.Resume(Coroutine.Phase.EndOfFrame);
 			foreach (KeyValuePair<Object, float> d in destroyQueue.ToArray())
 				if (d.Value <= Time.time) { destroyQueue.Remove(d); DestroyNow(d.Key); }
 			if (pendingScene != null) LoadScene(pendingScene);
@@ -227,7 +215,6 @@ namespace UnityEngine
 		{
 			if (c.awoken) Call(c, "OnDestroy");
 			c.destroyed = true;
-			invokes.RemoveAll(i => i.owner == (object)c);
 			Coroutine.StopWhere(r => r.owner == (object)c);
 		}
 
@@ -244,7 +231,7 @@ namespace UnityEngine
 			AsyncOperation op = pendingOp;
 			pendingOp = null;
 			if (SceneBuilder != null) SceneBuilder(name);
-			if (op != null) { op.isDone = true; op.progress = 1f; }
+			if (op != null) op.isDone = true;
 		}
 
 		// ---- input from the host (takes effect for the next frame) ----

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.GameObject: components, active state, tag/layer, messages, finders.
+// Stand-in for UnityEngine.GameObject: components, active state, tag, messages, finders.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -15,18 +15,15 @@ namespace UnityEngine
 		internal bool dontDestroy;
 		internal bool isAsset;
 		public string tag = "Untagged";
-		public int layer;
 
 		public GameObject() : this("New Game Object") { }
-		public GameObject(string name) : this(name, null) { }
-		public GameObject(string name, params Type[] components)
+		public GameObject(string name)
 		{
 			this.name = name;
 			isAsset = Engine.buildingPrefab > 0;
 			Engine.Register(this);
 			transformField = (Transform)Engine.NewComponent(typeof(Transform), this);
-			this.components.Add(transformField);
-			if (components != null) foreach (Type t in components) AddComponent(t);
+			components.Add(transformField);
 		}
 
 		public Transform transform { get { return transformField; } }
@@ -65,12 +62,6 @@ namespace UnityEngine
 			list.AddRange(go.GetComponents(type));
 			foreach (Transform c in go.transformField.children) Collect(c.gameObject, type, inactive, list);
 		}
-		public T GetComponentInParent<T>()
-		{
-			for (Transform t = transformField; t != null; t = t.parentField)
-				if (t.gameObject.activeInHierarchy && t.gameObject.GetComponent<T>() != null) return t.gameObject.GetComponent<T>();
-			return default(T);
-		}
 
 		// Messages go to every MonoBehaviour of an active object (disabled ones too, as Unity).
 		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
@@ -80,12 +71,6 @@ namespace UnityEngine
 		{
 			if (!Engine.Send(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver! (" + name + ")");
-		}
-		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			bool any = false;
-			foreach (GameObject go in new[] { this }.Concat(transformField.Descendants().Select(t => t.gameObject)).ToArray()) any |= Engine.Send(go, methodName, parameter);
-			if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("BroadcastMessage " + methodName + " has no receiver! (" + name + ")");
 		}
 
 		// Finders see active scene objects only; a path "a/b" is looked up from a root.
@@ -104,7 +89,6 @@ namespace UnityEngine
 			}
 			return Engine.AllObjects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
 		}
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 		public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
 		public static GameObject[] FindGameObjectsWithTag(string tag) { return Engine.AllObjects.Where(g => g.tag == tag && g.activeInHierarchy).ToArray(); }
 

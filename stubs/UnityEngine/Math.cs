@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's math types (Vector2/3/4, Vector2Int, Quaternion, Color, Color32, Rect, Mathf): computed for real as Unity documents them.
+// Stand-in for UnityEngine's math types (Vector2, Vector3, Quaternion, Color, Color32, Rect, Mathf): computed for real as Unity documents them.
 using System;
 
 namespace UnityEngine
@@ -21,17 +21,6 @@ namespace UnityEngine
 		public override string ToString() => $"({x:F1}, {y:F1})";
 	}
 
-	public struct Vector2Int
-	{
-		public int x, y;
-		public Vector2Int(int x, int y) { this.x = x; this.y = y; }
-		public static bool operator ==(Vector2Int a, Vector2Int b) => a.x == b.x && a.y == b.y;
-		public static bool operator !=(Vector2Int a, Vector2Int b) => !(a == b);
-		public override bool Equals(object o) => o is Vector2Int v && v == this;
-		public override int GetHashCode() => HashCode.Combine(x, y);
-		public override string ToString() => $"({x}, {y})";
-	}
-
 	public struct Vector3
 	{
 		public float x, y, z;
@@ -40,7 +29,6 @@ namespace UnityEngine
 		public static Vector3 zero => new Vector3(0, 0, 0);
 		public static Vector3 one => new Vector3(1, 1, 1);
 		public static Vector3 up => new Vector3(0, 1, 0);
-		public static Vector3 right => new Vector3(1, 0, 0);
 		public static Vector3 forward => new Vector3(0, 0, 1);
 		public static Vector3 back => new Vector3(0, 0, -1);
 		public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
@@ -147,7 +135,6 @@ namespace UnityEngine
 
 		public static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
 		public static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
-		public static float Angle(Quaternion a, Quaternion b) => (float)Math.Acos(Math.Min(Math.Abs(Dot(a, b)), 1f)) * 2 * Mathf.Rad2Deg;
 
 		static Quaternion Norm(Quaternion q)
 		{
@@ -181,11 +168,6 @@ namespace UnityEngine
 		public static Color white => new Color(1, 1, 1, 1);
 		public static Color black => new Color(0, 0, 0, 1);
 		public static Color red => new Color(1, 0, 0, 1);
-		public static Color Lerp(Color x, Color y, float t)
-		{
-			t = Mathf.Clamp01(t);
-			return new Color(x.r + (y.r - x.r) * t, x.g + (y.g - x.g) * t, x.b + (y.b - x.b) * t, x.a + (y.a - x.a) * t);
-		}
 		public static Color operator *(Color c, float d) => new Color(c.r * d, c.g * d, c.b * d, c.a * d);
 		public static bool operator ==(Color x, Color y) => x.r == y.r && x.g == y.g && x.b == y.b && x.a == y.a;
 		public static bool operator !=(Color x, Color y) => !(x == y);
@@ -220,7 +202,6 @@ namespace UnityEngine
 		public static float Abs(float f) => Math.Abs(f);
 		public static int Abs(int i) => Math.Abs(i);
 		public static float Max(float a, float b) => a > b ? a : b;
-		public static int Max(int a, int b) => a > b ? a : b;
 		public static float Floor(float f) => (float)Math.Floor(f);
 		public static float Round(float f) => (float)Math.Round(f);
 		public static int FloorToInt(float f) => (int)Math.Floor(f);

@@ -31,8 +31,7 @@ namespace UnityEngine
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
 		public static implicit operator bool(Object o) { return !IsNull(o); }
 
-		public static void Destroy(Object obj) { Destroy(obj, 0f); }
-		public static void Destroy(Object obj, float t) { if (!IsNull(obj)) Engine.ScheduleDestroy(obj, Time.time + t); }
+		public static void Destroy(Object obj) { if (!IsNull(obj)) Engine.ScheduleDestroy(obj, Time.time); }
 		public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) Engine.DestroyNow(obj); }
 		// Keeps a root object (with its children) through scene loads; as in Unity, not a child.
 		public static void DontDestroyOnLoad(Object target)
@@ -44,12 +43,10 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original) { return Cloner.Clone(original, null, false, null, null); }
 		public static Object Instantiate(Object original, Transform parent) { return Cloner.Clone(original, parent, false, null, null); }
-		public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) { return Cloner.Clone(original, parent, instantiateInWorldSpace, null, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Cloner.Clone(original, null, true, position, rotation); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) { return Cloner.Clone(original, parent, true, position, rotation); }
 		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
 		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
-		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Instantiate((Object)original, parent, worldPositionStays); }
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Instantiate((Object)original, position, rotation); }
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Instantiate((Object)original, position, rotation, parent); }
 
@@ -70,7 +67,10 @@ namespace UnityEngine
 		}
 	}
 
-	// Instantiate: clones a GameObject hierarchy (or a plain asset) as CONTRACTS.md "Instantiate" says.
+	// Instantiate: copies the GameObject (for a component, its object) with its children and components,
+	// with no Awake/OnEnable until the copy is whole; references to objects inside the copy point to
+	// their copies, others stay; gives back the copy of what was passed. Any other object is copied
+	// field by field. The copy's root is named "<name>(Clone)".
 	static class Cloner
 	{
 		const BindingFlags Inst = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
@@ -109,7 +109,7 @@ namespace UnityEngine
 		static GameObject CloneGo(GameObject src, Transform parent, Dictionary<Object, Object> map, List<Component[]> pairs)
 		{
 			GameObject go = new GameObject(src.name);
-			go.tag = src.tag; go.layer = src.layer; go.activeSelfField = src.activeSelf;
+			go.tag = src.tag; go.activeSelfField = src.activeSelf;
 			map[src] = go;
 			foreach (Component c in src.components)
 			{

@@ -66,8 +66,6 @@ namespace UnityEngine
 		{
 			readonly ParticleSystem ps;
 			internal MainModule(ParticleSystem ps) { this.ps = ps; }
-			public float duration { get => ps.mDuration; set => ps.mDuration = value; }
-			public bool loop { get => ps.mLoop; set => ps.mLoop = value; }
 			public float simulationSpeed { get => ps.mSimulationSpeed; set => ps.mSimulationSpeed = value; }
 			public bool useUnscaledTime { get => ps.mUseUnscaledTime; set => ps.mUseUnscaledTime = value; }
 			public ParticleSystemStopAction stopAction { get => ps.mStopAction; set => ps.mStopAction = value; }

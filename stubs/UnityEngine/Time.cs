@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Time: a simulated clock advanced by Engine.Frame (fixed step, scaled by timeScale).
+// Stand-in for UnityEngine.Time: a simulated clock advanced by Engine.Frame (fixed step).
 namespace UnityEngine
 {
 	public static class Time
@@ -10,6 +10,5 @@ namespace UnityEngine
 		public static float timeSinceLevelLoad { get; internal set; }
 		public static float realtimeSinceStartup { get { return unscaledTime; } }
 		public static int frameCount { get; internal set; }
-		public static float timeScale = 1f;
 	}
 }

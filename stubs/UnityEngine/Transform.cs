@@ -33,7 +33,6 @@ namespace UnityEngine
 			set { localRotation = parentField == null ? value : Quaternion.Inverse(parentField.rotation) * value; }
 		}
 		public Vector3 lossyScale { get { return parentField == null ? localScale : Vector3.Scale(parentField.lossyScale, localScale); } }
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
 		public Vector3 TransformPoint(Vector3 p)

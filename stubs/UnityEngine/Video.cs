@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Video (VideoPlayer, VideoClip): shows nothing; a playing video runs through its clip's length in simulated time, then raises loopPointReached.
+// Stand-in for UnityEngine.Video (VideoPlayer, VideoClip): shows nothing; a playing video runs through its clip's length in simulated time, then stops.
 namespace UnityEngine.Video
 {
 	public class VideoClip : Object
@@ -10,8 +10,6 @@ namespace UnityEngine.Video
 
 	public class VideoPlayer : Behaviour
 	{
-		public delegate void EventHandler(VideoPlayer source);
-		public event EventHandler loopPointReached;
 		public VideoClip clip;
 		public bool isPlaying { get; private set; }
 		double heldTime, startedAt;
@@ -29,7 +27,6 @@ namespace UnityEngine.Video
 			if (!isPlaying || clip == null || time < clip.length) return;
 			heldTime = clip.length;
 			isPlaying = false;
-			loopPointReached?.Invoke(this);
 		}
 	}
 }
