@@ -35,20 +35,50 @@ public class Enemy : BumboElement
 	/// A hit passes the kind of attack it is; a hit of the kind the enemy is immune to does nothing.
 	/// SuperAttack ignores immunity.
 	/// </summary>
-	public enum AttackImmunity { None, SuperAttack, ReduceSpellDamage, ReducePuzzleDamage }
+	public enum AttackImmunity
+	{
+		None,
+		SuperAttack,
+		ReduceSpellDamage,
+		ReducePuzzleDamage
+	}
 
 	/// <summary>
 	/// Ground (0) uses the ground layer of the battlefield, every other type the air layer.
 	/// </summary>
-	public enum EnemyType { Ground, ground = Ground, Flying, Grunt, OnPuzzle, Tiny }
+	public enum EnemyType
+	{
+		Ground,
+		ground = Ground,
+		Flying,
+		Grunt,
+		OnPuzzle,
+		Tiny
+	}
 
 	/// <summary>
 	/// Champions are drawn from 1 to 9. Cursed and ManaDrain act in BumboController.TakeDamage,
 	/// DeathDamage in timeToDie; the others only wear their crown.
 	/// </summary>
-	public enum ChampionType { None, DeathDamage, Cursed, ManaDrain, Champion4, Champion5, Champion6, Champion7, Champion8, Champion9 }
+	public enum ChampionType
+	{
+		None,
+		DeathDamage,
+		Cursed,
+		ManaDrain,
+		Champion4,
+		Champion5,
+		Champion6,
+		Champion7,
+		Champion8,
+		Champion9
+	}
 
-	public enum MovementType { Normal, Stay }
+	public enum MovementType
+	{
+		Normal,
+		Stay
+	}
 
 	public EnemyName enemyName;
 	public EnemyType enemyType;
@@ -65,7 +95,17 @@ public class Enemy : BumboElement
 
 	public Position position = new Position(0, 0);
 	public BattlefieldPosition battlefield_position;
-	public BattlefieldPosition battlefieldPosition { get { return battlefield_position; } set { battlefield_position = value; } }
+	public BattlefieldPosition battlefieldPosition
+	{
+		get
+		{
+			return battlefield_position;
+		}
+		set
+		{
+			battlefield_position = value;
+		}
+	}
 
 	public Sequence AnimTween;
 	public string tweenID;
@@ -118,7 +158,10 @@ public class Enemy : BumboElement
 	float animTimeSeed = 1f;
 
 	#region Setup
-	public virtual void Init() { BaseInit(); }
+	public virtual void Init()
+	{
+		BaseInit();
+	}
 
 	/// <summary>
 	/// Sets the enemy up for a new life; a pooled enemy gets its recorded initialHealth back. Ends
@@ -128,21 +171,34 @@ public class Enemy : BumboElement
 	{
 		tweenID = "Enemy" + GetInstanceID();
 		DOTween.Kill(tweenID);
-		if (initialHealth != 0) health = initialHealth;
+		if (initialHealth != 0)
+		{
+			health = initialHealth;
+		}
 		initialHealth = (int)health;
 		alive = !isPoop;
-		turnsMade = boogerCounter = blind = poison = brieflyBerserk = 0;
+		turnsMade = 0;
+		boogerCounter = 0;
+		blind = 0;
+		poison = 0;
+		brieflyBerserk = 0;
 		berserk = false;
 		Unprime(false);
 		conditions = EnemyReaction.ReactionCause.Nothing;
 		nextReaction = null;
 		reactions.Clear();
-		if (crown != null) crown.GetComponent<CrownView>().SetChampion(championType);
+		if (crown != null)
+		{
+			crown.GetComponent<CrownView>().SetChampion(championType);
+		}
 		healthIndicator.GetComponent<HealthIndicatorView>().SetHealth((int)health);
 		AnimateIdle();
 	}
 
-	public void SetChampion(ChampionType _type) { championType = _type; }
+	public void SetChampion(ChampionType _type)
+	{
+		championType = _type;
+	}
 
 	/// <summary>
 	/// Places a new enemy of that prefab name into the room at (x, y).
@@ -155,7 +211,10 @@ public class Enemy : BumboElement
 		enemy.setPosition(_x, _y);
 		enemy.ChangeOwnership(_x, _y);
 		enemy.Init();
-		if (_dust) enemy.SpawnDust();
+		if (_dust)
+		{
+			enemy.SpawnDust();
+		}
 	}
 	#endregion
 
@@ -168,7 +227,10 @@ public class Enemy : BumboElement
 		nextReaction = null;
 	}
 
-	public bool TurnsLeft() { return alive && turnsMade < turns; }
+	public bool TurnsLeft()
+	{
+		return alive && turnsMade < turns;
+	}
 
 	/// <summary>
 	/// Picks the first reaction whose causes hold now. A boogered enemy plans nothing: it spends its
@@ -177,19 +239,46 @@ public class Enemy : BumboElement
 	public void PlanNextMove()
 	{
 		nextReaction = null;
-		if (!TurnsLeft() || boogerCounter > 0) return;
+		if (!TurnsLeft() || boogerCounter > 0)
+		{
+			return;
+		}
 		EnemyReaction.ReactionCause now = conditions & ~EnemyReaction.ReactionCause.Primed;
-		if (CanAttack()) now |= EnemyReaction.ReactionCause.CanAttack;
-		if (CanMove()) now |= EnemyReaction.ReactionCause.CanMove;
-		if (CanSpell()) now |= EnemyReaction.ReactionCause.CanSpell;
-		if (CanSpawn()) now |= EnemyReaction.ReactionCause.CanSpawn;
-		if (InFrontRow()) now |= EnemyReaction.ReactionCause.InFrontRow;
-		if (primed) now |= EnemyReaction.ReactionCause.Primed;
-		if (app.controller.aiController.BattlefieldEffect(position.x, position.y) == BattlefieldEffect.Effect.Fog) now |= EnemyReaction.ReactionCause.HasStatusFog;
+		if (CanAttack())
+		{
+			now |= EnemyReaction.ReactionCause.CanAttack;
+		}
+		if (CanMove())
+		{
+			now |= EnemyReaction.ReactionCause.CanMove;
+		}
+		if (CanSpell())
+		{
+			now |= EnemyReaction.ReactionCause.CanSpell;
+		}
+		if (CanSpawn())
+		{
+			now |= EnemyReaction.ReactionCause.CanSpawn;
+		}
+		if (InFrontRow())
+		{
+			now |= EnemyReaction.ReactionCause.InFrontRow;
+		}
+		if (primed)
+		{
+			now |= EnemyReaction.ReactionCause.Primed;
+		}
+		if (app.controller.aiController.BattlefieldEffect(position.x, position.y) == BattlefieldEffect.Effect.Fog)
+		{
+			now |= EnemyReaction.ReactionCause.HasStatusFog;
+		}
 		now |= turns - turnsMade > 1 ? EnemyReaction.ReactionCause.TwoActions : EnemyReaction.ReactionCause.OneAction;
 		for (int i = 0; i < reactions.Count && nextReaction == null; i++)
 		{
-			if (reactions[i].WillReact(now)) nextReaction = reactions[i];
+			if (reactions[i].WillReact(now))
+			{
+				nextReaction = reactions[i];
+			}
 		}
 	}
 
@@ -198,9 +287,20 @@ public class Enemy : BumboElement
 		return nextReaction != null && nextReaction.ResultingCondition() == _result;
 	}
 
-	public virtual bool WillMove() { return Plans(EnemyReaction.ReactionCause.Moving); }
-	public bool WillAttack() { return Plans(EnemyReaction.ReactionCause.Attacking); }
-	public bool WillPrime() { return Plans(EnemyReaction.ReactionCause.Primed); }
+	public virtual bool WillMove()
+	{
+		return Plans(EnemyReaction.ReactionCause.Moving);
+	}
+
+	public bool WillAttack()
+	{
+		return Plans(EnemyReaction.ReactionCause.Attacking);
+	}
+
+	public bool WillPrime()
+	{
+		return Plans(EnemyReaction.ReactionCause.Primed);
+	}
 
 	/// <summary>
 	/// Spells, spawns and the like: any planned reaction that is not a move, an attack or a prime.
@@ -218,19 +318,43 @@ public class Enemy : BumboElement
 	{
 		EnemyReaction reaction = nextReaction;
 		nextReaction = null;
-		if (reaction == null || !reaction.React()) return false;
+		if (reaction == null || !reaction.React())
+		{
+			return false;
+		}
 		conditions |= reaction.ResultingCondition();
 		return true;
 	}
 
-	public virtual bool CanAttack() { return true; }
-	public virtual bool CanMove() { return !primed; }
-	public virtual bool CanSpell() { return false; }
-	public virtual bool CanSpawn() { return false; }
+	public virtual bool CanAttack()
+	{
+		return true;
+	}
 
-	public bool InFrontRow() { return position.y == app.model.aiModel.roomHeight - 1; }
+	public virtual bool CanMove()
+	{
+		return !primed;
+	}
 
-	public bool NeedsHealth() { return health < initialHealth; }
+	public virtual bool CanSpell()
+	{
+		return false;
+	}
+
+	public virtual bool CanSpawn()
+	{
+		return false;
+	}
+
+	public bool InFrontRow()
+	{
+		return position.y == app.model.aiModel.roomHeight - 1;
+	}
+
+	public bool NeedsHealth()
+	{
+		return health < initialHealth;
+	}
 
 	public virtual bool Attack()
 	{
@@ -256,9 +380,18 @@ public class Enemy : BumboElement
 		primed = false;
 		GameObject marker = primeObject;
 		primeObject = null;
-		if (marker == null) return;
-		if (_animate) marker.transform.DOScale(Vector3.zero, 0.15f).OnComplete(() => Destroy(marker));
-		else Destroy(marker);
+		if (marker == null)
+		{
+			return;
+		}
+		if (_animate)
+		{
+			marker.transform.DOScale(Vector3.zero, 0.15f).OnComplete(() => Destroy(marker));
+		}
+		else
+		{
+			Destroy(marker);
+		}
 	}
 
 	/// <summary>
@@ -266,7 +399,10 @@ public class Enemy : BumboElement
 	/// </summary>
 	public virtual bool MoveToFront()
 	{
-		if (InFrontRow() || !Free(position.x, position.y + 1)) return false;
+		if (InFrontRow() || !Free(position.x, position.y + 1))
+		{
+			return false;
+		}
 		UpdatePosition(app.model.aiModel.battlefieldPositionIndex[position.x, position.y + 1]);
 		turnsMade++;
 		return true;
@@ -279,9 +415,18 @@ public class Enemy : BumboElement
 	{
 		EnemyPosition guard = PathFindToGuard();
 		int x = position.x, y = position.y;
-		if (guard.y > y && Free(x, y + 1)) y++;
-		else if (guard.x != x && Free(x + (guard.x > x ? 1 : -1), y)) x += guard.x > x ? 1 : -1;
-		else return false;
+		if (guard.y > y && Free(x, y + 1))
+		{
+			y++;
+		}
+		else if (guard.x != x && Free(x + (guard.x > x ? 1 : -1), y))
+		{
+			x += guard.x > x ? 1 : -1;
+		}
+		else
+		{
+			return false;
+		}
 		UpdatePosition(app.model.aiModel.battlefieldPositionIndex[x, y]);
 		turnsMade++;
 		return true;
@@ -355,7 +500,10 @@ public class Enemy : BumboElement
 	bool Free(int _x, int _y)
 	{
 		BattlefieldPosition cell = Cell(_x, _y);
-		if (enemyType == EnemyType.Ground) return cell.owner_ground == null;
+		if (enemyType == EnemyType.Ground)
+		{
+			return cell.owner_ground == null;
+		}
 		return cell.owner_air == null && (cell.owner_ground == null || !cell.owner_ground.GetComponent<Enemy>().noFlyOver);
 	}
 
@@ -372,8 +520,14 @@ public class Enemy : BumboElement
 		position.x = _x;
 		position.y = _y;
 		Vector3 target = CellPosition(_x, _y, _width, _height);
-		if (_animate) AnimateMove(target, 0.5f * app.model.enemyAnimationSpeed);
-		else transform.position = target;
+		if (_animate)
+		{
+			AnimateMove(target, 0.5f * app.model.enemyAnimationSpeed);
+		}
+		else
+		{
+			transform.position = target;
+		}
 	}
 
 	/// <summary>
@@ -383,8 +537,14 @@ public class Enemy : BumboElement
 	{
 		for (int i = enemyWidth == 3 ? 0 : x; i <= (enemyWidth == 3 ? 2 : x); i++)
 		{
-			if (enemyType == EnemyType.Ground) Cell(i, y).owner_ground = gameObject;
-			else Cell(i, y).owner_air = gameObject;
+			if (enemyType == EnemyType.Ground)
+			{
+				Cell(i, y).owner_ground = gameObject;
+			}
+			else
+			{
+				Cell(i, y).owner_air = gameObject;
+			}
 		}
 		battlefield_position = Cell(x, y);
 	}
@@ -405,8 +565,14 @@ public class Enemy : BumboElement
 			if (i == position.x || enemyWidth == 3)
 			{
 				BattlefieldPosition cell = Cell(i, position.y);
-				if (cell.owner_ground == gameObject) cell.owner_ground = null;
-				if (cell.owner_air == gameObject) cell.owner_air = null;
+				if (cell.owner_ground == gameObject)
+				{
+					cell.owner_ground = null;
+				}
+				if (cell.owner_air == gameObject)
+				{
+					cell.owner_air = null;
+				}
 			}
 		}
 		BattlefieldPosition to = app.model.aiModel.battlefieldPositions[_battlefield_index];
@@ -438,7 +604,10 @@ public class Enemy : BumboElement
 		{
 			BattlefieldPosition cell = app.model.aiModel.battlefieldPositions[i];
 			int distance = Mathf.Abs(cell.x - position.x) + Mathf.Abs(cell.y - position.y);
-			if (distance < table.Count) cell.front_row_score += getHealth() * table[distance];
+			if (distance < table.Count)
+			{
+				cell.front_row_score += getHealth() * table[distance];
+			}
 		}
 	}
 
@@ -467,7 +636,10 @@ public class Enemy : BumboElement
 	#endregion
 
 	#region Health
-	public float getHealth() { return health; }
+	public float getHealth()
+	{
+		return health;
+	}
 
 	public virtual void AddHealth(float _health)
 	{
@@ -483,7 +655,10 @@ public class Enemy : BumboElement
 	/// </summary>
 	public virtual void Hurt(float damage, AttackImmunity _immunity = AttackImmunity.None, StatusEffect _status_effect = null, int _column = -1)
 	{
-		if (health <= 0) return;
+		if (health <= 0)
+		{
+			return;
+		}
 		attackedFrom = _column;
 		bool player = _immunity != AttackImmunity.SuperAttack;
 		BattlefieldEffect effect = app.model.aiModel.battlefieldEffects[app.model.aiModel.battlefieldPositionIndex[position.x, position.y]];
@@ -493,7 +668,10 @@ public class Enemy : BumboElement
 			if (effect.effect == BattlefieldEffect.Effect.Fog)
 			{
 				FogEffectView fog = effect.view.GetComponent<FogEffectView>();
-				if (!app.model.counteringFog.Contains(fog)) app.model.counteringFog.Add(fog);
+				if (!app.model.counteringFog.Contains(fog))
+				{
+					app.model.counteringFog.Add(fog);
+				}
 				app.model.isFogCountering = true;
 				if (Random.Range(0f, 1f) >= effect.AffectAccuracy(1f))
 				{
@@ -517,26 +695,38 @@ public class Enemy : BumboElement
 		// spent by the next hit.
 		if (damage > 0 && player)
 		{
-			if (app.model.characterSheet.bumboRoundModifiers.crit || Random.Range(0f, 1f) < app.controller.trinketController.GetCrit()) damage *= 2;
+			if (app.model.characterSheet.bumboRoundModifiers.crit || Random.Range(0f, 1f) < app.controller.trinketController.GetCrit())
+			{
+				damage *= 2;
+			}
 			app.model.characterSheet.bumboRoundModifiers.crit = false;
 		}
 		if (damage > 0)
 		{
 			health -= damage;
-			if (player) AttackLanded();
+			if (player)
+			{
+				AttackLanded();
+			}
 			app.view.soundsView.PlaySound(SoundsView.SoundName.EnemiesHurt);
 			healthIndicator.GetComponent<HealthIndicatorView>().SetHealth((int)Mathf.Max(health, 0f));
 			if (health <= 0)
 			{
 				health = 0;
 				alive = false;
-				if (player) app.controller.trinketController.OnKill();
+				if (player)
+				{
+					app.controller.trinketController.OnKill();
+				}
 				if (boss)
 				{
 					BossTimeToDie();
 					AnimateHurt();
 				}
-				else timeToDie();
+				else
+				{
+					timeToDie();
+				}
 				return;
 			}
 			HurtGibs();
@@ -544,16 +734,34 @@ public class Enemy : BumboElement
 		}
 		if (_status_effect != null)
 		{
-			if (_status_effect.blind) Blind(1);
-			if (_status_effect.poison) Poison(1);
-			if (Random.Range(0f, 1f) < _status_effect.knockback) Knockback();
+			if (_status_effect.blind)
+			{
+				Blind(1);
+			}
+			if (_status_effect.poison)
+			{
+				Poison(1);
+			}
+			if (Random.Range(0f, 1f) < _status_effect.knockback)
+			{
+				Knockback();
+			}
 		}
 		if (player)
 		{
 			// The trinkets' attack effects land like a spell's status effect.
-			if (app.controller.trinketController.WillBlind()) Blind(1);
-			if (app.controller.trinketController.WillPoison()) Poison(1);
-			if (app.controller.trinketController.WillKnockback()) Knockback();
+			if (app.controller.trinketController.WillBlind())
+			{
+				Blind(1);
+			}
+			if (app.controller.trinketController.WillPoison())
+			{
+				Poison(1);
+			}
+			if (app.controller.trinketController.WillKnockback())
+			{
+				Knockback();
+			}
 			Counter();
 		}
 	}
@@ -567,10 +775,16 @@ public class Enemy : BumboElement
 		app.controller.trinketController.GainRandomManaFromAttack();
 		app.controller.trinketController.GainHealthFromAttack();
 		app.controller.trinketController.GainAPFromAttack();
-		if (!app.controller.trinketController.Splash()) return;
+		if (!app.controller.trinketController.Splash())
+		{
+			return;
+		}
 		foreach (Enemy e in app.model.enemies.ToArray())
 		{
-			if (e != this && e.alive && Mathf.Abs(e.position.x - position.x) + Mathf.Abs(e.position.y - position.y) == 1) e.Hurt(1f, AttackImmunity.SuperAttack);
+			if (e != this && e.alive && Mathf.Abs(e.position.x - position.x) + Mathf.Abs(e.position.y - position.y) == 1)
+			{
+				e.Hurt(1f, AttackImmunity.SuperAttack);
+			}
 		}
 	}
 
@@ -579,12 +793,24 @@ public class Enemy : BumboElement
 	/// </summary>
 	public void DoneHurting()
 	{
-		if (boogerCounter > 0) AnimateBoogered();
-		else if (primed) AnimatePrime();
-		else AnimateIdle();
+		if (boogerCounter > 0)
+		{
+			AnimateBoogered();
+		}
+		else if (primed)
+		{
+			AnimatePrime();
+		}
+		else
+		{
+			AnimateIdle();
+		}
 	}
 
-	public void Resisted() { app.view.missView.Show(); }
+	public void Resisted()
+	{
+		app.view.missView.Show();
+	}
 
 	/// <summary>
 	/// Death: a DeathDamage champion strikes once more, gibs fly and the enemy leaves the board
@@ -594,7 +820,10 @@ public class Enemy : BumboElement
 	{
 		alive = false;
 		health = 0;
-		if (championType == ChampionType.DeathDamage) Strike();
+		if (championType == ChampionType.DeathDamage)
+		{
+			Strike();
+		}
 		DeathGibs();
 		DOTween.Kill(tweenID);
 		app.controller.aiController.DeleteEnemy(gameObject);
@@ -603,7 +832,10 @@ public class Enemy : BumboElement
 	/// <summary>
 	/// Hook run when a boss's health reaches 0: it stops acting.
 	/// </summary>
-	public virtual void BossTimeToDie() { reactions.Clear(); }
+	public virtual void BossTimeToDie()
+	{
+		reactions.Clear();
+	}
 
 	/// <summary>
 	/// Clears what the pooled object would otherwise carry into its next life.
@@ -625,7 +857,10 @@ public class Enemy : BumboElement
 		app.controller.aiController.DeleteEnemy(gameObject, true, true);
 	}
 
-	public virtual void Despawn() { RemoveEnemy(); }
+	public virtual void Despawn()
+	{
+		RemoveEnemy();
+	}
 
 	public void BossDespawn()
 	{
@@ -656,12 +891,18 @@ public class Enemy : BumboElement
 	#region Status
 	public virtual void Booger(int _amount)
 	{
-		if (!alive) return;
+		if (!alive)
+		{
+			return;
+		}
 		boogerCounter += _amount;
 		AnimateBoogered();
 		// Trinkets can make boogers hurt.
 		float damage = app.controller.trinketController.BoogerDamage();
-		if (damage > 0) Hurt(damage, AttackImmunity.ReducePuzzleDamage);
+		if (damage > 0)
+		{
+			Hurt(damage, AttackImmunity.ReducePuzzleDamage);
+		}
 	}
 
 	/// <summary>
@@ -669,30 +910,54 @@ public class Enemy : BumboElement
 	/// </summary>
 	public void Unbooger(bool _animate)
 	{
-		if (boogerCounter > 0) boogerCounter--;
+		if (boogerCounter > 0)
+		{
+			boogerCounter--;
+		}
 		if (boogerCounter == 0 && _animate)
 		{
-			if (primed) AnimatePrime();
-			else AnimateIdle();
+			if (primed)
+			{
+				AnimatePrime();
+			}
+			else
+			{
+				AnimateIdle();
+			}
 		}
 	}
 
 	/// <summary>
 	/// A blind enemy's attacks are easier to dodge; one blind wears off per enemy turn.
 	/// </summary>
-	public virtual void Blind(int _amount, bool _animate = true) { blind += _amount; }
+	public virtual void Blind(int _amount, bool _animate = true)
+	{
+		blind += _amount;
+	}
 
-	public virtual void Unblind(bool _animate = true) { if (blind > 0) blind--; }
+	public virtual void Unblind(bool _animate = true)
+	{
+		if (blind > 0)
+		{
+			blind--;
+		}
+	}
 
 	/// <summary>
 	/// Poison hurts 1 at the end of each enemy turn (EndEnemiesTurnEvent) and wears off with an even
 	/// chance each turn.
 	/// </summary>
-	public virtual void Poison(int _amount) { poison += _amount; }
+	public virtual void Poison(int _amount)
+	{
+		poison += _amount;
+	}
 
 	public virtual void Unpoison(bool _animate = true)
 	{
-		if (poison > 0 && Random.Range(0f, 1f) < 0.5f) poison--;
+		if (poison > 0 && Random.Range(0f, 1f) < 0.5f)
+		{
+			poison--;
+		}
 	}
 
 	/// <summary>
@@ -706,7 +971,10 @@ public class Enemy : BumboElement
 
 	public void ReduceBerserk()
 	{
-		if (brieflyBerserk > 0 && --brieflyBerserk == 0 && !berserk) berserkView.TurnOff();
+		if (brieflyBerserk > 0 && --brieflyBerserk == 0 && !berserk)
+		{
+			berserkView.TurnOff();
+		}
 	}
 
 	/// <summary>
@@ -718,9 +986,15 @@ public class Enemy : BumboElement
 		nextReaction = null;
 	}
 
-	public void AddCurse(int _amount) { app.controller.AddCurse(_amount); }
+	public void AddCurse(int _amount)
+	{
+		app.controller.AddCurse(_amount);
+	}
 
-	public void ReduceActionPoints() { app.controller.ReduceActionPoints(); }
+	public void ReduceActionPoints()
+	{
+		app.controller.ReduceActionPoints();
+	}
 
 	/// <summary>
 	/// Takes one mana of a random colour the player has.
@@ -730,9 +1004,15 @@ public class Enemy : BumboElement
 		List<int> colours = new List<int>();
 		for (int i = 0; i < 6; i++)
 		{
-			if (app.model.mana[i] > 0) colours.Add(i);
+			if (app.model.mana[i] > 0)
+			{
+				colours.Add(i);
+			}
 		}
-		if (colours.Count == 0) return;
+		if (colours.Count == 0)
+		{
+			return;
+		}
 		short[] drain = new short[6];
 		drain[colours[Random.Range(0, colours.Count)]] = -1;
 		app.controller.UpdateMana(drain, true);
@@ -775,16 +1055,25 @@ public class Enemy : BumboElement
 		app.view.bumboHurt.Hurt();
 		app.controller.TakeDamage(berserk || brieflyBerserk > 0 ? -1f : -0.5f, this);
 		// TheVirus (for the room): an enemy that hits the player is poisoned.
-		if (app.model.characterSheet.bumboRoomModifiers.poisonOnHit) Poison(1);
+		if (app.model.characterSheet.bumboRoomModifiers.poisonOnHit)
+		{
+			Poison(1);
+		}
 		app.controller.trinketController.OnHurt();
 		app.controller.UpdateStats();
-		if (drainCoinOnAttack > 0) app.controller.ModifyCoins(-drainCoinOnAttack);
+		if (drainCoinOnAttack > 0)
+		{
+			app.controller.ModifyCoins(-drainCoinOnAttack);
+		}
 	}
 
 	/// <summary>
 	/// The hit itself; subclass attack animations call it when they reach the player.
 	/// </summary>
-	public virtual void AnimateAttack() { Strike(); }
+	public virtual void AnimateAttack()
+	{
+		Strike();
+	}
 
 	/// <summary>
 	/// A bullet from bulletOrigin to the player, or to the shield up in this column. It flies
@@ -804,14 +1093,23 @@ public class Enemy : BumboElement
 			.AppendCallback(() => PoolManager.Pools["Bullets"].Despawn(bullet.transform));
 	}
 
-	public float AttackAnimTime(float _time) { return _time * app.model.enemyAttackSpeed; }
+	public float AttackAnimTime(float _time)
+	{
+		return _time * app.model.enemyAttackSpeed;
+	}
 
-	public float HurtAnimTime(float _time) { return _time * app.model.enemyAnimationSpeed; }
+	public float HurtAnimTime(float _time)
+	{
+		return _time * app.model.enemyAnimationSpeed;
+	}
 
 	/// <summary>
 	/// Rolls this enemy's speed factor for the AnimTime calls that follow.
 	/// </summary>
-	public void AnimTimeSeed() { animTimeSeed = Random.Range(0.75f, 1.25f); }
+	public void AnimTimeSeed()
+	{
+		animTimeSeed = Random.Range(0.75f, 1.25f);
+	}
 
 	public float AnimTime(float _time, bool _unscaled = false)
 	{

@@ -13,7 +13,14 @@ public class MoveToRoomEvent : BumboEvent {
     /// </summary>
     public MoveToRoomEvent(NavigationArrowView.Direction _direction) : base()
     {
-        direction = new MapRoom.Direction[] { MapRoom.Direction.N, MapRoom.Direction.S, MapRoom.Direction.W, MapRoom.Direction.E }[(int)_direction];
+        MapRoom.Direction[] directions = new MapRoom.Direction[]
+        {
+            MapRoom.Direction.N,
+            MapRoom.Direction.S,
+            MapRoom.Direction.W,
+            MapRoom.Direction.E
+        };
+        direction = directions[(int)_direction];
     }
 
     public override void Execute()

@@ -911,7 +911,13 @@ public class Puzzle : BumboElement
 
         // The cleared tiles of the six mana colours go to this Bumbo's tile history.
         int[] tiles_broken = new int[6];
-        foreach (Block block in blocks_in_combos) if (block.block_type < Block.BlockType.Wild) tiles_broken[(int)block.block_type]++;
+        foreach (Block block in blocks_in_combos)
+        {
+            if (block.block_type < Block.BlockType.Wild)
+            {
+                tiles_broken[(int)block.block_type]++;
+            }
+        }
         app.model.characterSheet.bumboBaseInfo.UpdateTileHistory(tiles_broken);
 
         short[] matched_combos = new short[6];
