@@ -1379,8 +1379,8 @@ public class DebugController : BumboElement
                 switch (_event_path)
                 {
                     case "debug.select.room":
-                        // Deletes the layout and its row but stays in delete mode, so several
-                        // rooms can be removed in a row.
+                        // Deletes the layout and lists the rooms again, staying in delete mode, so
+                        // several rooms can be removed in a row.
                         DeleteRoom(((DebugRoomDetailsView)_target).roomIndex);
                         ListRoomLayouts();
                         break;

@@ -146,7 +146,7 @@ namespace UnityEngine
 		}
 
 		// ---- the frame ----
-		static readonly List<KeyValuePair<Object, float>> destroyQueue = new List<KeyValuePair<Object, float>>();
+		static readonly List<Object> destroyQueue = new List<Object>();
 		internal static string pendingScene;
 		internal static AsyncOperation pendingOp;
 
@@ -170,8 +170,9 @@ namespace UnityEngine
 			Coroutine.Resume();
 			DG.Tweening.DOTween.Tick(Time.deltaTime);
 			foreach (Behaviour b in all) Run(b, "LateUpdate");
-			foreach (KeyValuePair<Object, float> d in destroyQueue.ToArray())
-				if (d.Value <= Time.time) { destroyQueue.Remove(d); DestroyNow(d.Key); }
+			Object[] due = destroyQueue.ToArray();
+			destroyQueue.Clear();
+			foreach (Object o in due) DestroyNow(o);
 			if (pendingScene != null) LoadScene(pendingScene);
 			Input.EndFrame();
 			objects.RemoveAll(g => g.destroyed);
@@ -181,7 +182,7 @@ namespace UnityEngine
 		}
 
 		// ---- destroying ----
-		internal static void ScheduleDestroy(Object obj, float due) { destroyQueue.Add(new KeyValuePair<Object, float>(obj, due)); }
+		internal static void ScheduleDestroy(Object obj) { destroyQueue.Add(obj); }
 
 		internal static void DestroyNow(Object obj)
 		{
@@ -225,7 +226,7 @@ namespace UnityEngine
 			foreach (GameObject go in objects.ToArray())
 				if (!go.destroyed && !go.isAsset && go.transformField.parentField == null && !go.dontDestroy) DestroyNow(go);
 			objects.RemoveAll(g => g.destroyed);
-			destroyQueue.RemoveAll(d => d.Key.destroyed);
+			destroyQueue.RemoveAll(o => o.destroyed);
 			SceneManager.active = new Scene(name);
 			Time.timeSinceLevelLoad = 0f;
 			AsyncOperation op = pendingOp;

@@ -31,7 +31,7 @@ namespace UnityEngine
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
 		public static implicit operator bool(Object o) { return !IsNull(o); }
 
-		public static void Destroy(Object obj) { if (!IsNull(obj)) Engine.ScheduleDestroy(obj, Time.time); }
+		public static void Destroy(Object obj) { if (!IsNull(obj)) Engine.ScheduleDestroy(obj); }
 		public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) Engine.DestroyNow(obj); }
 		// Keeps a root object (with its children) through scene loads; as in Unity, not a child.
 		public static void DontDestroyOnLoad(Object target)
