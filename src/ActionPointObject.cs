@@ -30,6 +30,11 @@ public class ActionPointObject : BumboElement
 
     }
 
+    void OnEnable()
+    {
+        Enabled();
+    }
+
     void Enabled()
     {
         // The "Action Points" animator parameter is set to the count as it stands.
