@@ -229,15 +229,14 @@ public class AttackSpellEvent : BumboEvent {
                             .Append(app.view.spellWand.transform.DOLocalMove(new Vector3(0f, 0.04f, 0.7f), 0.65f)
                                                                                .SetEase(Ease.OutBounce))
                             .AppendInterval(0.33f);
-                            // The callbacks loop over every non-passthrough enemy in the model,
-                            // not over the random picks in enemies_to_hurt, so those picks do not
-                            // decide who is hit here.
-                            for (short i = 0; i < app.model.enemies.Count; i++)
+                            // The callbacks loop over the random picks in enemies_to_hurt, so
+                            // those picks decide who is hit here.
+                            for (short i = 0; i < enemies_to_hurt.Count; i++)
                             {
                                 // The transform goes into a local variable inside the loop, so
                                 // each closure keeps its own enemy rather than the loop variable.
-                                Transform enemy_to_hit = app.model.enemies[i].transform;
-                                if (!app.model.enemies[i].passthrough)
+                                Transform enemy_to_hit = enemies_to_hurt[i];
+                                if (enemy_to_hit != null)
                                 {
                                     // The no-column overload of HurtEnemy uses the enemy's own X
                                     // position as its attack column.
@@ -277,8 +276,9 @@ public class AttackSpellEvent : BumboEvent {
                             .AppendInterval(0.33f);
                             for (short i = 0; i < app.model.enemies.Count; i++)
                             {
-                                // This reads .transform without a null check, unlike the
-                                // collection loop above.
+                                // Null or destroyed entries are skipped, like the collection
+                                // loop above.
+                                if (app.model.enemies[i] == null) continue;
                                 Transform enemy_to_hit = app.model.enemies[i].transform;
                                 if (!app.model.enemies[i].passthrough)
                                 {
@@ -305,6 +305,7 @@ public class AttackSpellEvent : BumboEvent {
                                 .InsertCallback(0.5f, () => { app.controller.ShakeCamera(1f, 0.65f); });
                             for (short i = 0; i < app.model.enemies.Count; i++)
                             {
+                                if (app.model.enemies[i] == null) continue;
                                 Transform enemy_to_hit = app.model.enemies[i].transform;
                                 if (!app.model.enemies[i].passthrough)
                                 {
