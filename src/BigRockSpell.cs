@@ -153,8 +153,8 @@ public class BigRockSpell : AttackSpell
 	public void DropRock(int _rock_number){
 		if(_rock_number < 4) {
 
-			// The rock is created before the enemy check, so when no enemy is found it stays
-			// active and is never destroyed.
+			// The rock is created before the enemy check, so when no enemy is found it is
+			// destroyed before the event ends.
 			GameObject rock_friend = GameObject.Instantiate(app.view.spellAttackView.rockFriend);
 
 			rock_friend.SetActive(true);
@@ -162,6 +162,7 @@ public class BigRockSpell : AttackSpell
 			Enemy enemy = app.controller.EnemyFromAbove();
 
 			if(enemy == null){
+				GameObject.Destroy(rock_friend);
 				app.controller.eventsController.EndEvent ();
 				return;
 			}
