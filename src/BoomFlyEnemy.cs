@@ -97,7 +97,7 @@ public class BoomFlyEnemy : Enemy
                 if (position.y == 0 || ((enemyType == EnemyType.Ground && app.model.aiModel.battlefieldPositions[app.model.aiModel.battlefieldPositionIndex[(int)position.x, (int)position.y - 1]].owner_ground != null) || (enemyType == EnemyType.Flying && app.model.aiModel.battlefieldPositions[app.model.aiModel.battlefieldPositionIndex[(int)position.x, (int)position.y - 1]].owner_air != null)))
                 {
                     moveDirection = MoveDirection.Forward;
-                    if (position.y != 2 && ((enemyType == EnemyType.Ground && app.model.aiModel.battlefieldPositions[app.model.aiModel.battlefieldPositionIndex[(int)position.x, (int)position.y + 1]].owner_ground != null) || (enemyType == EnemyType.Flying && app.model.aiModel.battlefieldPositions[app.model.aiModel.battlefieldPositionIndex[(int)position.x, (int)position.y + 1]].owner_air != null)))
+                    if (position.y == 2 || ((enemyType == EnemyType.Ground && app.model.aiModel.battlefieldPositions[app.model.aiModel.battlefieldPositionIndex[(int)position.x, (int)position.y + 1]].owner_ground != null) || (enemyType == EnemyType.Flying && app.model.aiModel.battlefieldPositions[app.model.aiModel.battlefieldPositionIndex[(int)position.x, (int)position.y + 1]].owner_air != null)))
                     {
                         return false;
                     }
