@@ -79,7 +79,7 @@ public class BoomView : BumboElement
             {
                 app.controller.ShakeCamera(_shake, 0.5f);
             }).
-            Append(transform.DOScale(Vector3.one, 0.05f).SetEase(Ease.InOutQuad));
+            Append(transform.DOScale(new Vector3(0.75f, 0.75f, 0.75f), 0.05f).SetEase(Ease.InOutQuad));
 
         animTween.AppendInterval(0.35f);
 
