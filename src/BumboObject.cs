@@ -39,6 +39,7 @@ public class BumboObject
 		luck = _oldBumbo.luck;
 		puzzleDamage = _oldBumbo.puzzleDamage;
 		dexterity = _oldBumbo.dexterity;
+		coins = _oldBumbo.coins;
 		startingSpells = _oldBumbo.startingSpells;
 		startingTrinkets = _oldBumbo.startingTrinkets;
 		hiddenTrinket = _oldBumbo.hiddenTrinket;
