@@ -21,7 +21,7 @@ public class BumboSliderView : MonoBehaviour
                 new Vector3(
                 gameObject.transform.localPosition.x + change_x * 0.33f, 
                 gameObject.transform.localPosition.y, 
-                gameObject.transform.position.z
+                gameObject.transform.localPosition.z
                 );
         }
     }
