@@ -229,8 +229,8 @@ public class BurferEnemy : Enemy
                 i >= 0;
                 i--)
             {
-                // These defense loops all index _battlefield_index, whatever the row counter i is,
-                // so each repeat adds or removes the same amount from one cell.
+                // These defense loops each index one cell, whatever the row counter i is,
+                // so each repeat adds or removes the same amount from that cell.
                 app.model.aiModel.battlefieldPositions[_battlefield_index]
                     .removeDefense(destEnemy.GetComponent<Enemy>().getHealth());
             }
@@ -243,7 +243,8 @@ public class BurferEnemy : Enemy
                 i >= 0;
                 i--)
             {
-                app.model.aiModel.battlefieldPositions[_battlefield_index]
+                app.model.aiModel.battlefieldPositions[app.model.aiModel.battlefieldPositionIndex[
+                        destEnemy.GetComponent<Enemy>().position.x, destEnemy.GetComponent<Enemy>().position.y]]
                     .addToDefense(destEnemy.GetComponent<Enemy>().getHealth());
             }
         }
