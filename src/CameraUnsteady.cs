@@ -42,6 +42,9 @@ public class CameraUnsteady : MonoBehaviour {
 			transform.localRotation = Quaternion.Euler(Vector3.zero);
 			return;
 		}
+		if (amount == 0) {
+			return;
+		}
 
 		//position
 

@@ -157,11 +157,11 @@ public class SpellTests
 	[Fact]
 	public void ACancelledMetronomeGivesBackItsMana()
 	{
-		// The spell the Metronome casts here (BUMBO_SEED=1) asks for a column.
-		string[] looks = WithSpell("Metronome", "wait 4; click Spell 3; wait 2; look cancelView; look Mana; click cancelView; wait 2; look Mana");
+		// After a Lil Rock cast, the spell the Metronome casts here (BUMBO_SEED=1) waits for a choice.
+		string[] looks = WithSpell("Metronome", "click Spell 1; wait 1; click Column 2; wait 4; click Spell 3; wait 2; look cancelView; look Mana; click cancelView; wait 2; look Mana");
 		Assert.Contains("cancelView", looks[0]);
-		Assert.Equal("5", Play.Text(looks[1], "Booger"));
-		Assert.Equal("9", Play.Text(looks[2], "Booger"));
+		Assert.Equal("5", Play.Text(looks[1], "Poop"));
+		Assert.Equal("9", Play.Text(looks[2], "Poop"));
 	}
 
 	// ---- the rules the casts rest on, in-process ----

@@ -91,11 +91,11 @@ public class ToolTests
 	public void TheRoomEditorPlacesAnEnemyAndSaveRoomWritesTheLayout()
 	{
 		string data = Play.Copy(Play.DataPath);
-		string s = Play.Run(ToFloor1 + "key P; wait 1; click Edit Room; wait 1; click Fly; click Air 1,1; click Done; click Apply; wait 2; look Enemies Pool; key P; wait 1; click Save Room; wait 1", null, "", data);
-		Assert.Contains("Fly(Clone)", s);
+		string s = Play.Run(ToFloor1 + "key P; wait 1; click Edit Room; wait 1; click Pooter; click Air 1,1; click Done; click Apply; wait 2; look Enemies Pool; key P; wait 1; click Save Room; wait 1", null, "", data);
+		Assert.Contains("Pooter(Clone)", s);
 		List<EnemyLayout> before = Layouts(Path.Combine(Play.DataPath, "layouts_floor_1.dat")), after = Layouts(Path.Combine(data, "layouts_floor_1.dat"));
 		int changed = Enumerable.Range(0, before.Count).Single(i => Flat(before.GetRange(i, 1)) != Flat(after.GetRange(i, 1)));
-		Assert.Equal(EnemyName.Fly, after[changed].airEnemies[1][1]);
+		Assert.Equal(EnemyName.Pooter, after[changed].airEnemies[1][1]);
 		Assert.DoesNotContain("exception", Play.Errors);
 	}
 
