@@ -259,7 +259,6 @@ public class ClearShapeEvent : BumboEvent {
                         app.controller.trinketController.HurtAllOnCurseMatch();
                     });
                     
-                    app.model.combos.RemoveAt(0);
                     for (int i = 0; i < app.model.combos.Count; i++) {
                         if (app.model.combos[i].Type == Block.BlockType.Curse) {
                             app.model.combos.RemoveAt(i);
