@@ -12,7 +12,7 @@ public class DebugTrinketContainerView : BumboElement {
         if (app.view.addTrinketDebugView.mouse.trinketName != TrinketName.None) {
             app.view.addTrinketDebugView.mouse.child = null;
             trinketName = app.view.addTrinketDebugView.mouse.trinketName;
-            app.view.addSpellDebugView.mouse.trinketName = TrinketName.None;
+            app.view.addTrinketDebugView.mouse.trinketName = TrinketName.None;
             // trinketName must be a key in the trinket model's dictionary, or this lookup throws.
             trinketNameLabel.text = app.model.trinketModel.trinkets[trinketName].trinketName.ToString();
             // A filled slot hides done and shows apply and exit.
