@@ -72,11 +72,11 @@ public class DukeBoss:Boss {
 
 	#region Conditions
 	/// <summary>
-	/// In slot 1 it always attacks. In slot 0 it attacks only when it cannot spell, which keeps the
+	/// In slot 1 it always attacks. In slot 0 it attacks only when it cannot spawn, which keeps the
 	/// attack from competing with the spawn that slot 0 also allows.
 	/// </summary>
 	public override bool CanAttack() {
-		return this.attackOrder == 1 || (this.attackOrder == 0 && !this.CanSpell());
+		return this.attackOrder == 1 || (this.attackOrder == 0 && !this.CanSpawn());
 	}
 
 	/// <summary>
