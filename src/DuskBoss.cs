@@ -315,10 +315,10 @@ public class DuskBoss : Boss
 	{
         int _damage = 3;
 
-		// A shielding column absorbs the whole hit. Otherwise the column's health is spent first,
-		// and that much is subtracted from the 3 damage. For example, health 2 leaves 1 damage for
-		// the player, while health 3 or more leaves none.
-		if(!app.view.shitView.availableShit[battlefield_position.x].shielding)
+		// A shielding column's health is spent first, and that much is subtracted from the 3
+		// damage. For example, health 2 leaves 1 damage for the player, while health 3 or more
+		// leaves none.
+		if(app.view.shitView.availableShit[battlefield_position.x].shielding)
         {
             _damage -= app.view.shitView.availableShit[battlefield_position.x].GetHealth();
             app.view.shitView.availableShit[battlefield_position.x].shieldDamage(app.view.shitView.availableShit[battlefield_position.x].GetHealth());
@@ -342,9 +342,9 @@ public class DuskBoss : Boss
 			_dodge_chance += app.controller.DodgeChance();
 			_dodge_chance += (blind > 0) ? 0.5f : 0;
 
-			// The sum is not capped. Any total of 1 or more always takes this branch, and a total
-			// of 0 can still take it if the roll lands exactly on 0.
-			if (Random.Range(0.0f, 1.0f) <= _dodge_chance)
+			// The sum is not capped. Any total of 1 or more never takes this branch, and a total
+			// of 0 can still skip it if the roll lands exactly on 0.
+			if (Random.Range(0.0f, 1.0f) > _dodge_chance)
 			{
 				if (GameObject.Find("Bumbo Hurt").transform.GetChild(0).GetComponent<Animator>() != null)
 				{
