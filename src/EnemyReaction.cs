@@ -77,7 +77,9 @@ public class EnemyReaction
 		types.Add(ReactionCause.Primed);
 		types.Add(ReactionCause.Boogered);
 		types.Add(ReactionCause.HasStatusFog);
+		types.Add(ReactionCause.OneAction);
 		types.Add(ReactionCause.TwoActions);
+		types.Add(ReactionCause.Spelled);
 
 		//iterate over the causes and if any required by this reaction are missing from the conditions, the enemy will not react
 		for (short i = 0; i < types.Count; i++)
