@@ -117,7 +117,7 @@ public class HealthController : BumboElement {
         if (app.model.characterSheet.hitPoints > app.model.characterSheet.bumboBaseInfo.hitPoints)
             app.model.characterSheet.hitPoints = app.model.characterSheet.bumboBaseInfo.hitPoints;
 
-        if (app.model.hitPoints < 0)
+        if (app.model.characterSheet.hitPoints < 0)
             app.model.characterSheet.hitPoints = 0;
 
         UpdateHearts();
