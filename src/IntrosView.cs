@@ -39,7 +39,7 @@ public class IntrosView : BumboElement
             // set each frame.
             bumbo.GetComponent<Animator>().enabled = false;
         }
-        Sequence animation = DOTween.Sequence();
+        animation = DOTween.Sequence();
 
         animation.Append(
             bumbo.transform.DOLocalRotate(new Vector3(271.7398f, 604.7876f, 116.1249f), .25f)
