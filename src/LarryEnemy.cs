@@ -192,6 +192,7 @@ public class LarryEnemy : Enemy
 		butt_scale.Append(ShortcutExtensions.DOScale(this.butt.transform, new Vector3(1,1,1), 0.4173f * time_muliplayer).SetEase(Ease.InOutQuad));
 		butt_scale.SetId(this.tweenID);
 		butt_scale.SetLoops(int.MaxValue);
+		this.animations.Add(butt_scale);
 		
 		
 		
@@ -273,6 +274,7 @@ public class LarryEnemy : Enemy
 		butt_scale.Append(ShortcutExtensions.DOScale(this.butt.transform, new Vector3(1,1,1), 0.4173f * time_muliplayer).SetEase(Ease.InOutQuad));
 		butt_scale.SetId(this.tweenID);
 		butt_scale.SetLoops(int.MaxValue);
+		this.animations.Add(butt_scale);
 		
 		
 		// middle
