@@ -103,7 +103,7 @@ public class MeatHookSpell : AttackSpell
             app.controller.ClearOwner(_enemy);
             // If row 2 is empty, the row-1 enemy is not moved either, and only the hooked enemy
             // goes to row 2.
-            if (enemy_squish_to_two != null)
+            if (enemy_squish_to_two != null && enemy_squish_to_two != _enemy)
             {
                 if (enemy_squish_to_one != null)
                 {
