@@ -149,7 +149,7 @@ namespace ParticlePlayground{
 		/// </summary>
 		public CollisionCache Clone(){
 			// Array.Clone copies elements, so the clone refers to the same Transforms.
-			return new CollisionCache (this.collisionPosition.Length) { hasCollided = (bool[])this.hasCollided.Clone (), collisionPosition = (Vector3[])this.collisionPosition.Clone (), collisionNormal = (Vector3[])this.collisionNormal.Clone (), collisionTransform = (Transform[])this.collisionTransform.Clone (), collisionTransformPosition = (Vector3[])this.collisionTransformPosition.Clone (), stickyPosition = (Vector3[])this.stickyPosition.Clone () };
+			return new CollisionCache (this.collisionPosition.Length) { hasCollided = (bool[])this.hasCollided.Clone (), collisionPosition = (Vector3[])this.collisionPosition.Clone (), collisionNormal = (Vector3[])this.collisionNormal.Clone (), collisionTransform = (Transform[])this.collisionTransform.Clone (), collisionGameObject = (GameObject[])this.collisionGameObject.Clone (), collisionTransformPosition = (Vector3[])this.collisionTransformPosition.Clone (), stickyPosition = (Vector3[])this.stickyPosition.Clone () };
 		}
 	}
 }
