@@ -84,9 +84,9 @@ namespace ParticlePlayground {
 
 		// Send event using static information from this class
 		public void SendParticleEvent (PlaygroundEventParticle eventParticle) {
-			// The check uses the flag captured by Initialize, not the current delegate, so
-			// listeners added afterwards are not called until Initialize runs again.
-			if (initializedEvent) particleEvent(eventParticle);
+			// The check uses the flag captured by Initialize, so listeners added afterwards
+			// are not called until Initialize runs again.
+			if (initializedEvent && particleEvent != null) particleEvent(eventParticle);
 		}
 
 		// Clone this event
@@ -97,6 +97,7 @@ namespace ParticlePlayground {
 
 			// Event properties
 			newEvent.enabled = enabled;
+			newEvent.sendToManager = sendToManager;
 			newEvent.target = target;
 			newEvent.eventType = eventType;
 			newEvent.eventInheritancePosition = eventInheritancePosition;
