@@ -221,14 +221,21 @@ public class PeepEyeEnemy : Enemy
     public override void Hurt(float damage, AttackImmunity _immunity = AttackImmunity.None, StatusEffect _status_effects = null, int _column = -1)
     {
         List<int> possibleDirections = new List<int>();
-        if (position.x > 0)
+        if (position.x > 0 && ColumnFree(position.x - 1))
             possibleDirections.Add(-1);
-        if (position.x < 2)
+        if (position.x < 2 && ColumnFree(position.x + 1))
             possibleDirections.Add(1);
-        // Instead of taking damage the enemy steps to a random neighbouring column: at x 0 only +1
+        // Instead of taking damage the enemy steps to a random free neighbouring column: at x 0 only +1
         // is possible, at x 2 only -1, in the middle either.
-        UpdatePosition(app.model.aiModel.battlefieldPositionIndex[position.x + possibleDirections[Random.Range(0, possibleDirections.Count)], position.y]);
+        if (possibleDirections.Count > 0)
+            UpdatePosition(app.model.aiModel.battlefieldPositionIndex[position.x + possibleDirections[Random.Range(0, possibleDirections.Count)], position.y]);
         // Reports the hit as resisted, since no damage is applied here.
         Resisted();
+    }
+
+    private bool ColumnFree(int _x)
+    {
+        var cell = app.model.aiModel.battlefieldPositions[app.model.aiModel.battlefieldPositionIndex[_x, position.y]];
+        return !((enemyType == EnemyType.Ground && cell.owner_ground != null) || (enemyType == EnemyType.Flying && cell.owner_air != null));
     }
 }
