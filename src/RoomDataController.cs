@@ -471,6 +471,8 @@ public class RoomDataController : RoomDataElement
         {
             for (int _ground_options = 0; _ground_options <= _max_ground_enemy_variety_in_file; _ground_options++)
             {
+                if (!_built_air_enemy_options.ContainsKey(_air_options) || !_built_ground_enemy_options.ContainsKey(_ground_options))
+                    continue;
                 List<EnemyTemplateOptions> _enemy_layout_option_lists = new List<EnemyTemplateOptions>();
                 for(int _air_counter=0; _air_counter < _built_air_enemy_options[_air_options].Count; _air_counter++)
                 {
