@@ -152,7 +152,7 @@ public class RoomStartEvent : BumboEvent {
         }
         app.view.mapView.UpdateMap();
         // Only uncleared encounter and start rooms wait 0.5 s before End. Boss rooms, and cleared
-        // encounter or start rooms, fall into neither branch, so End is never called here.
+        // encounter or start rooms, call End at once.
         if (app.model.mapModel.currentRoom.roomType == MapRoom.RoomType.EnemyEncounter || app.model.mapModel.currentRoom.roomType == MapRoom.RoomType.Start)
         {
             if (!app.model.mapModel.currentRoom.cleared)
@@ -162,6 +162,10 @@ public class RoomStartEvent : BumboEvent {
                 {
                     End();
                 }));
+            }
+            else
+            {
+                End();
             }
         }
         else
