@@ -63,8 +63,7 @@ public class ShitController : BumboElement
 	}
 
 	/// <summary>
-	/// Health is compared to exactly zero, so damage that takes it below zero skips the reset,
-	/// keeps the shield up and shows a negative counter.
+	/// Damage that takes health to zero or below bursts the shield and resets it.
 	/// </summary>
 	public void shieldDamage(int _damage = 1){
 		app.model.poopHit = true;
@@ -75,9 +74,9 @@ public class ShitController : BumboElement
 
 		app.view.hitParticles.Play(transform.position + new Vector3(0, 0.5f, 0));
 
-		// At zero the shield bursts into gibs and Reset raises it back to y = 3 and hides the
+		// At zero or below the shield bursts into gibs and Reset raises it back to y = 3 and hides the
 		// counter.
-		if(health == 0){
+		if(health <= 0){
 			app.view.gibsView.Gibs(transform.position + new Vector3(0, 0.25f, 0), GibsView.Size.Tiny, new List<GibsView.Type>{GibsView.Type.Poop});
 			Reset();
 		} else {
