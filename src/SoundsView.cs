@@ -126,8 +126,8 @@ public class SoundsView : BumboElement
         // PlaySound applies to source.
         bumboSource = gameObject.AddComponent(typeof(AudioSource)) as AudioSource;
         // Only these nine names get an entry here. The others, ClearRoom through TrinketSelected,
-        // gain one only when an imported file for them finishes loading, and PlaySound indexes the
-        // dictionary directly.
+        // gain one only when an imported file for them finishes loading, and until then PlaySound
+        // plays nothing for them.
         clips.Add(SoundName.MovePiece, movePiece);
         clips.Add(SoundName.ProjectileHit, projectileHit);
         clips.Add(SoundName.ComboExplode, comboExplode);
@@ -145,8 +145,8 @@ public class SoundsView : BumboElement
 
     public void PlaySound(SoundName _sound_name)
     {
-        // A null or empty list plays nothing, yet the pitch below is still re-rolled.
-        if (clips[_sound_name] != null && clips[_sound_name].Count > 0)
+        // A missing, null or empty list plays nothing, yet the pitch below is still re-rolled.
+        if (clips.ContainsKey(_sound_name) && clips[_sound_name] != null && clips[_sound_name].Count > 0)
         {
             // The int overload of Random.Range excludes the upper bound, so the index runs 0 to
             // Count - 1.
