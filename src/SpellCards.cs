@@ -150,11 +150,13 @@ public class QuakeSpell : UseSpell {
 
     private void FinishedAttack() {
         // A counter event, when one is pending, wraps a camera reset that runs after the counter.
-        // The reset on the next line is also queued.
+        // Otherwise the camera is reset directly.
         if (app.model.isEnemyCountering || app.model.isFogCountering) {
             app.controller.eventsController.SetEvent(new MonsterCounterEvent(new ResetCameraEvent()));
         }
-        app.controller.eventsController.SetEvent(new ResetCameraEvent());
+        else {
+            app.controller.eventsController.SetEvent(new ResetCameraEvent());
+        }
     }
 
 }
@@ -269,7 +271,7 @@ public class MegaBatterySpell : UseSpell {
 
             manaGain[manaChoices[ind]]++;
             ran--;
-            if (app.model.mana[manaChoices[ind]] == 9) {
+            if (manaGain[manaChoices[ind]] == 9) {
                 manaChoices.RemoveAt(ind);
             }
         }
@@ -649,7 +651,7 @@ public class D20Spell : UseSpell {
 
             manaGain[manaChoices[ind]]++;
             totalManaGain--;
-            if (app.model.mana[manaChoices[ind]] == 9) {
+            if (manaGain[manaChoices[ind]] == 9) {
                 manaChoices.RemoveAt(ind);
             }
         }
