@@ -73,7 +73,7 @@ public class Spell {
 	/// Puzzle spells call the base first and stop when it returns false, so this result gates the
 	/// whole cast.
 	/// </summary>
-	public virtual bool CastSpell() {return false;}
+	public virtual bool CastSpell() {return true;}
 
 	public virtual bool CoolsDownWithConstriction() {return false;}
 	public virtual bool CoolsDownOutsideConstriction() { return false; }
