@@ -604,7 +604,7 @@ public class SpellPickup : BumboElement
                 for (short i = 0; i < manaCost2.Length; i++)
                 {
                     manaCost2[i].SetActive(true);
-                    manaCost2[i].transform.GetChild(0).GetComponent<TextMeshPro>().text = mana_types[i] + "";
+                    manaCost2[i].transform.GetChild(0).GetComponent<TextMeshPro>().text = cost[(short)all_mana[i]] + "";
                     SetManaTexture(manaCost2[i], all_mana[i]);
                 }
                 for (short i = 0; i < manaCost3.Length; i++)
@@ -621,7 +621,7 @@ public class SpellPickup : BumboElement
                 for (short i = 0; i < manaCost3.Length; i++)
                 {
                     manaCost3[i].SetActive(true);
-                    manaCost3[i].transform.GetChild(0).GetComponent<TextMeshPro>().text = mana_types[i] + "";
+                    manaCost3[i].transform.GetChild(0).GetComponent<TextMeshPro>().text = cost[(short)all_mana[i]] + "";
                     SetManaTexture(manaCost3[i], all_mana[i]);
                 }
                 break;
