@@ -263,6 +263,7 @@ public class TaderEnemy : Enemy
             .Join(legs.transform.DOLocalRotate(new Vector3(0, 0, 0), 0.1f).SetEase(Ease.InOutQuad))
             .Join(enemySprites.transform.DOLocalMove(new Vector3(0, 0, 0), 0.1f).SetEase(Ease.InOutQuad))
             .Append(enemySprites.transform.DOScale(new Vector3(1.75f, 0.5714f, 1f), 0.1f))
+            .Join(enemySprites.transform.DOLocalRotate(new Vector3(32, 0, 0), 0.1f, RotateMode.LocalAxisAdd))
             .Append(enemySprites.transform.DOScale(Vector3.one, 0.3f));
         
         var wiggleTween = DOTween.Sequence();
