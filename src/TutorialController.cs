@@ -43,9 +43,12 @@ public class TutorialController : BumboElement
 
                 // Stretches the bubble to 1.25 wide over 0.25s, snaps it to zero, then deactivates
                 // it.
-                tutorialSequence = DOTween.Sequence().Append(tutorialEnemy.dialogBubble.transform.DOScale(new Vector3(1.25f, 1f, 0f), 0.25f).SetEase(Ease.InQuad))
-                                                     .Append(tutorialEnemy.dialogBubble.transform.DOScale(Vector3.zero, 0.01f).SetEase(Ease.InOutQuad))
-                                                     .AppendCallback(() => { tutorialEnemy.dialogBubble.SetActive(false); }).SetId("tutorial");
+                if (tutorialEnemy != null)
+                {
+                    tutorialSequence = DOTween.Sequence().Append(tutorialEnemy.dialogBubble.transform.DOScale(new Vector3(1.25f, 1f, 0f), 0.25f).SetEase(Ease.InQuad))
+                                                         .Append(tutorialEnemy.dialogBubble.transform.DOScale(Vector3.zero, 0.01f).SetEase(Ease.InOutQuad))
+                                                         .AppendCallback(() => { tutorialEnemy.dialogBubble.SetActive(false); }).SetId("tutorial");
+                }
                 
             }
             // This check is separate from the one above, so combo and enemy-turn events still
