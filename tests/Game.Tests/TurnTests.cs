@@ -137,6 +137,25 @@ public class TurnTests
 		Assert.Equal("", Play.Log.ToString());
 	}
 
+	// A boom fly in the front row primes and strikes, then turns back; with flies behind it, it
+	// turns forward again and stays (the front row is the edge), then strikes again.
+	[Fact]
+	public void ABoomFlyBlockedBehindInTheFrontRowStaysThere()
+	{
+		EnemyName[,] air = new EnemyName[3, 3];
+		air[1, 0] = air[1, 1] = air[1, 2] = EnemyName.BoomFly;
+		Room(new EnemyName[3, 3], air);
+		Enemy fly = app.model.enemies.First(e => e.position.y == 2);
+		for (int turn = 0; turn < 4; turn++)
+		{
+			app.model.characterSheet.hitPoints = 3;
+			EnemyTurn();
+			Assert.True(app.model.bumboEvent is IdleEvent && app.model.actionPoints > 0, "turn " + turn + ": " + app.model.bumboEvent.GetType().Name);
+			Assert.Equal(2, fly.position.y);
+		}
+		Assert.DoesNotContain("exception", Play.Log.ToString());
+	}
+
 	[Fact]
 	public void AnEnemyHurtToDeathLeavesTheBoardAndItsRoomEnds()
 	{
