@@ -70,6 +70,7 @@ public class RockFriendsSpell : AttackSpell {
 			// An enemy can be picked more than once, so one enemy may take several rocks.
 			Enemy enemy = app.controller.EnemyFromAbove();
 			if(enemy == null) {
+				GameObject.Destroy(rock_friend);
 				app.controller.eventsController.EndEvent();
 
 			} else {
