@@ -229,6 +229,24 @@ public class SpellTests
 		Assert.DoesNotContain("exception", Play.Log.ToString());
 	}
 
+	// Rock Friends drops a rock for each pick; once no enemy is left, no rock stays behind.
+	[Fact]
+	public void RockFriendsLeaveNoRockWhenTheEnemiesRunOut()
+	{
+		Ready();
+		// One dip, killed by the first rock.
+		EnemyName[,] ground = new EnemyName[3, 3];
+		ground[1, 0] = EnemyName.Dip;
+		app.controller.RemoveEnemies();
+		app.controller.CreateEnemies(ground, new EnemyName[3, 3]);
+		app.model.enemies[0].health = 1f;
+		Give("RockFriendsSpell");
+		Cast();
+		Assert.DoesNotContain(app.model.enemies, e => e.alive);
+		Assert.Null(GameObject.Find("rockFriend(Clone)"));
+		Assert.DoesNotContain("exception", Play.Log.ToString());
+	}
+
 	// ---- every spell class, cast in-process ----
 
 	public static IEnumerable<object[]> Spells(SpellElement.SpellCategory category)
