@@ -262,6 +262,27 @@ public class PuzzleRuleTests
 		Assert.DoesNotContain("exception", Play.Log.ToString());
 	}
 
+	// A curse line cleared after a bone line takes only its own combo: the bone hit still waits
+	// for a column.
+	[Fact]
+	public void ACurseLineLeavesTheBoneComboOfTheSameMove()
+	{
+		Ready();
+		app.model.combos.Clear();
+		Block.BlockType[] others = { Block.BlockType.Tooth, Block.BlockType.Poop, Block.BlockType.Booger, Block.BlockType.Pee };
+		for (int y = 0; y < 4; y++)
+			for (int x = 0; x < 9; x++)
+				app.view.puzzle.blocks[x, y].GetComponent<Block>().setBlockType(y == 0 && x < 4 ? Block.BlockType.Bone
+					: y == 1 && x < 4 ? Block.BlockType.Curse : others[(x + 2 * y) % 4]);
+		app.controller.eventsController.SetEvent(new ClearPuzzleEvent());
+		Play.Frames(20f, () => Idle() || app.model.bumboEvent is SelectColumnEvent);
+		Assert.IsType<SelectColumnEvent>(app.model.bumboEvent);
+		Assert.Equal(Block.BlockType.Bone, Assert.Single(app.model.combos).Type);
+		app.model.combos.Clear();
+		app = null;
+		Assert.DoesNotContain("exception", Play.Log.ToString());
+	}
+
 	// Issue 4: NewRoundEvent ends the round's bonuses (its action points went to the round it
 	// starts; a crit waits for the next attack, dodge counts down), so the combos of the new round
 	// hit for the puzzle damage without them; the next room's start ends the room's bonuses too.
