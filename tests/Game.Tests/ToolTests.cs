@@ -138,6 +138,16 @@ public class ToolTests
 		Assert.Equal(EnemyName.Tado, last.groundEnemies[0][2]);
 	}
 
+	[Fact]
+	public void BuildRoomsByTemplateTakesBlocksThatAllUseEnemies()
+	{
+		string data = Play.Copy(null);
+		// One block with a ground and an air slot: no block uses none.
+		File.WriteAllText(Path.Combine(data, "t.csv"), "0,1,0,,0,0,0\n0,0,0,,0,1,0\n1,0,1,,0,0,0\n");
+		Assert.Contains("/t.dat\" Updated.", Play.Run("look Log", null, "roomdata BuildRoomsByTemplate t.csv t.dat", data));
+		Assert.Equal(36, Layouts(Path.Combine(data, "t.dat")).Count);
+	}
+
 	[Theory]
 	[InlineData("Bogus a b", "Error: No Operation Selected.")]
 	[InlineData("ImportCSV layouts_floor_1.csv", "Error: Must Fill Export File Name.")]
