@@ -179,6 +179,22 @@ public class TurnTests
 		Assert.Equal("", Play.Log.ToString());
 	}
 
+	[Fact]
+	public void AHitPeepEyeStepsAsideOnlyIntoAFreeCell()
+	{
+		// At the left wall its only way is right, where a fly is.
+		EnemyName[,] air = new EnemyName[3, 3];
+		air[0, 1] = EnemyName.PeepEye;
+		air[1, 1] = EnemyName.Fly;
+		Room(new EnemyName[3, 3], air);
+		Enemy peep = app.model.enemies.First(e => e is PeepEyeEnemy), fly = app.model.enemies.First(e => e is FlyEnemy);
+		peep.Hurt(1f, Enemy.AttackImmunity.None, null, 0);
+		Play.Frames(1);
+		Assert.Equal(0, peep.position.x);
+		Assert.Same(fly.gameObject, app.model.aiModel.battlefieldPositions[app.model.aiModel.battlefieldPositionIndex[1, fly.position.y]].owner_air);
+		Assert.Equal("", Play.Log.ToString());
+	}
+
 	// Damage: the room's multiplier, then a block, then soul hearts before hearts; the hearts shown
 	// (F full, H half (its full piece falls away), - empty; soul hearts after the hearts); death
 	// sets GameOverEvent.
