@@ -247,6 +247,29 @@ public class SpellTests
 		Assert.DoesNotContain("exception", Play.Log.ToString());
 	}
 
+	// The Meat Hook pulls the column's last enemy to the front row; one alone there already stays,
+	// and the row behind it is left free.
+	[Fact]
+	public void TheMeatHookLeavesAnEnemyAloneInTheFrontRowWhereItIs()
+	{
+		NewRun();
+		app.controller.RemoveEnemies();
+		EnemyName[,] ground = new EnemyName[3, 3];
+		ground[1, 0] = EnemyName.Dip;
+		app.controller.CreateEnemies(ground, new EnemyName[3, 3]);
+		Enemy dip = app.model.enemies.Single();
+		Give("MeatHookSpell");
+		Cast();
+		AIModel ai = app.model.aiModel;
+		// The next test starts a run of its own.
+		app = null;
+		Assert.True(dip.alive);
+		Assert.Equal(2, dip.position.y);
+		Assert.Same(dip.gameObject, ai.battlefieldPositions[ai.battlefieldPositionIndex[1, 2]].owner_ground);
+		Assert.Null(ai.battlefieldPositions[ai.battlefieldPositionIndex[1, 1]].owner_ground);
+		Assert.DoesNotContain("exception", Play.Log.ToString());
+	}
+
 	// ---- every spell class, cast in-process ----
 
 	public static IEnumerable<object[]> Spells(SpellElement.SpellCategory category)
