@@ -150,6 +150,23 @@ public class RoomTests
 		Assert.Equal("", Play.Log.ToString());
 	}
 
+	// A won fight room entered again is passed through: the run goes on through its exit into the
+	// next fight.
+	[Fact]
+	public void AWonFightRoomEnteredAgainLeadsOnThroughItsExit()
+	{
+		app = Play.NewRun();
+		MapRoom room = app.model.mapModel.rooms[1, 1];
+		room.cleared = true;
+		app.controller.mapController.SetCurrentRoom(room);
+		app.controller.eventsController.SetEvent(new MoveIntoRoomEvent(NavigationArrowView.Direction.Right));
+		Play.Frames(10, () => app.model.bumboEvent is IdleEvent);
+		Assert.Same(app.model.mapModel.rooms[1, 2], app.model.mapModel.currentRoom);
+		Assert.IsType<IdleEvent>(app.model.bumboEvent);
+		Assert.NotEmpty(app.model.enemies);
+		Assert.Equal("", Play.Log.ToString());
+	}
+
 	// A fourth floor treasure room may offer trinkets: one is taken into a free slot, or, with all
 	// four slots held, replaces the trinket picked; then the run goes on.
 	[Theory]
