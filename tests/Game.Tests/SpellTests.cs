@@ -270,6 +270,18 @@ public class SpellTests
 		Assert.DoesNotContain("exception", Play.Log.ToString());
 	}
 
+	// The D20 deals all the held mana out again, a colour taking no more than 9: full pools stay full.
+	[Fact]
+	public void TheD20DealsAllTheHeldManaOutAgain()
+	{
+		Ready();
+		Give("D20Spell");
+		Play.Click(app.view.spells[0].gameObject);
+		Assert.Equal(54, Mana());
+		Frames(5f, Back);
+		Assert.DoesNotContain("exception", Play.Log.ToString());
+	}
+
 	// ---- every spell class, cast in-process ----
 
 	public static IEnumerable<object[]> Spells(SpellElement.SpellCategory category)
