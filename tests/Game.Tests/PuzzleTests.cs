@@ -191,6 +191,24 @@ public class PuzzleRuleTests
 		Assert.DoesNotContain("exception", Play.Log.ToString());
 	}
 
+	// A small bone combo thrown at a column with no enemy misses, is used up and the turn goes on.
+	[Fact]
+	public void ASmallComboThrownAtAnEmptyColumnMissesAndTheTurnGoesOn()
+	{
+		// The first room leaves its middle column open to a throw.
+		app = Play.NewRun();
+		app.model.combos.Clear();
+		app.view.puzzle.AddCombo(Block.BlockType.Bone, 4);
+		app.controller.eventsController.SetEvent(new StartCombosEvent());
+		Play.Frames(3f, () => app.model.bumboEvent is SelectColumnEvent);
+		ClickableColumnView empty = app.view.clickableColumnViews.First(c => c.gameObject.activeSelf && app.controller.ClosestEnemy(c.column) == null);
+		Play.Click(empty.gameObject);
+		Play.Frames(10f, Idle);
+		Assert.IsType<IdleEvent>(app.model.bumboEvent);
+		Assert.Empty(app.model.combos);
+		Assert.DoesNotContain("exception", Play.Log.ToString());
+	}
+
 	// Each pool is clamped to 0-9 and its counter shows it; each Sucker in the room takes one off
 	// a gain, down to 1.
 	[Fact]
