@@ -191,6 +191,24 @@ public class PuzzleRuleTests
 		Assert.DoesNotContain("exception", Play.Log.ToString());
 	}
 
+	// A small bone combo thrown at a column with no enemy misses, is used up and the turn goes on.
+	[Fact]
+	public void ASmallComboThrownAtAnEmptyColumnMissesAndTheTurnGoesOn()
+	{
+		// The first room leaves its middle column open to a throw.
+		app = Play.NewRun();
+		app.model.combos.Clear();
+		app.view.puzzle.AddCombo(Block.BlockType.Bone, 4);
+		app.controller.eventsController.SetEvent(new StartCombosEvent());
+		Play.Frames(3f, () => app.model.bumboEvent is SelectColumnEvent);
+		ClickableColumnView empty = app.view.clickableColumnViews.First(c => c.gameObject.activeSelf && app.controller.ClosestEnemy(c.column) == null);
+		Play.Click(empty.gameObject);
+		Play.Frames(10f, Idle);
+		Assert.IsType<IdleEvent>(app.model.bumboEvent);
+		Assert.Empty(app.model.combos);
+		Assert.DoesNotContain("exception", Play.Log.ToString());
+	}
+
 	// Each pool is clamped to 0-9 and its counter shows it; each Sucker in the room takes one off
 	// a gain, down to 1.
 	[Fact]
@@ -259,6 +277,27 @@ public class PuzzleRuleTests
 		Play.Frames(20f, () => Idle() || app.model.bumboEvent is SelectColumnEvent);
 		Assert.Equal(4, app.model.actionPoints);
 		Assert.Equal(new short[] { 0, 4, 0, 0, 0, 4 }, app.model.mana);
+		Assert.DoesNotContain("exception", Play.Log.ToString());
+	}
+
+	// A curse line cleared after a bone line takes only its own combo: the bone hit still waits
+	// for a column.
+	[Fact]
+	public void ACurseLineLeavesTheBoneComboOfTheSameMove()
+	{
+		Ready();
+		app.model.combos.Clear();
+		Block.BlockType[] others = { Block.BlockType.Tooth, Block.BlockType.Poop, Block.BlockType.Booger, Block.BlockType.Pee };
+		for (int y = 0; y < 4; y++)
+			for (int x = 0; x < 9; x++)
+				app.view.puzzle.blocks[x, y].GetComponent<Block>().setBlockType(y == 0 && x < 4 ? Block.BlockType.Bone
+					: y == 1 && x < 4 ? Block.BlockType.Curse : others[(x + 2 * y) % 4]);
+		app.controller.eventsController.SetEvent(new ClearPuzzleEvent());
+		Play.Frames(20f, () => Idle() || app.model.bumboEvent is SelectColumnEvent);
+		Assert.IsType<SelectColumnEvent>(app.model.bumboEvent);
+		Assert.Equal(Block.BlockType.Bone, Assert.Single(app.model.combos).Type);
+		app.model.combos.Clear();
+		app = null;
 		Assert.DoesNotContain("exception", Play.Log.ToString());
 	}
 

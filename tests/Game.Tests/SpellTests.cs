@@ -157,11 +157,11 @@ public class SpellTests
 	[Fact]
 	public void ACancelledMetronomeGivesBackItsMana()
 	{
-		// The spell the Metronome casts here (BUMBO_SEED=1) asks for a column.
-		string[] looks = WithSpell("Metronome", "wait 4; click Spell 3; wait 2; look cancelView; look Mana; click cancelView; wait 2; look Mana");
+		// After a Lil Rock cast, the spell the Metronome casts here (BUMBO_SEED=1) waits for a choice.
+		string[] looks = WithSpell("Metronome", "click Spell 1; wait 1; click Column 2; wait 4; click Spell 3; wait 2; look cancelView; look Mana; click cancelView; wait 2; look Mana");
 		Assert.Contains("cancelView", looks[0]);
-		Assert.Equal("5", Play.Text(looks[1], "Booger"));
-		Assert.Equal("9", Play.Text(looks[2], "Booger"));
+		Assert.Equal("5", Play.Text(looks[1], "Poop"));
+		Assert.Equal("9", Play.Text(looks[2], "Poop"));
 	}
 
 	// ---- the rules the casts rest on, in-process ----
@@ -226,6 +226,59 @@ public class SpellTests
 		enemies[1].Attack();
 		Frames(3f);
 		Assert.Equal(1, enemies[1].poison);
+		Assert.DoesNotContain("exception", Play.Log.ToString());
+	}
+
+	// Rock Friends drops a rock for each pick; once no enemy is left, no rock stays behind.
+	[Fact]
+	public void RockFriendsLeaveNoRockWhenTheEnemiesRunOut()
+	{
+		Ready();
+		// One dip, killed by the first rock.
+		EnemyName[,] ground = new EnemyName[3, 3];
+		ground[1, 0] = EnemyName.Dip;
+		app.controller.RemoveEnemies();
+		app.controller.CreateEnemies(ground, new EnemyName[3, 3]);
+		app.model.enemies[0].health = 1f;
+		Give("RockFriendsSpell");
+		Cast();
+		Assert.DoesNotContain(app.model.enemies, e => e.alive);
+		Assert.Null(GameObject.Find("rockFriend(Clone)"));
+		Assert.DoesNotContain("exception", Play.Log.ToString());
+	}
+
+	// The Meat Hook pulls the column's last enemy to the front row; one alone there already stays,
+	// and the row behind it is left free.
+	[Fact]
+	public void TheMeatHookLeavesAnEnemyAloneInTheFrontRowWhereItIs()
+	{
+		NewRun();
+		app.controller.RemoveEnemies();
+		EnemyName[,] ground = new EnemyName[3, 3];
+		ground[1, 0] = EnemyName.Dip;
+		app.controller.CreateEnemies(ground, new EnemyName[3, 3]);
+		Enemy dip = app.model.enemies.Single();
+		Give("MeatHookSpell");
+		Cast();
+		AIModel ai = app.model.aiModel;
+		// The next test starts a run of its own.
+		app = null;
+		Assert.True(dip.alive);
+		Assert.Equal(2, dip.position.y);
+		Assert.Same(dip.gameObject, ai.battlefieldPositions[ai.battlefieldPositionIndex[1, 2]].owner_ground);
+		Assert.Null(ai.battlefieldPositions[ai.battlefieldPositionIndex[1, 1]].owner_ground);
+		Assert.DoesNotContain("exception", Play.Log.ToString());
+	}
+
+	// The D20 deals all the held mana out again, a colour taking no more than 9: full pools stay full.
+	[Fact]
+	public void TheD20DealsAllTheHeldManaOutAgain()
+	{
+		Ready();
+		Give("D20Spell");
+		Play.Click(app.view.spells[0].gameObject);
+		Assert.Equal(54, Mana());
+		Frames(5f, Back);
 		Assert.DoesNotContain("exception", Play.Log.ToString());
 	}
 

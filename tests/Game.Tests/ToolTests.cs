@@ -91,11 +91,11 @@ public class ToolTests
 	public void TheRoomEditorPlacesAnEnemyAndSaveRoomWritesTheLayout()
 	{
 		string data = Play.Copy(Play.DataPath);
-		string s = Play.Run(ToFloor1 + "key P; wait 1; click Edit Room; wait 1; click Fly; click Air 1,1; click Done; click Apply; wait 2; look Enemies Pool; key P; wait 1; click Save Room; wait 1", null, "", data);
-		Assert.Contains("Fly(Clone)", s);
+		string s = Play.Run(ToFloor1 + "key P; wait 1; click Edit Room; wait 1; click Pooter; click Air 1,1; click Done; click Apply; wait 2; look Enemies Pool; key P; wait 1; click Save Room; wait 1", null, "", data);
+		Assert.Contains("Pooter(Clone)", s);
 		List<EnemyLayout> before = Layouts(Path.Combine(Play.DataPath, "layouts_floor_1.dat")), after = Layouts(Path.Combine(data, "layouts_floor_1.dat"));
 		int changed = Enumerable.Range(0, before.Count).Single(i => Flat(before.GetRange(i, 1)) != Flat(after.GetRange(i, 1)));
-		Assert.Equal(EnemyName.Fly, after[changed].airEnemies[1][1]);
+		Assert.Equal(EnemyName.Pooter, after[changed].airEnemies[1][1]);
 		Assert.DoesNotContain("exception", Play.Errors);
 	}
 
@@ -136,6 +136,16 @@ public class ToolTests
 		Assert.Equal(last.groundEnemies[2][1], last.groundEnemies[0][0]);
 		Assert.Equal(EnemyName.WillOWisp, last.airEnemies[1][1]);
 		Assert.Equal(EnemyName.Tado, last.groundEnemies[0][2]);
+	}
+
+	[Fact]
+	public void BuildRoomsByTemplateTakesBlocksThatAllUseEnemies()
+	{
+		string data = Play.Copy(null);
+		// One block with a ground and an air slot: no block uses none.
+		File.WriteAllText(Path.Combine(data, "t.csv"), "0,1,0,,0,0,0\n0,0,0,,0,1,0\n1,0,1,,0,0,0\n");
+		Assert.Contains("/t.dat\" Updated.", Play.Run("look Log", null, "roomdata BuildRoomsByTemplate t.csv t.dat", data));
+		Assert.Equal(36, Layouts(Path.Combine(data, "t.dat")).Count);
 	}
 
 	[Theory]

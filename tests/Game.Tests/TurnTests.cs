@@ -137,6 +137,25 @@ public class TurnTests
 		Assert.Equal("", Play.Log.ToString());
 	}
 
+	// A boom fly in the front row primes and strikes, then turns back; with flies behind it, it
+	// turns forward again and stays (the front row is the edge), then strikes again.
+	[Fact]
+	public void ABoomFlyBlockedBehindInTheFrontRowStaysThere()
+	{
+		EnemyName[,] air = new EnemyName[3, 3];
+		air[1, 0] = air[1, 1] = air[1, 2] = EnemyName.BoomFly;
+		Room(new EnemyName[3, 3], air);
+		Enemy fly = app.model.enemies.First(e => e.position.y == 2);
+		for (int turn = 0; turn < 4; turn++)
+		{
+			app.model.characterSheet.hitPoints = 3;
+			EnemyTurn();
+			Assert.True(app.model.bumboEvent is IdleEvent && app.model.actionPoints > 0, "turn " + turn + ": " + app.model.bumboEvent.GetType().Name);
+			Assert.Equal(2, fly.position.y);
+		}
+		Assert.DoesNotContain("exception", Play.Log.ToString());
+	}
+
 	[Fact]
 	public void AnEnemyHurtToDeathLeavesTheBoardAndItsRoomEnds()
 	{
@@ -157,6 +176,22 @@ public class TurnTests
 		Assert.Null(app.model.aiModel.battlefieldPositions[app.model.aiModel.battlefieldPositionIndex[0, 2]].owner_ground);
 		app.controller.eventsController.SetEvent(new IdleEvent());
 		Assert.IsNotType<IdleEvent>(app.model.bumboEvent);
+		Assert.Equal("", Play.Log.ToString());
+	}
+
+	[Fact]
+	public void AHitPeepEyeStepsAsideOnlyIntoAFreeCell()
+	{
+		// At the left wall its only way is right, where a fly is.
+		EnemyName[,] air = new EnemyName[3, 3];
+		air[0, 1] = EnemyName.PeepEye;
+		air[1, 1] = EnemyName.Fly;
+		Room(new EnemyName[3, 3], air);
+		Enemy peep = app.model.enemies.First(e => e is PeepEyeEnemy), fly = app.model.enemies.First(e => e is FlyEnemy);
+		peep.Hurt(1f, Enemy.AttackImmunity.None, null, 0);
+		Play.Frames(1);
+		Assert.Equal(0, peep.position.x);
+		Assert.Same(fly.gameObject, app.model.aiModel.battlefieldPositions[app.model.aiModel.battlefieldPositionIndex[1, fly.position.y]].owner_air);
 		Assert.Equal("", Play.Log.ToString());
 	}
 
