@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The gambling stop between floors (jobs 20-23): the player's visits go through the host; the rules
+// The gambling stop between floors: the player's visits go through the host; the rules
 // (prices, refusals, prizes, needles, trinket slots) are tried in-process on a stop reached as the
 // debug menu's "Finish Floor" reaches it.
 public class GamblingTests

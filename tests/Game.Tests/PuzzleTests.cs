@@ -7,7 +7,7 @@ using UnityEngine;
 using Xunit;
 using Board = Play.Board;
 
-// Jobs 5-7: a floor starts for each character; dragging tiles moves rows and columns, clears
+// A floor starts for each character; dragging tiles moves rows and columns, clears
 // matches into mana and refills; combos are thrown at the enemies of a chosen column and kill them.
 public class PuzzleTests
 {
@@ -301,7 +301,7 @@ public class PuzzleRuleTests
 		Assert.DoesNotContain("exception", Play.Log.ToString());
 	}
 
-	// Issue 4: NewRoundEvent ends the round's bonuses (its action points went to the round it
+	// NewRoundEvent ends the round's bonuses (its action points went to the round it
 	// starts; a crit waits for the next attack, dodge counts down), so the combos of the new round
 	// hit for the puzzle damage without them; the next room's start ends the room's bonuses too.
 	[Fact]

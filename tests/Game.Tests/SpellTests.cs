@@ -5,7 +5,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// Casting spells (job 11). The player's casts go through the host; every spell class is then cast
+// Casting spells. The player's casts go through the host; every spell class is then cast
 // in-process in a run of the game scene built as the host builds it, by a click on its card.
 public class SpellTests
 {

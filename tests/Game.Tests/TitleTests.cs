@@ -4,8 +4,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 1-4: the intro, the title and its character select, the tutorial start and the title menus,
-// played from the start through the host; and the saved progression across starts (issue 7).
+// The intro, the title and its character select, the tutorial start and the title menus,
+// played from the start through the host; and the saved progression across starts.
 public class TitleTests
 {
 	// The way from the intro to the title's open menu, for a player who finished the tutorial.
@@ -143,7 +143,7 @@ public class TitleTests
 		Assert.DoesNotContain("exception", Play.Errors);
 	}
 
-	// Issue 7: what the game saves comes back at the next start, and "delete progress" clears it.
+	// What the game saves comes back at the next start, and "delete progress" clears it.
 	[Fact]
 	public void ProgressSurvivesTwoStartsUntilDeleted()
 	{

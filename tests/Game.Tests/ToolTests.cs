@@ -7,7 +7,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// Jobs 18 (tutorial), 19 (debug menu), 24 (room data tool) and 25 (sound import).
+// The tutorial, the debug menu, the room data tool and the sound import.
 public class ToolTests
 {
 	// From the intro through the tutorial's exit card and the title into a floor 1 room.

@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// Jobs 8-10: the end of the turn and the enemies' turn, damage to the player and game over with
+// The end of the turn and the enemies' turn, damage to the player and game over with
 // retry or exit, the pause menu.
 public class TurnTests
 {
