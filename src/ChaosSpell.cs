@@ -30,13 +30,13 @@ public class ChaosSpell : PuzzleSpell
         {
             this.app.model.puzzleModel.emptySpaces.Add(0);
         }
-        for (short num = 0; num < (int)this.app.view.puzzle.height; num += 1)
+        for (short y = 0; y < (int)this.app.view.puzzle.height; y += 1)
         {
-            for (short num2 = 0; num2 < (int)this.app.view.puzzle.width; num2 += 1)
+            for (short x = 0; x < (int)this.app.view.puzzle.width; x += 1)
             {
-                if (this.app.view.puzzle.blocks[num2, num].GetComponent<Block>().block_type != Block.BlockType.Curse && this.app.view.puzzle.blocks[num2, num].GetComponent<Block>().block_type != Block.BlockType.Wild)
+                if (this.app.view.puzzle.blocks[x, y].GetComponent<Block>().block_type != Block.BlockType.Curse && this.app.view.puzzle.blocks[x, y].GetComponent<Block>().block_type != Block.BlockType.Wild)
                 {
-                    list.Add(this.app.view.puzzle.blocks[num2, num]);
+                    list.Add(this.app.view.puzzle.blocks[x, y]);
                 }
             }
         }

@@ -75,8 +75,8 @@ public class D10Spell : UseSpell
                 // Type and position are copied before RemoveEnemy, since the enemy is gone
                 // afterwards.
                 Enemy.EnemyType enemyType = this.app.model.enemies[i].enemyType;
-                short num = (short)this.app.model.enemies[i].position.x;
-                short num2 = (short)this.app.model.enemies[i].position.y;
+                short x = (short)this.app.model.enemies[i].position.x;
+                short y = (short)this.app.model.enemies[i].position.y;
                 this.app.model.enemies[i].RemoveEnemy();
                 EnemyName enemyName;
                 if (enemyType == Enemy.EnemyType.OnPuzzle)
@@ -91,8 +91,8 @@ public class D10Spell : UseSpell
                 // it.
                 this.app.model.enemies.Add(PathologicalGames.PoolManager.Pools["Enemies"].Spawn(enemyName.ToString(), new Vector3(0f, 0f, 0f), Quaternion.Euler(new Vector3(0f, 180f, 0f))).GetComponent<Enemy>());
                 // The replacement takes the old enemy's grid cell and grid ownership.
-                this.app.model.enemies[this.app.model.enemies.Count - 1].GetComponent<Enemy>().setPosition((int)num, (int)num2, 3, 3, false);
-                this.app.model.enemies[this.app.model.enemies.Count - 1].ChangeOwnership((int)num, (int)num2, this.app.model.enemies[this.app.model.enemies.Count - 1].gameObject);
+                this.app.model.enemies[this.app.model.enemies.Count - 1].GetComponent<Enemy>().setPosition((int)x, (int)y, 3, 3, false);
+                this.app.model.enemies[this.app.model.enemies.Count - 1].ChangeOwnership((int)x, (int)y, this.app.model.enemies[this.app.model.enemies.Count - 1].gameObject);
                 this.app.model.enemies[this.app.model.enemies.Count - 1].Init();
                 // A template health of 0 means the pooled enemy keeps the health it was given by
                 // Init.

@@ -24,23 +24,23 @@ public class D4Spell : UseSpell
         // Collects every current type so the shuffle keeps the same multiset of tiles; only
         // positions change.
         List<Block.BlockType> list = new List<Block.BlockType>();
-        for (short num = 0; num < (int)this.app.view.puzzle.height; num += 1)
+        for (short y = 0; y < (int)this.app.view.puzzle.height; y += 1)
         {
-            for (short num2 = 0; num2 < (int)this.app.view.puzzle.width; num2 += 1)
+            for (short x = 0; x < (int)this.app.view.puzzle.width; x += 1)
             {
-                list.Add(this.app.view.puzzle.blocks[num2, num].GetComponent<Block>().block_type);
+                list.Add(this.app.view.puzzle.blocks[x, y].GetComponent<Block>().block_type);
             }
         }
         // The whole board is despawned after the types are read and before refilling, since
         // setBlock places fresh blocks.
         this.app.view.puzzle.Despawn();
-        for (short num3 = 0; num3 < (int)this.app.view.puzzle.height; num3 += 1)
+        for (short y = 0; y < (int)this.app.view.puzzle.height; y += 1)
         {
-            for (short num4 = 0; num4 < (int)this.app.view.puzzle.width; num4 += 1)
+            for (short x = 0; x < (int)this.app.view.puzzle.width; x += 1)
             {
                 // Drawing without replacement empties the list exactly as the last cell is filled.
                 int index = UnityEngine.Random.Range(0, list.Count);
-                this.app.view.puzzle.setBlock(list[index], num4, num3, false);
+                this.app.view.puzzle.setBlock(list[index], x, y, false);
                 list.RemoveAt(index);
             }
         }

@@ -30,14 +30,14 @@ public class SkewerSpell : PuzzleSpell
     {
         this.app.model.showTileParticles = false;
         this.app.controller.HideNotifications(true);
-        short num = (short)_block.position.y;
+        short y = (short)_block.position.y;
         List<GameObject> list = new List<GameObject>();
         // Cells are nulled as they are collected so the clear step sees the whole row as empty and
         // refills it.
-        for (short num2 = 0; num2 < (int)this.app.view.puzzle.width; num2 += 1)
+        for (short x = 0; x < (int)this.app.view.puzzle.width; x += 1)
         {
-            list.Add(this.app.view.puzzle.blocks[num2, num]);
-            this.app.view.puzzle.blocks[num2, num] = null;
+            list.Add(this.app.view.puzzle.blocks[x, y]);
+            this.app.view.puzzle.blocks[x, y] = null;
         }
         // The shape takes the picked tile's type, whatever types the rest of the row holds.
         this.app.model.puzzleModel.shapesToClear.Add(new PuzzleShape(list, _block.block_type));

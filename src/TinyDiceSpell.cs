@@ -46,16 +46,16 @@ public class TinyDiceSpell : PuzzleSpell
         {
             list2.RemoveAt(list2.IndexOf(block_type));
         }
-        for (short num = 0; num < (int)this.app.view.puzzle.height; num += 1)
+        for (short y = 0; y < (int)this.app.view.puzzle.height; y += 1)
         {
-            for (short num2 = 0; num2 < (int)this.app.view.puzzle.width; num2 += 1)
+            for (short x = 0; x < (int)this.app.view.puzzle.width; x += 1)
             {
                 // The board is scanned after the type is captured, so the picked tile is rerolled
                 // along with the other matching tiles.
-                if (this.app.view.puzzle.blocks[num2, num].GetComponent<Block>().block_type == block_type)
+                if (this.app.view.puzzle.blocks[x, y].GetComponent<Block>().block_type == block_type)
                 {
-                    this.app.view.puzzle.blocks[num2, num].GetComponent<Block>().Despawn();
-                    this.app.view.puzzle.setBlock(list2[UnityEngine.Random.Range(0, list2.Count)], num2, num, false);
+                    this.app.view.puzzle.blocks[x, y].GetComponent<Block>().Despawn();
+                    this.app.view.puzzle.setBlock(list2[UnityEngine.Random.Range(0, list2.Count)], x, y, false);
                 }
             }
         }
