@@ -21,13 +21,13 @@ public class D8Spell : UseSpell
             return false;
         }
         this.app.model.spellModel.currentSpell = this;
-        // All mana is pooled into i and zeroed, then dealt back one point at a time to random
-        // colours.
+        // All mana is summed into pooled and zeroed, then dealt back one point at a time to
+        // random colours.
         short[] array = new short[6];
-        int i = 0;
+        int pooled = 0;
         for (short num = 0; num < 6; num += 1)
         {
-            i += (int)this.app.model.mana[(int)num];
+            pooled += (int)this.app.model.mana[(int)num];
             this.app.model.mana[(int)num] = 0;
         }
         List<int> list = new List<int>
@@ -41,11 +41,11 @@ public class D8Spell : UseSpell
         };
         // A colour stops receiving mana once it reaches 9, and any mana left when all six are full
         // is lost: 60 pooled points come back as 54.
-        while (i > 0 && list.Count > 0)
+        while (pooled > 0 && list.Count > 0)
         {
             int index = UnityEngine.Random.Range(0, list.Count);
             array[list[index]] += 1;
-            i--;
+            pooled--;
             if ((int)array[list[index]] == 9)
             {
                 list.RemoveAt(index);
