@@ -74,12 +74,12 @@ public class BoomFlyEnemy : Enemy
             {
                 // Moving forward and the next row is taken: turns to Back, and only reports it can
                 // move if the row behind is free and not below row 0.
-                if (position.y != 2 && ((enemyType == EnemyType.Ground && app.model.aiModel.battlefieldPositions[app.model.aiModel.battlefieldPositionIndex[(int)position.x, (int)position.y + 1]].owner_ground != null) || (enemyType == EnemyType.Flying && app.model.aiModel.battlefieldPositions[app.model.aiModel.battlefieldPositionIndex[(int)position.x, (int)position.y + 1]].owner_air != null)))
+                if (position.y != 2 && ((enemyType == EnemyType.Ground && app.model.aiModel.battlefieldPositions[app.model.aiModel.battlefieldPositionIndex[position.x, position.y + 1]].owner_ground != null) || (enemyType == EnemyType.Flying && app.model.aiModel.battlefieldPositions[app.model.aiModel.battlefieldPositionIndex[position.x, position.y + 1]].owner_air != null)))
                 {
                     moveDirection = MoveDirection.Back;
                     // Both ways blocked: the direction is already flipped, but it stays put this
                     // turn.
-                    if (position.y == 0 || ((enemyType == EnemyType.Ground && app.model.aiModel.battlefieldPositions[app.model.aiModel.battlefieldPositionIndex[(int)position.x, (int)position.y - 1]].owner_ground != null) || (enemyType == EnemyType.Flying && app.model.aiModel.battlefieldPositions[app.model.aiModel.battlefieldPositionIndex[(int)position.x, (int)position.y - 1]].owner_air != null)))
+                    if (position.y == 0 || ((enemyType == EnemyType.Ground && app.model.aiModel.battlefieldPositions[app.model.aiModel.battlefieldPositionIndex[position.x, position.y - 1]].owner_ground != null) || (enemyType == EnemyType.Flying && app.model.aiModel.battlefieldPositions[app.model.aiModel.battlefieldPositionIndex[position.x, position.y - 1]].owner_air != null)))
                     {
                         return false;
                     }
@@ -94,10 +94,10 @@ public class BoomFlyEnemy : Enemy
             {
                 // Moving back and at row 0 or blocked behind: turns to Forward, and moves only if
                 // the row ahead is free.
-                if (position.y == 0 || ((enemyType == EnemyType.Ground && app.model.aiModel.battlefieldPositions[app.model.aiModel.battlefieldPositionIndex[(int)position.x, (int)position.y - 1]].owner_ground != null) || (enemyType == EnemyType.Flying && app.model.aiModel.battlefieldPositions[app.model.aiModel.battlefieldPositionIndex[(int)position.x, (int)position.y - 1]].owner_air != null)))
+                if (position.y == 0 || ((enemyType == EnemyType.Ground && app.model.aiModel.battlefieldPositions[app.model.aiModel.battlefieldPositionIndex[position.x, position.y - 1]].owner_ground != null) || (enemyType == EnemyType.Flying && app.model.aiModel.battlefieldPositions[app.model.aiModel.battlefieldPositionIndex[position.x, position.y - 1]].owner_air != null)))
                 {
                     moveDirection = MoveDirection.Forward;
-                    if (position.y == 2 || ((enemyType == EnemyType.Ground && app.model.aiModel.battlefieldPositions[app.model.aiModel.battlefieldPositionIndex[(int)position.x, (int)position.y + 1]].owner_ground != null) || (enemyType == EnemyType.Flying && app.model.aiModel.battlefieldPositions[app.model.aiModel.battlefieldPositionIndex[(int)position.x, (int)position.y + 1]].owner_air != null)))
+                    if (position.y == 2 || ((enemyType == EnemyType.Ground && app.model.aiModel.battlefieldPositions[app.model.aiModel.battlefieldPositionIndex[position.x, position.y + 1]].owner_ground != null) || (enemyType == EnemyType.Flying && app.model.aiModel.battlefieldPositions[app.model.aiModel.battlefieldPositionIndex[position.x, position.y + 1]].owner_air != null)))
                     {
                         return false;
                     }
@@ -120,13 +120,13 @@ public class BoomFlyEnemy : Enemy
     {
         if (moveDirection == MoveDirection.Forward)
         {
-            UpdatePosition(app.model.aiModel.battlefieldPositionIndex[(int)position.x, (int)position.y + 1]);
+            UpdatePosition(app.model.aiModel.battlefieldPositionIndex[position.x, position.y + 1]);
             turnsMade++;
             return true;
         }
         else if (moveDirection == MoveDirection.Back)
         {
-            UpdatePosition(app.model.aiModel.battlefieldPositionIndex[(int)position.x, (int)position.y - 1]);
+            UpdatePosition(app.model.aiModel.battlefieldPositionIndex[position.x, position.y - 1]);
             turnsMade++;
             return true;
         }
@@ -260,7 +260,7 @@ public class BoomFlyEnemy : Enemy
         Sequence SeqPosition2 = DOTween.Sequence();
         // Without a shield on this column the dive aims just in front of the player; otherwise it
         // aims at the shield.
-        if (!app.view.shitView.availableShit[(int)battlefield_position.x].shielding)
+        if (!app.view.shitView.availableShit[battlefield_position.x].shielding)
         {
             SeqPosition2
                 .AppendInterval(AttackAnimTime(0.375f))
@@ -275,7 +275,7 @@ public class BoomFlyEnemy : Enemy
         {
             SeqPosition2
                 .AppendInterval(AttackAnimTime(0.375f))
-                .Append(enemySprites.transform.DOMoveZ(app.view.shitView.availableShit[(int)battlefield_position.x].transform.position.z + 0.4f, AttackAnimTime(0.2f)).SetEase(Ease.Linear))
+                .Append(enemySprites.transform.DOMoveZ(app.view.shitView.availableShit[battlefield_position.x].transform.position.z + 0.4f, AttackAnimTime(0.2f)).SetEase(Ease.Linear))
                 .Join(enemySprites.transform.DOMoveY(1.5f, AttackAnimTime(0.1f)).SetEase(Ease.OutQuad))
                 .Insert(
                     AttackAnimTime(0.475f),
@@ -375,7 +375,7 @@ public class BoomFlyEnemy : Enemy
             boomView.gameObject.SetActive(false);
             if (position.y == 2)
             {
-                if (!app.view.shitView.availableShit[(int)battlefield_position.x].shielding)
+                if (!app.view.shitView.availableShit[battlefield_position.x].shielding)
                 {
                     SeqTween
                     .AppendCallback(() => boomView.Explode(0, shake_amount))
@@ -385,7 +385,7 @@ public class BoomFlyEnemy : Enemy
                 {
                     SeqTween
                     .AppendCallback(() => boomView.SmallExplode(0, 0.1f))
-                    .AppendCallback(() => app.view.shitView.availableShit[(int)battlefield_position.x].shieldDamage(1));
+                    .AppendCallback(() => app.view.shitView.availableShit[battlefield_position.x].shieldDamage(1));
                 }
             }
             else

@@ -30,9 +30,9 @@ public class ChaosSpell : PuzzleSpell
         {
             this.app.model.puzzleModel.emptySpaces.Add(0);
         }
-        for (short y = 0; y < (int)this.app.view.puzzle.height; y += 1)
+        for (short y = 0; y < this.app.view.puzzle.height; y += 1)
         {
-            for (short x = 0; x < (int)this.app.view.puzzle.width; x += 1)
+            for (short x = 0; x < this.app.view.puzzle.width; x += 1)
             {
                 if (this.app.view.puzzle.blocks[x, y].GetComponent<Block>().block_type != Block.BlockType.Curse && this.app.view.puzzle.blocks[x, y].GetComponent<Block>().block_type != Block.BlockType.Wild)
                 {

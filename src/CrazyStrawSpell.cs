@@ -49,7 +49,7 @@ public class CrazyStrawSpell : SpecialSpell {
 		
 		startingObjects.Add (_block.gameObject);
 		// The board slot is set to null before the clear event so the tile is treated as gone.
-		app.view.puzzle.blocks[(int)(_block.position.x), (int)(_block.position.y)] = null;
+		app.view.puzzle.blocks[_block.position.x, _block.position.y] = null;
 		app.model.puzzleModel.emptySpaces[_block.position.x]++;
 		app.model.puzzleModel.shapesToClear.Add(new PuzzleShape(startingObjects ,blockType));
 		

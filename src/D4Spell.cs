@@ -24,9 +24,9 @@ public class D4Spell : UseSpell
         // Collects every current type so the shuffle keeps the same multiset of tiles; only
         // positions change.
         List<Block.BlockType> list = new List<Block.BlockType>();
-        for (short y = 0; y < (int)this.app.view.puzzle.height; y += 1)
+        for (short y = 0; y < this.app.view.puzzle.height; y += 1)
         {
-            for (short x = 0; x < (int)this.app.view.puzzle.width; x += 1)
+            for (short x = 0; x < this.app.view.puzzle.width; x += 1)
             {
                 list.Add(this.app.view.puzzle.blocks[x, y].GetComponent<Block>().block_type);
             }
@@ -34,9 +34,9 @@ public class D4Spell : UseSpell
         // The whole board is despawned after the types are read and before refilling, since
         // setBlock places fresh blocks.
         this.app.view.puzzle.Despawn();
-        for (short y = 0; y < (int)this.app.view.puzzle.height; y += 1)
+        for (short y = 0; y < this.app.view.puzzle.height; y += 1)
         {
-            for (short x = 0; x < (int)this.app.view.puzzle.width; x += 1)
+            for (short x = 0; x < this.app.view.puzzle.width; x += 1)
             {
                 // Drawing without replacement empties the list exactly as the last cell is filled.
                 int index = UnityEngine.Random.Range(0, list.Count);

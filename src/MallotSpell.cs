@@ -72,7 +72,7 @@ public class MallotSpell : PuzzleSpell
         this.app.model.puzzleModel.emptySpaces.Clear();
         // Only the picked tile's column gets an empty space; with width 4 and x 2 this gives 0, 0,
         // 1, 0.
-        for (int i = 0; i < (int)this.app.view.puzzle.width; i++)
+        for (int i = 0; i < this.app.view.puzzle.width; i++)
         {
             if (x == i)
             {

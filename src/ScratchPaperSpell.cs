@@ -19,9 +19,9 @@ public class ScratchPaperSpell : PuzzleSpell
         }
         // Every cell is despawned and rebuilt from lastBoardState, so that snapshot must cover the
         // full width by height grid; the arrays are indexed [column, row].
-        for (int i = 0; i < (int)this.app.view.puzzle.height; i++)
+        for (int i = 0; i < this.app.view.puzzle.height; i++)
         {
-            for (int j = 0; j < (int)this.app.view.puzzle.width; j++)
+            for (int j = 0; j < this.app.view.puzzle.width; j++)
             {
                 this.app.view.puzzle.blocks[j, i].GetComponent<Block>().Despawn();
                 this.app.view.puzzle.setBlock(this.app.model.puzzleModel.lastBoardState[j, i], (short)j, (short)i, false);

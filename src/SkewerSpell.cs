@@ -34,7 +34,7 @@ public class SkewerSpell : PuzzleSpell
         List<GameObject> list = new List<GameObject>();
         // Cells are nulled as they are collected so the clear step sees the whole row as empty and
         // refills it.
-        for (short x = 0; x < (int)this.app.view.puzzle.width; x += 1)
+        for (short x = 0; x < this.app.view.puzzle.width; x += 1)
         {
             list.Add(this.app.view.puzzle.blocks[x, y]);
             this.app.view.puzzle.blocks[x, y] = null;
@@ -45,7 +45,7 @@ public class SkewerSpell : PuzzleSpell
         // a width of 6 gives six 1s.
         this.app.model.puzzleModel.emptySpaces = new List<int>();
         this.app.model.puzzleModel.emptySpaces.Clear();
-        for (int i = 0; i < (int)this.app.view.puzzle.width; i++)
+        for (int i = 0; i < this.app.view.puzzle.width; i++)
         {
             this.app.model.puzzleModel.emptySpaces.Add(1);
         }

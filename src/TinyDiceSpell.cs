@@ -46,9 +46,9 @@ public class TinyDiceSpell : PuzzleSpell
         {
             list2.RemoveAt(list2.IndexOf(block_type));
         }
-        for (short y = 0; y < (int)this.app.view.puzzle.height; y += 1)
+        for (short y = 0; y < this.app.view.puzzle.height; y += 1)
         {
-            for (short x = 0; x < (int)this.app.view.puzzle.width; x += 1)
+            for (short x = 0; x < this.app.view.puzzle.width; x += 1)
             {
                 // The board is scanned after the type is captured, so the picked tile is rerolled
                 // along with the other matching tiles.
