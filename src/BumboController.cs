@@ -1732,7 +1732,7 @@ public class BumboController : BumboElement
 					// A cell spawns only when the enemy's declared type matches its layer, so a
 					// ground enemy placed in the air grid is ignored.
 					if (app.model.mapModel.currentRoomEnemyLayout.groundEnemies[i][j] != EnemyName.None
-					    && app.model.enemyModel.enemies[(EnemyName) app.model.mapModel.currentRoomEnemyLayout.groundEnemies[i][j]].enemyType == Enemy.EnemyType.Ground)
+					    && app.model.enemyModel.enemies[app.model.mapModel.currentRoomEnemyLayout.groundEnemies[i][j]].enemyType == Enemy.EnemyType.Ground)
 					{
 						app.model.enemies.Add(PoolManager.Pools["Enemies"].Spawn
 							(app.model.mapModel.currentRoomEnemyLayout.groundEnemies[i][j].ToString(), new Vector3(0.0f, 0.0f, 0.0f),
@@ -1743,7 +1743,7 @@ public class BumboController : BumboElement
 						app.model.enemies[app.model.enemies.Count - 1].Init();
 					}
 					if (app.model.mapModel.currentRoomEnemyLayout.airEnemies[i][j] != EnemyName.None
-					    && app.model.enemyModel.enemies[(EnemyName) app.model.mapModel.currentRoomEnemyLayout.airEnemies[i][j]].enemyType == Enemy.EnemyType.Flying)
+					    && app.model.enemyModel.enemies[app.model.mapModel.currentRoomEnemyLayout.airEnemies[i][j]].enemyType == Enemy.EnemyType.Flying)
 					{
 						app.model.enemies.Add(PoolManager.Pools["Enemies"].Spawn
 							(app.model.mapModel.currentRoomEnemyLayout.airEnemies[i][j].ToString(), new Vector3(0.0f, 0.0f, 0.0f),

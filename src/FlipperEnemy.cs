@@ -12,7 +12,7 @@ public class FlipperEnemy : ImposterEnemy
 		turns = 2;
 		base.Init ();
 		// Starts with a random one of the two immunities, each with even chance.
-		attackImmunity = (Enemy.AttackImmunity)(Random.Range(0f,1f)<0.5f?Enemy.AttackImmunity.ReducePuzzleDamage:Enemy.AttackImmunity.ReduceSpellDamage);
+		attackImmunity = Random.Range(0f,1f)<0.5f?Enemy.AttackImmunity.ReducePuzzleDamage:Enemy.AttackImmunity.ReduceSpellDamage;
 		// Facing 0 means spell damage is reduced, 180 means puzzle damage; the hurt flip keeps
 		// this mapping.
 		flipParent.transform.rotation = Quaternion.Euler(0f,attackImmunity==Enemy.AttackImmunity.ReduceSpellDamage?0:180,0f);

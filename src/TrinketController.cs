@@ -584,7 +584,7 @@ public class TrinketController : BumboElement
 	{
 
 		for (short i = 0; i < app.model.characterSheet.trinkets.Count; i++) {
-			if (app.controller.GetTrinket ((short)i).RerollSpellCost ()) {
+			if (app.controller.GetTrinket (i).RerollSpellCost ()) {
 				return true;
 			}
 		}
