@@ -2648,7 +2648,7 @@ public class BumboController : BumboElement
 	
 	public void CreateBossRewards()
 	{
-		var bossTrinket = Instantiate(((GameObject) Resources.Load("Pickups/Trinket Pickup"))) as GameObject;
+		var bossTrinket = Instantiate(((GameObject) Resources.Load("Pickups/Trinket Pickup")));
 		// The second reward is drawn excluding the first trinket's name, so the two boss rewards
 		// differ.
 		bossTrinket.GetComponent<TrinketPickupView>().SetTrinket(0);
@@ -2659,7 +2659,7 @@ public class BumboController : BumboElement
 		bossTrinket.GetComponent<TrinketPickupView>().clickable = true;
 		
 		
-		bossTrinket = Instantiate(((GameObject) Resources.Load("Pickups/Trinket Pickup"))) as GameObject;
+		bossTrinket = Instantiate(((GameObject) Resources.Load("Pickups/Trinket Pickup")));
 		TrinketPickupView tpview = bossTrinket.GetComponent<TrinketPickupView>();
 		tpview.SetTrinket(new List<TrinketName>() { bossName }, 0);
 		bossTrinket.transform.parent = app.view.bossRewardParents[1].transform;

@@ -125,7 +125,7 @@ public class ClearShapeEvent : BumboEvent {
                     // This compares the first two tiles, so a straight shape needs at least two
                     // tiles here.
                     vertical = app.model.puzzleModel.shapesToClear[0].tiles[0].GetComponent<Block>().position.x == app.model.puzzleModel.shapesToClear[0].tiles[1].GetComponent<Block>().position.x;
-                    lines = (GameObject)PoolManager.Pools["PuzzleLines"].Spawn("Puzzle Lines").gameObject;
+                    lines = PoolManager.Pools["PuzzleLines"].Spawn("Puzzle Lines").gameObject;
                     lines.transform.position = position_average;
                     lines.transform.rotation = Quaternion.Euler(-90, 180 + (vertical ? 90 : 0), 0);
                     lines.transform.localScale = new Vector3(0.1179f, 0f, 0f);

@@ -134,7 +134,7 @@ public class CupGamble : GamblingElement {
 		}
 	}
 	private void SpawnCoin () {
-		CoinView coin = ((GameObject)Instantiate(view.coinView.gameObject)).GetComponent<CoinView>();
+		CoinView coin = Instantiate(view.coinView.gameObject).GetComponent<CoinView>();
 		coin.gameObject.SetActive(true);
 		coin.gameObject.transform.localScale = new Vector3(0.5f, 0.5f, 1f);
 		coin.InitModel();
@@ -160,7 +160,7 @@ public class CupGamble : GamblingElement {
 		}
 	}
 	private void SpawnHeart () {
-		GameObject heart = (GameObject)Instantiate(Resources.Load("Pickups/Pickup Soul Heart") as GameObject);
+		GameObject heart = Instantiate(Resources.Load("Pickups/Pickup Soul Heart") as GameObject);
 		heart.gameObject.SetActive(true);
 		heart.gameObject.transform.localScale = new Vector3(0.5f, 0.5f, 1f);
 		heart.transform.parent = view.gamblingCameraView.transform;
@@ -179,7 +179,7 @@ public class CupGamble : GamblingElement {
 	/// same way as the cup.
 	/// </summary>
 	public GameObject SetTrinket (TrinketName _trinket_name, int _cup_index) {
-		GameObject trinketObject = (GameObject)Instantiate(Resources.Load("Pickups/Trinket Pickup") as GameObject);
+		GameObject trinketObject = Instantiate(Resources.Load("Pickups/Trinket Pickup") as GameObject);
 		trinketObject.transform.localPosition = cups[_cup_index].transform.position;
 		trinketObject.transform.localRotation = Quaternion.Euler(0.016f, cups[_cup_index].transform.rotation.eulerAngles.y, -0.96f);
 		trinketObject.GetComponent<TrinketPickupView>().SetTrinket(_trinket_name, 0);

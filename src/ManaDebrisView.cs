@@ -12,7 +12,7 @@ public class ManaDebrisView : BumboElement {
         // Fills the list up to debrisCount with copies of random existing pieces. The list must
         // already hold at least one piece.
         for(short i = (short)debris.Count; i < debrisCount; i++) {
-            debris.Add((GameObject)Instantiate(debris[Random.Range(0, debris.Count)], transform));
+            debris.Add(Instantiate(debris[Random.Range(0, debris.Count)], transform));
         }
 	}
 

@@ -22,7 +22,7 @@ public class RegisterView : GamblingElement {
 	}
 
 	public void SpawnCoin () {
-		CoinView coin = ((GameObject)Instantiate(coinView.gameObject, new Vector3(transform.position.x, 2.75f, transform.position.z), Quaternion.Euler(0.016f, transform.rotation.eulerAngles.y, -0.96f))).GetComponent<CoinView>();
+		CoinView coin = Instantiate(coinView.gameObject, new Vector3(transform.position.x, 2.75f, transform.position.z), Quaternion.Euler(0.016f, transform.rotation.eulerAngles.y, -0.96f)).GetComponent<CoinView>();
 		coin.gameObject.SetActive(true);
 		coin.InitModel();
 		coin.activeCoinModel.transform.localRotation = Quaternion.Euler(Random.Range(-45f, 45f), 90f, -90f);

@@ -211,7 +211,7 @@ public class TreasureRoom : BumboElement {
 	List <TrinketName> SetTrinkets (int _item_number, List <TrinketName> _not_trinkets) {
 		// Trinkets are instantiated from Resources rather than taken from the pool used for
 		// spells.
-		GameObject _temp = (GameObject)GameObject.Instantiate (Resources.Load ("Pickups/Trinket Pickup") as GameObject);
+		GameObject _temp = GameObject.Instantiate (Resources.Load ("Pickups/Trinket Pickup") as GameObject);
 		if (_item_number == 1) {
 			_temp.transform.position = new Vector3 (0.6937464f, 0.5f, -3.25763f);
 			_temp.transform.rotation = Quaternion.Euler (new Vector3 (0f, -142.53f, 0f));
