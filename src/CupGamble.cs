@@ -128,9 +128,9 @@ public class CupGamble : GamblingElement {
 		Sequence coinGroupMaker = DOTween.Sequence();
 		// Spawns are spaced 0.125s apart, with up to 0.1s of jitter each.
 		for (int i = 0; i < _count; i ++) {
-			coinGroupMaker.InsertCallback(0.125f * i + Random.Range(0f, 0.1f), (TweenCallback)(() => {
+			coinGroupMaker.InsertCallback(0.125f * i + Random.Range(0f, 0.1f), () => {
                 SpawnCoin();
-            }));
+            });
 		}
 	}
 	private void SpawnCoin () {
@@ -154,9 +154,9 @@ public class CupGamble : GamblingElement {
 	public void SpawnHearts (int _count) {
 		Sequence coinGroupMaker = DOTween.Sequence();
 		for (int i = 0; i < _count; i ++) {
-			coinGroupMaker.InsertCallback(0.125f * i + Random.Range(0f, 0.1f), (TweenCallback)(() => {
+			coinGroupMaker.InsertCallback(0.125f * i + Random.Range(0f, 0.1f), () => {
 				SpawnHeart();
-			}));
+			});
 		}
 	}
 	private void SpawnHeart () {

@@ -21,10 +21,10 @@ public class GrabBossRewardEvent : BumboEvent
         app.controller.UpdateStats();
         Sequence s = DOTween.Sequence();
         // Waits one second so the pickups can finish hopping before the floor ends.
-        s.AppendInterval(1).AppendCallback((TweenCallback)(() =>
+        s.AppendInterval(1).AppendCallback(() =>
         {
             EndFloor();
-        }));
+        });
     }
 
     public void EndFloor()

@@ -33,33 +33,33 @@ public class MoveToRoomEvent : BumboEvent {
         // The map pushes back to z -6.5 and its light dims at the same time while the camera
         // moves.
         Sequence s = DOTween.Sequence();
-        s.Append(((Component)app.view.mapView).transform.DOMove(new Vector3(((Component)app.view.mapView).transform.position.x, ((Component)app.view.mapView).transform.position.y, -6.5f), 0.25f).SetEase<Tweener>(Ease.InQuad)).InsertCallback(0f, (TweenCallback)(() =>
+        s.Append(((Component)app.view.mapView).transform.DOMove(new Vector3(((Component)app.view.mapView).transform.position.x, ((Component)app.view.mapView).transform.position.y, -6.5f), 0.25f).SetEase<Tweener>(Ease.InQuad)).InsertCallback(0f, () =>
         {
             app.view.mapLightView.AlterState(false, 0.25f);
-        }));
+        });
         switch (direction)
         {
             
             // North and south dolly the camera in z and raise it 4.5 in y over 0.5 s, starting
             // alongside the map tween.
             case MapRoom.Direction.N:
-            s.Join(app.view.mainCameraView.transform.DOMoveZ(app.model.cameraNavigationPosition.position.z + 6f, 0.5f).SetEase<Tweener>(Ease.InQuad)).Join(app.view.mainCameraView.transform.DOMoveY(app.model.cameraNavigationPosition.position.y + 4.5f, 0.5f).SetEase<Tweener>(Ease.InOutQuad)).InsertCallback(0.25f, (TweenCallback)(() =>
+            s.Join(app.view.mainCameraView.transform.DOMoveZ(app.model.cameraNavigationPosition.position.z + 6f, 0.5f).SetEase<Tweener>(Ease.InQuad)).Join(app.view.mainCameraView.transform.DOMoveY(app.model.cameraNavigationPosition.position.y + 4.5f, 0.5f).SetEase<Tweener>(Ease.InOutQuad)).InsertCallback(0.25f, () =>
                 {
                     // The room light fades out halfway through the camera move.
                     app.view.boxes.enemyRoom3x3.GetComponent<EnemyRoomView>().ChangeLight(EnemyRoomView.RoomLightScheme.None,0.2f,true);
-                })).AppendCallback((TweenCallback)(() =>
+                }).AppendCallback(() =>
             {
                 End();
-            }));
+            });
             break;
             case MapRoom.Direction.S:
-            s.Join(app.view.mainCameraView.transform.DOMoveZ(app.model.cameraNavigationPosition.position.z - 4f, 0.5f).SetEase<Tweener>(Ease.InQuad)).Join(app.view.mainCameraView.transform.DOMoveY(app.model.cameraNavigationPosition.position.y + 4.5f, 0.5f).SetEase<Tweener>(Ease.InOutQuad)).InsertCallback(0.25f, (TweenCallback)(() =>
+            s.Join(app.view.mainCameraView.transform.DOMoveZ(app.model.cameraNavigationPosition.position.z - 4f, 0.5f).SetEase<Tweener>(Ease.InQuad)).Join(app.view.mainCameraView.transform.DOMoveY(app.model.cameraNavigationPosition.position.y + 4.5f, 0.5f).SetEase<Tweener>(Ease.InOutQuad)).InsertCallback(0.25f, () =>
             {
                 app.view.boxes.enemyRoom3x3.GetComponent<EnemyRoomView>().ChangeLight(EnemyRoomView.RoomLightScheme.None,0.2f,true);
-            })).AppendCallback((TweenCallback)(() =>
+            }).AppendCallback(() =>
             {
                 End();
-            }));
+            });
             break;
             // Default shares the west branch, so an unexpected direction animates as west and also
             // moves to the west room.
@@ -70,20 +70,20 @@ public class MoveToRoomEvent : BumboEvent {
                 .Join(app.view.mainCameraView.transform.DOMove(app.model.cameraNavigationPosition.position + new Vector3(0.33f, 0f, 0f), 0.15f).SetEase<Tweener>(Ease.OutQuad))
                 .Append(app.view.mainCameraView.transform.DOMove(app.model.cameraNavigationPosition.position+new Vector3(-4f,0f,0f),0.35f).SetEase<Tweener>(Ease.InQuad))
                 .Insert(s.Duration(true)-0.3f,app.view.mainCameraView.transform.DORotate(app.model.cameraNavigationPosition.rotation.eulerAngles, 0.3f).SetEase<Tweener>(Ease.InOutQuad))
-                .AppendCallback((TweenCallback)(() =>
+                .AppendCallback(() =>
                 {
                     End();
-                }));
+                });
             break;
             case MapRoom.Direction.E:
             s.Append(app.view.mainCameraView.transform.DORotate(app.model.cameraNavigationPosition.rotation.eulerAngles + new Vector3(0f, 0f, 10f), 0.15f).SetEase<Tweener>(Ease.OutQuad))
                 .Join(app.view.mainCameraView.transform.DOMove(app.model.cameraNavigationPosition.position + new Vector3(-0.33f, 0f, 0f), 0.15f).SetEase<Tweener>(Ease.OutQuad))
                 .Append(app.view.mainCameraView.transform.DOMove(app.model.cameraNavigationPosition.position + new Vector3(4f, 0f, 0f), 0.35f).SetEase<Tweener>(Ease.InQuad))
                 .Insert(s.Duration(true) - 0.3f, app.view.mainCameraView.transform.DORotate(app.model.cameraNavigationPosition.rotation.eulerAngles, 0.3f).SetEase<Tweener>(Ease.InOutQuad))
-                .AppendCallback((TweenCallback)(() =>
+                .AppendCallback(() =>
                 {
                     End();
-                }));
+                });
             break;
             
         }

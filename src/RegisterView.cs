@@ -14,9 +14,9 @@ public class RegisterView : GamblingElement {
 			// Returns the last coin's spawn delay, between 0.125*(n-1) and 0.125*(n-1) + 0.1
 			// seconds. With zero coins it returns 0.
 			waitTime = 0.125f * i + Random.Range(0f, 0.1f);
-			coinGroupMaker.InsertCallback(waitTime, (TweenCallback)(() => {
+			coinGroupMaker.InsertCallback(waitTime, () => {
 				SpawnCoin();
-			}));
+			});
 		}
 		return waitTime;
 	}

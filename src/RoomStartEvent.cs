@@ -158,10 +158,10 @@ public class RoomStartEvent : BumboEvent {
             if (!app.model.mapModel.currentRoom.cleared)
             {
                 Sequence s = DOTween.Sequence();
-                s.AppendInterval(0.5f).AppendCallback((TweenCallback)(() =>
+                s.AppendInterval(0.5f).AppendCallback(() =>
                 {
                     End();
-                }));
+                });
             }
             else
             {
