@@ -34,7 +34,7 @@ public class DebugRoomSquareView : BumboElement,IPointerClickHandler{
         if (child != null)
         {
             // Destroy is deferred to the end of the frame, so child stays non-null until then.
-            Object.Destroy((Object)child);
+            Object.Destroy(child);
             enemyName = EnemyName.None;
         }
     }
@@ -61,7 +61,7 @@ public class DebugRoomSquareView : BumboElement,IPointerClickHandler{
         {
             if (child != null)
             {
-                Object.Destroy((Object)child);
+                Object.Destroy(child);
                 enemyName = EnemyName.None;
             }
             this.child = Object.Instantiate<GameObject>(app.view.roomDebugView.mouse.child);
@@ -82,7 +82,7 @@ public class DebugRoomSquareView : BumboElement,IPointerClickHandler{
     {
         if (child != null)
         {
-            Object.Destroy((Object)child);
+            Object.Destroy(child);
         }
         if (_object != null)
         {

@@ -33,7 +33,7 @@ public class MoveToRoomEvent : BumboEvent {
         // The map pushes back to z -6.5 and its light dims at the same time while the camera
         // moves.
         Sequence s = DOTween.Sequence();
-        s.Append(((Component)app.view.mapView).transform.DOMove(new Vector3(((Component)app.view.mapView).transform.position.x, ((Component)app.view.mapView).transform.position.y, -6.5f), 0.25f).SetEase<Tweener>(Ease.InQuad)).InsertCallback(0f, () =>
+        s.Append(app.view.mapView.transform.DOMove(new Vector3(app.view.mapView.transform.position.x, app.view.mapView.transform.position.y, -6.5f), 0.25f).SetEase<Tweener>(Ease.InQuad)).InsertCallback(0f, () =>
         {
             app.view.mapLightView.AlterState(false, 0.25f);
         });

@@ -361,7 +361,7 @@ public class PyreBoss : Boss
 
 	public void MakeBullet () {
 
-		UnityEngine.GameObject shooting_bullet = ((UnityEngine.Component)PoolManager.Pools["Bullets"].Spawn("Bullets Red", this.transform.Find("Bullet Origin").transform.position, UnityEngine.Quaternion.identity)).gameObject;
+		UnityEngine.GameObject shooting_bullet = PoolManager.Pools["Bullets"].Spawn("Bullets Red", this.transform.Find("Bullet Origin").transform.position, UnityEngine.Quaternion.identity).gameObject;
 
 		// The number of rows between this enemy and the far edge of the map. It sets both the
 		// flight time and the arc height.

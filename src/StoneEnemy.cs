@@ -22,12 +22,12 @@ public class StoneEnemy : Enemy {
 	public void TurnOnSprite(Sprite _sprite) {
 
 		// The Ch1 stones show on floors 1, 4, 7 and so on.
-		Stone1Ch1.SetActive ((int)_sprite == (int)Sprite.Stone1 && app.model.characterSheet.currentFloor % 3 == 1);
+		Stone1Ch1.SetActive (_sprite == Sprite.Stone1 && app.model.characterSheet.currentFloor % 3 == 1);
 		Stone2Ch1.SetActive (_sprite == Sprite.Stone2 && app.model.characterSheet.currentFloor % 3 == 1);
 		// The Ch2 and Ch3 stones match floors 2 and 3 exactly.
-		Stone1Ch2.SetActive ((int)_sprite == (int)Sprite.Stone1 && app.model.characterSheet.currentFloor == 2);
+		Stone1Ch2.SetActive (_sprite == Sprite.Stone1 && app.model.characterSheet.currentFloor == 2);
 		Stone2Ch2.SetActive (_sprite == Sprite.Stone2 && app.model.characterSheet.currentFloor == 2);
-		Stone1Ch3.SetActive ((int)_sprite == (int)Sprite.Stone1 && app.model.characterSheet.currentFloor == 3);
+		Stone1Ch3.SetActive (_sprite == Sprite.Stone1 && app.model.characterSheet.currentFloor == 3);
 		Stone2Ch3.SetActive (_sprite == Sprite.Stone2 && app.model.characterSheet.currentFloor == 3);
 
 	}

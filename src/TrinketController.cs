@@ -40,7 +40,7 @@ public class TrinketController : BumboElement
 			// Compares the runtime type name of the current event as a string, so renaming
 			// EffectsAttackEvent's class would quietly change this check. Hurts taken during the
 			// enemies' attack event skip the half-heart check here.
-			if (((object)app.model.bumboEvent).GetType ().ToString () != "EnemiesAttackEvent") {
+			if (app.model.bumboEvent.GetType ().ToString () != "EnemiesAttackEvent") {
 				AtHalfHeart ();
 			}
 		} else if (_event_path == "enemies.move") {
