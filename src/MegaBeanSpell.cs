@@ -28,7 +28,6 @@ public class MegaBeanSpell : AttackSpell
         // Only the front row (row 2) is knocked back, both ground and air occupants of each
         // column.
         app.view.fartParticles.Play();
-        List<Enemy> hurt_enemies = new List<Enemy>();
         for (int column = 0; column < 3; column++)
         {
             int row = 2;

@@ -44,7 +44,6 @@ public class PotatoMasherSpell : PuzzleSpell {
         short x = (short)_block.position.x;
         short y = (short)_block.position.y;
         Block.BlockType block_type = _block.block_type;
-        List<GameObject> shapelist = new List<GameObject>();
 
         app.model.puzzleModel.emptySpaces.Clear();
         for (int i = 0; i < app.view.puzzle.width; i++) {

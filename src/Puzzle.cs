@@ -539,8 +539,6 @@ public class Puzzle : BumboElement
     //Fill the puzzle up, taking into account the blocks in each
     public void fillPuzzle(List<int> _empty_spaces)
     {
-        List<GameObject> filled_with_wild = new List<GameObject>();
-
         int number_of_pieces_to_fill = 0;
         if(_empty_spaces == null)
         {
@@ -677,7 +675,6 @@ public class Puzzle : BumboElement
             else
             {
                 List<Block.BlockType> block_types = new List<Block.BlockType>();
-                List<Block.BlockType> front_block_types = new List<Block.BlockType>();
                 //Filling wild tiles first
                 for(short x = 0; x < app.model.wildTiles; x++)
                 {

@@ -33,7 +33,6 @@ public class PuzzleFlickSpell : PuzzleSpell {
         app.controller.HideNotifications(true);
         Block.BlockType blockType = block.block_type;
         app.model.puzzleModel.emptySpaces.Clear();
-        List<GameObject> tilesToClear = new List<GameObject>();
         float numTilesDestroyed = 0f;
         for (short i = 0; i < app.view.puzzle.width; i++)
         {

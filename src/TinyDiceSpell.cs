@@ -29,7 +29,6 @@ public class TinyDiceSpell : PuzzleSpell
     {
         this.app.controller.HideNotifications(true);
         Block.BlockType block_type = _block.block_type;
-        List<Block> list = new List<Block>();
         List<Block.BlockType> list2 = new List<Block.BlockType>
         {
             Block.BlockType.Bone,
