@@ -38,7 +38,6 @@ public class ActionColumnsController : BumboElement {
 		List<GameObject> chosenColumns = new List<GameObject>();
 		MapRoom room = app.model.mapModel.currentRoom;
 		int Width = room.width;
-		float actualWidth = (float)Width / 2f;
 		// Each pass removes the picked column from the pool. A room width above 8 therefore
 		// indexes an empty list and throws.
 		for (int i = 0; i < Width; i++) {

@@ -419,8 +419,6 @@ public class BoomFlyEnemy : Enemy
         hurt.spriteObject.SetActive(_sprite == Sprite.hurt && boogerCounter == 0);
         dead.spriteObject.SetActive(_sprite == Sprite.dead && boogerCounter == 0);
 
-        Vector3 scaleVector = Vector3.one;
-
         switch (_sprite)
         {
             // boogered falls to default, so the crown follows the idle sprite's offsets.

@@ -88,8 +88,6 @@ public class ComboBoneMegaView : BumboElement {
 
 		SetActiveBones (false);
 
-		Vector3 camRot = app.view.mainCameraView.transform.position;
-
 		fog.startColor = fogColorStart;
 		fog.Play ();
 

@@ -38,7 +38,6 @@ public class HealthController : BumboElement {
     //Updates the UI based on bumbo's health status.
     public void UpdateHearts()
     {
-        int currHeart = 0;
         float bumboHits = app.model.characterSheet.bumboBaseInfo.hitPoints; //Bumbo's base hits.
         float bumboCurrHealth = app.model.characterSheet.hitPoints; //Bumbo's current health.
         float bumboSoulHearts = app.model.characterSheet.soulHearts; //Total soul hearts bumbo will have.

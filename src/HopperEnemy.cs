@@ -439,8 +439,7 @@ public class HopperEnemy : Enemy
         prime.spriteObject.SetActive(_sprite == Sprite.prime && boogerCounter == 0);
         booger.spriteObject.SetActive(_sprite == Sprite.boogered || boogerCounter > 0);
 
-        // _inherent_scale and _local_scale are not read anywhere below.
-        Vector3 _local_scale = Vector3.one;
+        // _inherent_scale is not read anywhere below.
 
         switch (_sprite)
         {

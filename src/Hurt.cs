@@ -81,7 +81,6 @@ public class Hurt : BumboElement {
     {
 
         int enemyX = _enemy.position.x;
-        int enemyY = _enemy.position.y;
 
         // Saves the resting camera and doll transforms only on the first preparation, so chained
         // attacks keep the original pose to return to.

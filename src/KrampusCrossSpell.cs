@@ -32,7 +32,6 @@ public class KrampusCrossSpell : PuzzleSpell {
 
         app.controller.HideNotifications();
 
-        Block.BlockType block_type = _block.block_type;
         List<GameObject> shapelist = new List<GameObject>();
         app.model.puzzleModel.emptySpaces.Clear();
         short x = (short)_block.position.x;

@@ -37,7 +37,6 @@ public class MonsterCounterEvent : BumboEvent
 
 				float enemy_pos_x = app.model.counteringFog[0].x;
 
-				Vector3 original_camrea_pos = app.model.counteringFog[0].gameObject.transform.position;
 				// Columns sit 1.25 apart and are centred on the room. For example, with roomWidth
 				// 4, original_left is -2.5, and column 1 gives camera_x = 1.25 - 2.5 + 0.75 =
 				// -0.5.

@@ -42,8 +42,6 @@ public class NavyBeanSpell : PuzzleSpell {
 
         app.controller.HideNotifications();
 
-        Block.BlockType block_type = _block.block_type;
-
         List<GameObject> shapelist = new List<GameObject>();
 
         app.model.puzzleModel.emptySpaces.Clear();

@@ -543,7 +543,6 @@ public class SpellPickup : BumboElement
     }
 	public void SetMana(List<ManaType> _manaToUse)
 	{
- 		short size = (short)spell.manaSize;
 		List<short> mana_types = new List<short>();
         short[] spell_cost = new short[] { 1, 2, 2, 2, 2, 3, 3, 3, 3, 3, 3, 4, 4, 4, 4, 4, 4, 4, 4, 4 };
         // The number of amounts follows the mana size: M gives two, L and XL give three, and any

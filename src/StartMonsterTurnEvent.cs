@@ -20,7 +20,6 @@ public class StartMonsterTurnEvent : BumboEvent {
 			app.view.spells [i].EnableSpell ();
 		}
 		List<Enemy> abilitiesToCast = new List<Enemy> ();
-		float max_seconds_to_wait = 0f;
 		for (short i = 0; i < app.model.enemies.Count; i++) {
 			if (app.model.enemies [i].alive) {
 				abilitiesToCast.Add (app.model.enemies [i]);
@@ -34,7 +33,6 @@ public class StartMonsterTurnEvent : BumboEvent {
 		if (!app.model.iOS) {
 			app.view.mainCamera.transitionToPerspective (CameraView.PerspectiveType.Full, transition_time);
 		}
-		float height_y = app.view.monsterTurn.transform.localPosition.y;
 		Sequence new_seq = DOTween.Sequence ();
 		// An active ambush warning holds the turn 2 animation-speed units so it can finish
 		// showing.

@@ -43,8 +43,6 @@ public class ToothpickSpell : PuzzleSpell {
 
         app.controller.HideNotifications();
 
-        Block.BlockType block_type = _block.block_type;
-
         List<GameObject> shapelist = new List<GameObject>();
 
         app.model.puzzleModel.emptySpaces.Clear();
