@@ -41,9 +41,9 @@ public class AttackFlySpell : AttackSpell {
         GameObject fly = app.view.spellAttackView.attackFly;
         fly.SetActive(true);
 
-        // Low height 0.25 for type 0 enemies and 1 otherwise, then 3 units higher so the fly drops
+        // Low height 0.25 for ground enemies and 1 otherwise, then 3 units higher so the fly drops
         // onto the target.
-        float startY = enemy.enemyType == 0 ? 0.25f : 1f;
+        float startY = enemy.enemyType == Enemy.EnemyType.Ground ? 0.25f : 1f;
         startY += 3f;
         fly.transform.position = new Vector3(enemy.transform.position.x, startY, enemy.transform.position.z - 0.25f);
 
@@ -119,7 +119,7 @@ public class AttackFlySpell : AttackSpell {
     private void ResetFly(GameObject fly, Enemy enemy)
     {
         fly.SetActive(true);
-        float startY = enemy.enemyType == 0 ? 0.25f : 1f;
+        float startY = enemy.enemyType == Enemy.EnemyType.Ground ? 0.25f : 1f;
         fly.transform.position = new Vector3(enemy.transform.position.x, startY, -6f);
     }
 

@@ -41,7 +41,7 @@ public class EcoliSpell : AttackSpell
         Sequence seq = DOTween.Sequence();
         GameObject ecoli = app.view.spellAttackView.ecoli;
         ecoli.SetActive(true);
-        float height = (int)myEnemy.enemyType == 0 ? .25f : 1f;
+        float height = myEnemy.enemyType == Enemy.EnemyType.Ground ? .25f : 1f;
         height += 3;
         ecoli.transform.position = new Vector3(myEnemy.transform.position.x, height, myEnemy.transform.position.z - .25f);
         seq.Append(ecoli.transform.DOMoveY(height - 3, .25f).SetEase(Ease.OutQuad))

@@ -75,7 +75,7 @@ public class ExorcismKitSpell : AttackSpell
         Sequence seq = DOTween.Sequence();
         GameObject kit = app.view.spellAttackView.exorcismKit;
         kit.SetActive(true);
-        float height = (int)enemy_to_hurt.enemyType == 0 ? .25f : 1f;
+        float height = enemy_to_hurt.enemyType == Enemy.EnemyType.Ground ? .25f : 1f;
         height += 3;
         kit.transform.position = new Vector3(enemy_to_hurt.transform.position.x, height, enemy_to_hurt.transform.position.z - .25f);
         seq.Append(kit.transform.DOMoveY(height - 3, .25f).SetEase(Ease.OutQuad))

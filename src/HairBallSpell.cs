@@ -38,7 +38,7 @@ public class HairBallSpell : AttackSpell
         Sequence seq = DOTween.Sequence();
         GameObject ball = app.view.spellAttackView.hairBall;
         ball.SetActive(true);
-        float height = (int)myEnemy.enemyType == 0 ? .25f : 1f;
+        float height = myEnemy.enemyType == Enemy.EnemyType.Ground ? .25f : 1f;
         // The ball starts behind the player side and travels forward. Row y starts 1.25 units
         // further back per row.
         ball.transform.position = new Vector3(myEnemy.transform.position.x, height, -6 - myEnemy.position.y * 1.25f);

@@ -65,7 +65,7 @@ public class ImposterEnemy : Enemy
 		}), TweenSettingsExtensions.SetEase<Tweener>(ShortcutExtensions.DOLocalRotate(this.head.transform, new Vector3(0f, 0f, 23.3f), 0.633f * single, RotateMode.Fast), Ease.InOutQuad)), TweenSettingsExtensions.SetEase<Tweener>(ShortcutExtensions.DOScale(this.enemySprites.transform, Vector3.one, 0.3165f * single), Ease.InOutQuad)), 0.633f * single, TweenSettingsExtensions.SetEase<Tweener>(ShortcutExtensions.DOLocalRotate(this.enemySprites.transform, new Vector3(0f, 0f, -11.1f), 0.25f * single, RotateMode.Fast), Ease.InQuad)), 0.5665f * single, TweenSettingsExtensions.SetEase<Tweener>(ShortcutExtensions.DOScale(this.enemySprites.transform, new Vector3(1.11f, 0.9f, 1f), 0.3165f * single), Ease.InOutQuad)), () => {
 			this.TurnOnSprite(Sprite.idle2, true);
 			return;
-		}), TweenSettingsExtensions.SetEase<Tweener>(ShortcutExtensions.DOLocalRotate(this.head.transform, new Vector3(0f, 0f, 0f), 0.25f * single, RotateMode.Fast), Ease.InQuad)), TweenSettingsExtensions.SetEase<Tweener>(ShortcutExtensions.DOScale(this.enemySprites.transform, Vector3.one, 0.25f * single), Ease.InOutQuad)), 2147483647), this.tweenID);
+		}), TweenSettingsExtensions.SetEase<Tweener>(ShortcutExtensions.DOLocalRotate(this.head.transform, new Vector3(0f, 0f, 0f), 0.25f * single, RotateMode.Fast), Ease.InQuad)), TweenSettingsExtensions.SetEase<Tweener>(ShortcutExtensions.DOScale(this.enemySprites.transform, Vector3.one, 0.25f * single), Ease.InOutQuad)), int.MaxValue), this.tweenID);
 		Sequence sequence2 = DOTween.Sequence();
 		// Intro plays once, then the endless loop; the whole chain shares tweenID so it can be
 		// killed by id.
@@ -82,9 +82,9 @@ public class ImposterEnemy : Enemy
 		// start.
 		TweenSettingsExtensions.Append(TweenSettingsExtensions.Join(TweenSettingsExtensions.Join(TweenSettingsExtensions.Append(sequence, ShortcutExtensions.DOScale(this.enemySprites.transform, new Vector3(0.5f, 2f, 1f), 0.1f)), ShortcutExtensions.DOLocalRotate(this.enemySprites.transform, Vector3.zero, 0.1f, RotateMode.Fast)), TweenSettingsExtensions.SetEase<Tweener>(ShortcutExtensions.DOLocalRotate(this.head.transform, new Vector3(0f, 0f, -7.3f), 0.1f, RotateMode.Fast), Ease.InOutQuad)), ShortcutExtensions.DOScale(this.enemySprites.transform, Vector3.one, 0.3f));
 		Sequence sequence1 = DOTween.Sequence();
-		TweenSettingsExtensions.SetLoops<Sequence>(TweenSettingsExtensions.Append(TweenSettingsExtensions.Append(sequence1, ShortcutExtensions.DOScale(this.enemySprites.transform, new Vector3(1.111f, 0.9f, 1f), 0.5f)), ShortcutExtensions.DOScale(this.enemySprites.transform, Vector3.one, 0.3f)), 2147483647);
+		TweenSettingsExtensions.SetLoops<Sequence>(TweenSettingsExtensions.Append(TweenSettingsExtensions.Append(sequence1, ShortcutExtensions.DOScale(this.enemySprites.transform, new Vector3(1.111f, 0.9f, 1f), 0.5f)), ShortcutExtensions.DOScale(this.enemySprites.transform, Vector3.one, 0.3f)), int.MaxValue);
 		Sequence sequence2 = DOTween.Sequence();
-		TweenSettingsExtensions.SetLoops<Sequence>(TweenSettingsExtensions.Append(TweenSettingsExtensions.Append(sequence2, TweenSettingsExtensions.SetEase<Tweener>(ShortcutExtensions.DOLocalRotate(this.head.transform, new Vector3(0f, 0f, 5.3f), 0.533f, RotateMode.Fast), Ease.InOutQuad)), TweenSettingsExtensions.SetEase<Tweener>(ShortcutExtensions.DOLocalRotate(this.head.transform, new Vector3(0f, 0f, -7.3f), 0.471f, RotateMode.Fast), Ease.InOutQuad)), 2147483647);
+		TweenSettingsExtensions.SetLoops<Sequence>(TweenSettingsExtensions.Append(TweenSettingsExtensions.Append(sequence2, TweenSettingsExtensions.SetEase<Tweener>(ShortcutExtensions.DOLocalRotate(this.head.transform, new Vector3(0f, 0f, 5.3f), 0.533f, RotateMode.Fast), Ease.InOutQuad)), TweenSettingsExtensions.SetEase<Tweener>(ShortcutExtensions.DOLocalRotate(this.head.transform, new Vector3(0f, 0f, -7.3f), 0.471f, RotateMode.Fast), Ease.InOutQuad)), int.MaxValue);
 		Sequence sequence3 = DOTween.Sequence();
 		// The head sway is joined so it starts together with the body bob, both after the pop;
 		// both loop forever.
@@ -130,7 +130,7 @@ public class ImposterEnemy : Enemy
 		}), ShortcutExtensions.DOScale(this.enemySprites.transform, new Vector3(1.1f, 0.909f, 1f), 0.2f * single)), () => {
 			TurnOnSprite(Sprite.attack1, true);
 			return;
-		}), ShortcutExtensions.DOScale(this.enemySprites.transform, Vector3.one, 0.15f * single)), 2147483647), this.tweenID);
+		}), ShortcutExtensions.DOScale(this.enemySprites.transform, Vector3.one, 0.15f * single)), int.MaxValue), this.tweenID);
 		Sequence sequence2 = DOTween.Sequence();
 		TweenSettingsExtensions.SetId<Sequence>(TweenSettingsExtensions.Append(TweenSettingsExtensions.Append(sequence2, sequence), sequence1), this.tweenID);
 		this.AnimTween = sequence2;

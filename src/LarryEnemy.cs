@@ -123,7 +123,7 @@ public class LarryEnemy : Enemy
 		
 		
 		// Change direction, if the direction matches a wall.
-		if( this.position.x == 0 && (int)this.moveDirection == 0 || this.position.x == 2 && this.moveDirection == MoveDirection.Right)
+		if( this.position.x == 0 && this.moveDirection == MoveDirection.Left || this.position.x == 2 && this.moveDirection == MoveDirection.Right)
 		{
 			// Change direction.
 			this.moveDirection = (MoveDirection)(((int)this.moveDirection+1) % 2);
@@ -452,7 +452,7 @@ public class LarryEnemy : Enemy
 	{
 		// Move one column toward moveDirection. Callers rely on CanMove having checked the bounds
 		// and occupancy of that cell.
-		if((int)this.moveDirection == 0)
+		if(this.moveDirection == MoveDirection.Left)
 		{
 			this.UpdatePosition(this.app.model.aiModel.battlefieldPositionIndex[this.position.x-1,this.position.y]);
 			this.turnsMade += 1;

@@ -324,7 +324,7 @@ public class MapCreationController : BumboElement
 				int iStart = i % 2;
 				for (int j = iStart; j < app.model.mapModel.mapSize.x; j += (i % 3) + 1)
 				{
-					if ((int)app.model.mapModel.rooms[j, i].roomType == 0)
+					if (app.model.mapModel.rooms[j, i].roomType == MapRoom.RoomType.Default)
 					{
 						app.model.mapModel.rooms[j, i].roomType = MapRoom.RoomType.EnemyEncounter;
 					}
@@ -333,7 +333,7 @@ public class MapCreationController : BumboElement
 
 			for (int i = 0; i < deadEnds.Count; i++)
 			{
-				if ((int)app.model.mapModel.rooms[deadEnds[i][0],deadEnds[i][1]].roomType == 0)
+				if (app.model.mapModel.rooms[deadEnds[i][0],deadEnds[i][1]].roomType == MapRoom.RoomType.Default)
 				{
 					app.model.mapModel.rooms[deadEnds[i][0],deadEnds[i][1]].roomType = MapRoom.RoomType.EnemyEncounter;
 				}

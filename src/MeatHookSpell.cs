@@ -41,9 +41,9 @@ public class MeatHookSpell : AttackSpell
             GameObject hook = app.view.spellAttackView.meatHook;
             hook.SetActive(true);
             
-            // An enemy type of 0 puts the hook low at .25 and any other type puts it at 1. The
+            // A ground enemy puts the hook low at .25 and any other type puts it at 1. The
             // extra 3 is the start height it drops from.
-            float height = (int)enemy_transform.GetComponent<Enemy>().enemyType == 0 ? .25f : 1f;
+            float height = enemy_transform.GetComponent<Enemy>().enemyType == Enemy.EnemyType.Ground ? .25f : 1f;
             height += 3;
             hook.transform.position = new Vector3(enemy_transform.position.x, height, enemy_transform.position.z - .25f);
             // The hook leans one way for column 0 and the other way for every other column.

@@ -32,7 +32,7 @@ public class ThrowAttackEvent : BumboEvent {
 		// rather than re-reading the list.
 		int damage_amount = app.model.combos[0].Amount;
 
-		if (app.model.combos[0].ComboLevel == 0)
+		if (app.model.combos[0].ComboLevel == Combo.Level.Small)
 		{
 			if (app.controller.ClosestEnemy(app.model.attackColumn)!=null)
 			{
@@ -196,7 +196,7 @@ public class ThrowAttackEvent : BumboEvent {
 		
 		s.AppendInterval(0.33f);
 		
-		if (app.model.combos[0].ComboLevel == 0) {
+		if (app.model.combos[0].ComboLevel == Combo.Level.Small) {
 			s.Append(app.view.bumboThrow.transform.DOMove(new Vector3(-0.1f, 0.66f, -5.6f), 0.25f).SetEase(Ease.InQuad))
 				.AppendCallback(delegate() {
 					app.view.bumboThrow.gameObject.SetActive(false);
