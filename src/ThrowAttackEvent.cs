@@ -151,8 +151,8 @@ public class ThrowAttackEvent : BumboEvent {
 					});
 
 			} else {
-				// With no target the combo is left in place and no End is queued here; the miss
-				// event takes over.
+				// With no target only the miss is shown; the shared tail below still removes the
+				// combo and queues End, as the other throws do.
 				app.Notify("miss.attack", app.controller.eventsController);
 			}
 		}
