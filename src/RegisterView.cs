@@ -14,15 +14,15 @@ public class RegisterView : GamblingElement {
 			// Returns the last coin's spawn delay, between 0.125*(n-1) and 0.125*(n-1) + 0.1
 			// seconds. With zero coins it returns 0.
 			waitTime = 0.125f * i + Random.Range(0f, 0.1f);
-			coinGroupMaker.InsertCallback(waitTime, (TweenCallback)(() => {
+			coinGroupMaker.InsertCallback(waitTime, () => {
 				SpawnCoin();
-			}));
+			});
 		}
 		return waitTime;
 	}
 
 	public void SpawnCoin () {
-		CoinView coin = ((GameObject)Instantiate(coinView.gameObject, new Vector3(transform.position.x, 2.75f, transform.position.z), Quaternion.Euler(0.016f, transform.rotation.eulerAngles.y, -0.96f))).GetComponent<CoinView>();
+		CoinView coin = Instantiate(coinView.gameObject, new Vector3(transform.position.x, 2.75f, transform.position.z), Quaternion.Euler(0.016f, transform.rotation.eulerAngles.y, -0.96f)).GetComponent<CoinView>();
 		coin.gameObject.SetActive(true);
 		coin.InitModel();
 		coin.activeCoinModel.transform.localRotation = Quaternion.Euler(Random.Range(-45f, 45f), 90f, -90f);

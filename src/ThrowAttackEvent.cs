@@ -32,7 +32,7 @@ public class ThrowAttackEvent : BumboEvent {
 		// rather than re-reading the list.
 		int damage_amount = app.model.combos[0].Amount;
 
-		if (app.model.combos[0].ComboLevel == 0)
+		if (app.model.combos[0].ComboLevel == Combo.Level.Small)
 		{
 			if (app.controller.ClosestEnemy(app.model.attackColumn)!=null)
 			{
@@ -151,8 +151,8 @@ public class ThrowAttackEvent : BumboEvent {
 					});
 
 			} else {
-				// With no target the combo is left in place and no End is queued here; the miss
-				// event takes over.
+				// With no target only the miss is shown; the shared tail below still removes the
+				// combo and queues End, as the other throws do.
 				app.Notify("miss.attack", app.controller.eventsController);
 			}
 		}
@@ -196,7 +196,7 @@ public class ThrowAttackEvent : BumboEvent {
 		
 		s.AppendInterval(0.33f);
 		
-		if (app.model.combos[0].ComboLevel == 0) {
+		if (app.model.combos[0].ComboLevel == Combo.Level.Small) {
 			s.Append(app.view.bumboThrow.transform.DOMove(new Vector3(-0.1f, 0.66f, -5.6f), 0.25f).SetEase(Ease.InQuad))
 				.AppendCallback(delegate() {
 					app.view.bumboThrow.gameObject.SetActive(false);

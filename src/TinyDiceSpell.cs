@@ -29,7 +29,6 @@ public class TinyDiceSpell : PuzzleSpell
     {
         this.app.controller.HideNotifications(true);
         Block.BlockType block_type = _block.block_type;
-        List<Block> list = new List<Block>();
         List<Block.BlockType> list2 = new List<Block.BlockType>
         {
             Block.BlockType.Bone,
@@ -46,16 +45,16 @@ public class TinyDiceSpell : PuzzleSpell
         {
             list2.RemoveAt(list2.IndexOf(block_type));
         }
-        for (short num = 0; num < (int)this.app.view.puzzle.height; num += 1)
+        for (short y = 0; y < this.app.view.puzzle.height; y += 1)
         {
-            for (short num2 = 0; num2 < (int)this.app.view.puzzle.width; num2 += 1)
+            for (short x = 0; x < this.app.view.puzzle.width; x += 1)
             {
                 // The board is scanned after the type is captured, so the picked tile is rerolled
                 // along with the other matching tiles.
-                if (this.app.view.puzzle.blocks[num2, num].GetComponent<Block>().block_type == block_type)
+                if (this.app.view.puzzle.blocks[x, y].GetComponent<Block>().block_type == block_type)
                 {
-                    this.app.view.puzzle.blocks[num2, num].GetComponent<Block>().Despawn();
-                    this.app.view.puzzle.setBlock(list2[UnityEngine.Random.Range(0, list2.Count)], num2, num, false);
+                    this.app.view.puzzle.blocks[x, y].GetComponent<Block>().Despawn();
+                    this.app.view.puzzle.setBlock(list2[UnityEngine.Random.Range(0, list2.Count)], x, y, false);
                 }
             }
         }

@@ -40,7 +40,7 @@ public class TrinketController : BumboElement
 			// Compares the runtime type name of the current event as a string, so renaming
 			// EffectsAttackEvent's class would quietly change this check. Hurts taken during the
 			// enemies' attack event skip the half-heart check here.
-			if (((object)app.model.bumboEvent).GetType ().ToString () != "EnemiesAttackEvent") {
+			if (app.model.bumboEvent.GetType ().ToString () != "EnemiesAttackEvent") {
 				AtHalfHeart ();
 			}
 		} else if (_event_path == "enemies.move") {
@@ -584,7 +584,7 @@ public class TrinketController : BumboElement
 	{
 
 		for (short i = 0; i < app.model.characterSheet.trinkets.Count; i++) {
-			if (app.controller.GetTrinket ((short)i).RerollSpellCost ()) {
+			if (app.controller.GetTrinket (i).RerollSpellCost ()) {
 				return true;
 			}
 		}
