@@ -218,31 +218,31 @@ public class GibsBoss : Boss {
 	}
 
 	public void MakeBullet() {
-		Vector3 yes = bulletOrigin.position;
+		Vector3 origin = bulletOrigin.position;
 		float x_pos = bulletOrigin.position.x;
-		GameObject shooting_bullet = PoolManager.Pools["Bullets"].Spawn("Bullets Red", yes, Quaternion.identity).gameObject;
+		GameObject shooting_bullet = PoolManager.Pools["Bullets"].Spawn("Bullets Red", origin, Quaternion.identity).gameObject;
 		// Rows to the player; flight time is 0.25 attack-time per row, e.g. 4 rows gives 1.0.
-		int f = app.model.mapModel.mapSize.y - 1 - battlefield_position.y;
-		float noobs = AttackAnimTime(0.25f) * f;
+		int _rows = app.model.mapModel.mapSize.y - 1 - battlefield_position.y;
+		float _time_taken = AttackAnimTime(0.25f) * _rows;
 		// Arc peak: midpoint between muzzle and target height, raised by half a unit per row.
-		float half_fern = (app.view.bumboHurt.transform.position.y + 0.4f + yes.y) / 2 + 0.5f * f;
-		Vector3 wow = app.view.bumboHurt.transform.position;
+		float _peakHeight = (app.view.bumboHurt.transform.position.y + 0.4f + origin.y) / 2 + 0.5f * _rows;
+		Vector3 target = app.view.bumboHurt.transform.position;
 		Sequence sequence = DOTween.Sequence();
 		int i = 0;
 		// A shielding first helper stops the shot at its own depth instead of the player's.
 		if (!app.view.shitView.availableShit[i].shielding) {
 			sequence.Append(
-				shooting_bullet.transform.DOMoveZ(wow.z + 0.1f, noobs, false).SetEase(Ease.Linear));
+				shooting_bullet.transform.DOMoveZ(target.z + 0.1f, _time_taken, false).SetEase(Ease.Linear));
 		} else {
 			sequence.Append(
-				shooting_bullet.transform.DOMoveZ(app.view.shitView.availableShit[i].transform.position.z + 0.1f, noobs, false).SetEase(Ease.Linear));
+				shooting_bullet.transform.DOMoveZ(app.view.shitView.availableShit[i].transform.position.z + 0.1f, _time_taken, false).SetEase(Ease.Linear));
 		}
 		// X, rise and fall run from time zero alongside the Z move; the rise ends at half the
 		// flight and the fall fills the second half.
 		sequence.Insert(0,
-			shooting_bullet.transform.DOMoveX(x_pos, noobs, false).SetEase(Ease.OutQuad)).Insert(0,
-			shooting_bullet.transform.DOMoveY(half_fern, noobs / 2, false).SetEase(Ease.OutQuad)).Insert(noobs / 2,
-				shooting_bullet.transform.DOMoveY(app.view.bumboHurt.transform.position.y + 0.4f, noobs / 2, false).SetEase(Ease.InQuad)).AppendCallback(() => {
+			shooting_bullet.transform.DOMoveX(x_pos, _time_taken, false).SetEase(Ease.OutQuad)).Insert(0,
+			shooting_bullet.transform.DOMoveY(_peakHeight, _time_taken / 2, false).SetEase(Ease.OutQuad)).Insert(_time_taken / 2,
+				shooting_bullet.transform.DOMoveY(app.view.bumboHurt.transform.position.y + 0.4f, _time_taken / 2, false).SetEase(Ease.InQuad)).AppendCallback(() => {
 				// Bullets are pooled, so they go back to the pool rather than being destroyed.
 				PoolManager.Pools["Bullets"].Despawn(shooting_bullet.transform);
 			});
