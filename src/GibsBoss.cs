@@ -107,60 +107,60 @@ public class GibsBoss : Boss {
 		enemySprites.transform.localPosition = Vector3.zero;
 		TurnOnSprite(Sprite.idle);
 		
-		Sequence AA = DOTween.Sequence();
-		AA.Append(cubeObject.transform.DOLocalRotate(new Vector3(-90, -25, 0), 00.75f, RotateMode.Fast).SetEase(Ease.InOutQuad));
-		AA.Join(lightParent.transform.DOLocalRotate(new Vector3(0, -25, 0), 00.75f, RotateMode.Fast).SetEase(Ease.InOutQuad));
+		Sequence cubeReturn = DOTween.Sequence();
+		cubeReturn.Append(cubeObject.transform.DOLocalRotate(new Vector3(-90, -25, 0), 00.75f, RotateMode.Fast).SetEase(Ease.InOutQuad));
+		cubeReturn.Join(lightParent.transform.DOLocalRotate(new Vector3(0, -25, 0), 00.75f, RotateMode.Fast).SetEase(Ease.InOutQuad));
 
-		Sequence BB = DOTween.Sequence();
-		BB.Append(cubeObject.transform.DOLocalRotate(new Vector3(-90, 25, 0), 01.75f, RotateMode.Fast).SetEase(Ease.InOutQuad));
-		BB.Join(lightParent.transform.DOLocalRotate(new Vector3(0, 25, 0), 01.75f, RotateMode.Fast).SetEase(Ease.InOutQuad));
-		BB.AppendInterval(00.25f);
-		BB.Append(cubeObject.transform.DOLocalRotate(new Vector3(-90, -25, 0), 01.75f, RotateMode.Fast).SetEase(Ease.InOutQuad));
-		BB.Join(lightParent.transform.DOLocalRotate(new Vector3(0, -25, 0), 01.75f, RotateMode.Fast).SetEase(Ease.InOutQuad));
-		BB.AppendInterval(00.25f);
+		Sequence cubeSway = DOTween.Sequence();
+		cubeSway.Append(cubeObject.transform.DOLocalRotate(new Vector3(-90, 25, 0), 01.75f, RotateMode.Fast).SetEase(Ease.InOutQuad));
+		cubeSway.Join(lightParent.transform.DOLocalRotate(new Vector3(0, 25, 0), 01.75f, RotateMode.Fast).SetEase(Ease.InOutQuad));
+		cubeSway.AppendInterval(00.25f);
+		cubeSway.Append(cubeObject.transform.DOLocalRotate(new Vector3(-90, -25, 0), 01.75f, RotateMode.Fast).SetEase(Ease.InOutQuad));
+		cubeSway.Join(lightParent.transform.DOLocalRotate(new Vector3(0, -25, 0), 01.75f, RotateMode.Fast).SetEase(Ease.InOutQuad));
+		cubeSway.AppendInterval(00.25f);
 		// Int32.MaxValue loops stands in for endless looping; only KillAnimations stops it.
-		BB.SetLoops(Int32.MaxValue);
+		cubeSway.SetLoops(Int32.MaxValue);
 
-		// The short AA move eases from wherever the hurt or attack pose left the cube before the
-		// endless sway starts.
-		Sequence X = DOTween.Sequence();
-		X.Append(AA);
-		X.Append(BB);
-		animations.Add(X);
-
-
-		Sequence BBB = DOTween.Sequence();
-		BBB.Append(innardsObject.transform.DOLocalRotate(new Vector3(0, 155, 0), 00.75f, RotateMode.Fast).SetEase(Ease.InOutQuad));
-		BBB.AppendInterval(00.75f);
-
-		Sequence CC = DOTween.Sequence();
-		CC.Append(innardsObject.transform.DOLocalRotate(new Vector3(0, 205, 0), 01.75f, RotateMode.Fast).SetEase(Ease.InOutQuad));
-		CC.AppendInterval(00.25f);
-		CC.Append(innardsObject.transform.DOLocalRotate(new Vector3(0, 155, 0), 01.75f, RotateMode.Fast).SetEase(Ease.InOutQuad));
-		CC.AppendInterval(00.25f);
-		CC.SetLoops(Int32.MaxValue);
-
-		Sequence YY = DOTween.Sequence();
-		YY.Append(BBB);
-		YY.Append(CC);
-		animations.Add(YY);
+		// The short cubeReturn move eases from wherever the hurt or attack pose left the cube
+		// before the endless sway starts.
+		Sequence cubeAnimation = DOTween.Sequence();
+		cubeAnimation.Append(cubeReturn);
+		cubeAnimation.Append(cubeSway);
+		animations.Add(cubeAnimation);
 
 
-		Sequence B = DOTween.Sequence();
-		B.Append(enemySprites.transform.DOScale(Vector3.one, 00.75f).SetEase(Ease.InOutQuad));
-		B.Join(slimeLight.DOIntensity(1.25f, 00.75f).SetEase(Ease.InOutQuad));
+		Sequence innardsReturn = DOTween.Sequence();
+		innardsReturn.Append(innardsObject.transform.DOLocalRotate(new Vector3(0, 155, 0), 00.75f, RotateMode.Fast).SetEase(Ease.InOutQuad));
+		innardsReturn.AppendInterval(00.75f);
 
-		Sequence DD = DOTween.Sequence();
-		DD.Append(enemySprites.transform.DOScale(new Vector3(1.15f, 0.87f, 1.15f), 1f).SetEase(Ease.InOutQuad));
-		DD.Join(slimeLight.DOIntensity(1.75f, 01.25f).SetEase(Ease.InOutQuad));
-		DD.Append(enemySprites.transform.DOScale(Vector3.one, 00.75f).SetEase(Ease.InOutQuad));
-		DD.Join(slimeLight.DOIntensity(1.25f, 00.75f).SetEase(Ease.InOutQuad));
-		DD.SetLoops(Int32.MaxValue);
+		Sequence innardsSway = DOTween.Sequence();
+		innardsSway.Append(innardsObject.transform.DOLocalRotate(new Vector3(0, 205, 0), 01.75f, RotateMode.Fast).SetEase(Ease.InOutQuad));
+		innardsSway.AppendInterval(00.25f);
+		innardsSway.Append(innardsObject.transform.DOLocalRotate(new Vector3(0, 155, 0), 01.75f, RotateMode.Fast).SetEase(Ease.InOutQuad));
+		innardsSway.AppendInterval(00.25f);
+		innardsSway.SetLoops(Int32.MaxValue);
 
-		Sequence ZZ = DOTween.Sequence();
-		ZZ.Append(B);
-		ZZ.Append(DD);
-		animations.Add(ZZ);
+		Sequence innardsAnimation = DOTween.Sequence();
+		innardsAnimation.Append(innardsReturn);
+		innardsAnimation.Append(innardsSway);
+		animations.Add(innardsAnimation);
+
+
+		Sequence pulseReturn = DOTween.Sequence();
+		pulseReturn.Append(enemySprites.transform.DOScale(Vector3.one, 00.75f).SetEase(Ease.InOutQuad));
+		pulseReturn.Join(slimeLight.DOIntensity(1.25f, 00.75f).SetEase(Ease.InOutQuad));
+
+		Sequence pulse = DOTween.Sequence();
+		pulse.Append(enemySprites.transform.DOScale(new Vector3(1.15f, 0.87f, 1.15f), 1f).SetEase(Ease.InOutQuad));
+		pulse.Join(slimeLight.DOIntensity(1.75f, 01.25f).SetEase(Ease.InOutQuad));
+		pulse.Append(enemySprites.transform.DOScale(Vector3.one, 00.75f).SetEase(Ease.InOutQuad));
+		pulse.Join(slimeLight.DOIntensity(1.25f, 00.75f).SetEase(Ease.InOutQuad));
+		pulse.SetLoops(Int32.MaxValue);
+
+		Sequence pulseAnimation = DOTween.Sequence();
+		pulseAnimation.Append(pulseReturn);
+		pulseAnimation.Append(pulse);
+		animations.Add(pulseAnimation);
 	}
 
 	public bool Heal() {
@@ -252,24 +252,24 @@ public class GibsBoss : Boss {
 		KillAnimations();
 		TurnOnSprite(Sprite.hurt);
 
-		Sequence AA = DOTween.Sequence();
-		AA.Append(enemySprites.transform.DOScale(new Vector3(0.67f, 1.5f, 0.67f), 0.1f).SetEase(Ease.InOutQuad));
-		AA.Join(slimeLight.DOIntensity(0.5f, 0.1f).SetEase(Ease.InOutQuad));
-		AA.Join(cubeObject.transform.DOLocalRotate(new Vector3(-90f, 0f, 0f), 0.1f, RotateMode.Fast).SetEase(Ease.InOutQuad));
-		AA.Join(innardsObject.transform.DOLocalRotate(new Vector3(0f, 180f, 0f), 0.1f, RotateMode.Fast).SetEase(Ease.InOutQuad));
-		AA.Append(enemySprites.transform.DOScale(new Vector3(1.5f, 0.67f, 1.5f), 0.2f).SetEase(Ease.OutQuad));
+		Sequence hurt = DOTween.Sequence();
+		hurt.Append(enemySprites.transform.DOScale(new Vector3(0.67f, 1.5f, 0.67f), 0.1f).SetEase(Ease.InOutQuad));
+		hurt.Join(slimeLight.DOIntensity(0.5f, 0.1f).SetEase(Ease.InOutQuad));
+		hurt.Join(cubeObject.transform.DOLocalRotate(new Vector3(-90f, 0f, 0f), 0.1f, RotateMode.Fast).SetEase(Ease.InOutQuad));
+		hurt.Join(innardsObject.transform.DOLocalRotate(new Vector3(0f, 180f, 0f), 0.1f, RotateMode.Fast).SetEase(Ease.InOutQuad));
+		hurt.Append(enemySprites.transform.DOScale(new Vector3(1.5f, 0.67f, 1.5f), 0.2f).SetEase(Ease.OutQuad));
 		// Head returns to idle mid-bounce, before DoneHurting.
-		AA.AppendCallback(() => {
+		hurt.AppendCallback(() => {
 			TurnOnSprite(Sprite.idle);
 		});
-		AA.Append(enemySprites.transform.DOScale(new Vector3(1.25f, 0.8f, 1.25f), 0.25f).SetEase(Ease.OutQuad));
-		AA.AppendCallback(() => {
+		hurt.Append(enemySprites.transform.DOScale(new Vector3(1.25f, 0.8f, 1.25f), 0.25f).SetEase(Ease.OutQuad));
+		hurt.AppendCallback(() => {
 			DoneHurting();
 		});
-		AA.OnComplete(() => {
+		hurt.OnComplete(() => {
 			AnimateIdle();
 		});
-		animations.Add(AA);
+		animations.Add(hurt);
 	}
 
 	public override void AnimateBoogered() {
@@ -283,21 +283,21 @@ public class GibsBoss : Boss {
 		list.Add(GibsView.Type.SplurtBoogers);
 		view.Gibs(position, GibsView.Size.Large, list);
 
-		Sequence AA = DOTween.Sequence();
-		AA.Append(enemySprites.transform.DOScale(new Vector3(0.5f, 2f, 1f), 0.1f));
-		AA.Join(enemySprites.transform.DOLocalRotate(new Vector3(0, 0, 0), 0.1f, RotateMode.Fast));
-		AA.Append(enemySprites.transform.DOScale(new Vector3(1f, 1f, 1f), 0.3f));
+		Sequence stretch = DOTween.Sequence();
+		stretch.Append(enemySprites.transform.DOScale(new Vector3(0.5f, 2f, 1f), 0.1f));
+		stretch.Join(enemySprites.transform.DOLocalRotate(new Vector3(0, 0, 0), 0.1f, RotateMode.Fast));
+		stretch.Append(enemySprites.transform.DOScale(new Vector3(1f, 1f, 1f), 0.3f));
 
-		Sequence BB = DOTween.Sequence();
-		BB.Append(enemySprites.transform.DOScale(new Vector3(1.111f, 0.9f, 1f), 0.5f));
-		BB.Append(enemySprites.transform.DOScale(new Vector3(1f, 1f, 1f), 0.3f));
-		BB.SetLoops(Int32.MaxValue);
+		Sequence wobble = DOTween.Sequence();
+		wobble.Append(enemySprites.transform.DOScale(new Vector3(1.111f, 0.9f, 1f), 0.5f));
+		wobble.Append(enemySprites.transform.DOScale(new Vector3(1f, 1f, 1f), 0.3f));
+		wobble.SetLoops(Int32.MaxValue);
 
-		Sequence X = DOTween.Sequence();
-		X.Append(AA);
-		X.Append(BB);
-		X.SetId(tweenID);
-		animations.Add(X);
+		Sequence boogered = DOTween.Sequence();
+		boogered.Append(stretch);
+		boogered.Append(wobble);
+		boogered.SetId(tweenID);
+		animations.Add(boogered);
 	}
 
 	//========================
