@@ -261,28 +261,28 @@ public class GizzardaBoss : Boss
 	public void MakeBullet()
 	{
 		GameObject shooting_bullet = PoolManager.Pools["Bullets"].Spawn("Bullets Red", base.transform.Find("Bullet Origin").transform.position, Quaternion.identity).gameObject;
-		int num = app.model.mapModel.mapSize.y - 1 - this.battlefield_position.y;
+		int _rows = app.model.mapModel.mapSize.y - 1 - this.battlefield_position.y;
 		// Flight time grows with distance: a quarter of the attack unit for each row between this
 		// boss and the far edge of the map. It must match the interval appended in AnimateShoot,
 		// so that the hit fires as the bullet lands.
-		float num2 = this.AttackAnimTime(0.25f) * (float)num;
+		float _time_taken = this.AttackAnimTime(0.25f) * (float)_rows;
 		// Arc apex: the midpoint between the muzzle height and the target height, raised by half a
 		// unit per row of travel. With a muzzle at y 1.0, a target at 0.6 (0.2 + 0.4) and 3 rows
 		// to cover, the peak is (0.6 + 1.0) / 2 + 1.5 = 2.3.
-		float b = (app.view.bumboHurt.transform.position.y + 0.4f + base.transform.Find("Bullet Origin").transform.position.y) / 2f + 0.5f * (float)num;
+		float _peakHeight = (app.view.bumboHurt.transform.position.y + 0.4f + base.transform.Find("Bullet Origin").transform.position.y) / 2f + 0.5f * (float)_rows;
 		Sequence sequence = DOTween.Sequence();
 		if (!app.view.shitView.availableShit[this.battlefield_position.x].shielding)
 		{
-			sequence.Append(shooting_bullet.transform.DOMoveZ(app.view.bumboHurt.transform.position.z + 0.1f, num2, false).SetEase(Ease.Linear));
+			sequence.Append(shooting_bullet.transform.DOMoveZ(app.view.bumboHurt.transform.position.z + 0.1f, _time_taken, false).SetEase(Ease.Linear));
 		}
 		else
 		{
-			sequence.Append(shooting_bullet.transform.DOMoveZ(app.view.shitView.availableShit[this.battlefield_position.x].transform.position.z + 0.1f, num2, false).SetEase(Ease.Linear));
+			sequence.Append(shooting_bullet.transform.DOMoveZ(app.view.shitView.availableShit[this.battlefield_position.x].transform.position.z + 0.1f, _time_taken, false).SetEase(Ease.Linear));
 		}
 		// Both vertical halves are placed by Insert at fixed times, so they overlap the horizontal
 		// move. The rise eases out and the fall eases in, which together draw the arc. Both halves
 		// end at the player's hurt height, even when a shield stops the bullet short in depth.
-		sequence.Insert(0f, shooting_bullet.transform.DOMoveY(b, num2 / 2f, false).SetEase(Ease.OutQuad)).Insert(num2 / 2f, shooting_bullet.transform.DOMoveY(app.view.bumboHurt.transform.position.y + 0.4f, num2 / 2f, false).SetEase(Ease.InQuad)).AppendCallback(delegate
+		sequence.Insert(0f, shooting_bullet.transform.DOMoveY(_peakHeight, _time_taken / 2f, false).SetEase(Ease.OutQuad)).Insert(_time_taken / 2f, shooting_bullet.transform.DOMoveY(app.view.bumboHurt.transform.position.y + 0.4f, _time_taken / 2f, false).SetEase(Ease.InQuad)).AppendCallback(delegate
 		{
 			// The bullet is returned to the pool rather than destroyed, so that the "Bullets" pool
 			// can reuse it.
