@@ -59,12 +59,12 @@ public class QuakeSpell : UseSpell {
         // VulnerableFromAbove returns one enemy per cell.
         for (int c = 0; c < 3; c++) {
             for (int r = 0; r < 3; r++) {
-                Enemy eee = app.controller.VulnerableFromAbove(c, r);
-                if (eee != null) {
+                Enemy enemy = app.controller.VulnerableFromAbove(c, r);
+                if (enemy != null) {
                     // Poop is checked separately from alive, so a poop under the grid can still
                     // take a rock.
-                    if (eee.GetComponent<Enemy>().alive || eee.GetComponent<Enemy>().isPoop) {
-                        enemies_to_hit.Add(eee);
+                    if (enemy.GetComponent<Enemy>().alive || enemy.GetComponent<Enemy>().isPoop) {
+                        enemies_to_hit.Add(enemy);
                     }
                 }
             }
