@@ -106,17 +106,17 @@ public class HostEnemy : Enemy
 
 	public override void AnimateIdle()
 	{	
-		// Randomised bop speed: ff runs from 3.75 to 5.25, so the stretch lasts 1.125 to 1.575
+		// Randomised bop speed: pace runs from 3.75 to 5.25, so the stretch lasts 1.125 to 1.575
 		// seconds and enemies bob out of step.
-		float ff = UnityEngine.Random.Range(375.0f, 525.0f) / 100.0f;
+		float pace = UnityEngine.Random.Range(375.0f, 525.0f) / 100.0f;
 		DOTween.Kill(tweenID);
 
 		Sequence open = DOTween.Sequence();
 		open.AppendCallback(() => { TurnOnSprite(Sprite.idle1); }).Append(enemySprites.transform.DOScale(new Vector3(1.25f, 0.8f, 1.0f), 0.15f));
 
 		Sequence bopping = DOTween.Sequence();
-		bopping.AppendCallback(() => { TurnOnSprite(Sprite.idle1); }).Append(enemySprites.transform.DOScale(new Vector3(0.8f, 1.25f, 1.0f), 0.3f * ff).SetEase(Ease.InOutQuad))
-			.AppendCallback(() => { TurnOnSprite(Sprite.idle1); }).Append(enemySprites.transform.DOScale(new Vector3(1.25f, 0.8f, 1.0f), 0.2f * ff).SetEase(Ease.InOutQuad)).SetLoops(Int32.MaxValue);
+		bopping.AppendCallback(() => { TurnOnSprite(Sprite.idle1); }).Append(enemySprites.transform.DOScale(new Vector3(0.8f, 1.25f, 1.0f), 0.3f * pace).SetEase(Ease.InOutQuad))
+			.AppendCallback(() => { TurnOnSprite(Sprite.idle1); }).Append(enemySprites.transform.DOScale(new Vector3(1.25f, 0.8f, 1.0f), 0.2f * pace).SetEase(Ease.InOutQuad)).SetLoops(Int32.MaxValue);
 
 		Sequence idle = DOTween.Sequence();
 		idle.Append(open).Append(bopping).SetId(tweenID);
