@@ -87,8 +87,8 @@ public class PooferEnemy : Enemy
         // loops start from them.
         AnimTween.Kill(true);
 
-        Sequence io = DOTween.Sequence();
-        io.Append(enemySprites.transform.DOScale(Vector3.one, 0.15f).SetEase(Ease.InOutQuad))
+        Sequence reset = DOTween.Sequence();
+        reset.Append(enemySprites.transform.DOScale(Vector3.one, 0.15f).SetEase(Ease.InOutQuad))
             .Join(enemySprites.transform.DOMoveY(0.667f, 0.15f).SetEase(Ease.InOutQuad))
             .AppendCallback(() => TurnOnSprite(Sprite.idle));
 
@@ -108,9 +108,9 @@ public class PooferEnemy : Enemy
 
 
         // The bob is inserted at 0.15 s so it starts right after the 0.15 s return to Y 0.667 in
-        // io.
+        // reset.
         Sequence idleAnim = DOTween.Sequence()
-            .Append(io)
+            .Append(reset)
             .Append(squash)
             .Insert(0.15f, yMove);
 
@@ -134,12 +134,12 @@ public class PooferEnemy : Enemy
             .SetLoops(int.MaxValue)
             .SetId(tweenID);
 
-        Sequence mommy = DOTween.Sequence()
+        Sequence primeAnim = DOTween.Sequence()
             .Append(squash)
             .Append(squash2)
             .SetId(tweenID);
 
-        AnimTween = mommy;
+        AnimTween = primeAnim;
 
     }
 
