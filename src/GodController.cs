@@ -206,13 +206,13 @@ public class GodController : BumboElement {
         mainCamera.enabled = false;
         bumboCamera.enabled = false;
         missAndRewardCamera.enabled = true;
-        Transform kindOfC = missAndRewardCamera.transform;
+        Transform cameraTransform = missAndRewardCamera.transform;
         canvasGUI.SetActive(false);
         missSign.SetActive(false);
         // The original rotation is captured before the pitch is forced to .5, so the tween below
         // swings the camera back to where it started.
-        Vector3 rotation = kindOfC.rotation.eulerAngles;
-        kindOfC.rotation = Quaternion.Euler(new Vector3(.5f, rotation.y, rotation.z));
+        Vector3 rotation = cameraTransform.rotation.eulerAngles;
+        cameraTransform.rotation = Quaternion.Euler(new Vector3(.5f, rotation.y, rotation.z));
 
         Sequence sequence = DOTween.Sequence();
 
@@ -222,7 +222,7 @@ public class GodController : BumboElement {
         {
             GameObject.Find("Reward Items").GetComponent<Animator>().SetTrigger("Throw");
         })
-            .Append(kindOfC.DOLocalRotate(rotation, 0.5f)
+            .Append(cameraTransform.DOLocalRotate(rotation, 0.5f)
                 .SetEase(Ease.OutQuad));
     }
 
