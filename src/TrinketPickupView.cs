@@ -278,8 +278,8 @@ public class TrinketPickupView : BumboElement {
       }
 
       if (vt.Count > 0) {
-        int progenitorId = UnityEngine.Random.Range(0, vt.Count);
-        return vt[progenitorId];
+        int index = UnityEngine.Random.Range(0, vt.Count);
+        return vt[index];
       }
 
       // If every candidate is excluded, any valid trinket can be returned, including an excluded
