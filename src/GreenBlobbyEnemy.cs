@@ -119,7 +119,7 @@ public class GreenBlobbyEnemy : Enemy {
         // The base attack animation runs only after the bullet is made and the stretch has
         // settled.
         animationA.AppendCallback(delegate {
-            ani();
+            BaseAnimateAttack();
         });
 
         animationA.AppendCallback(delegate {
@@ -129,7 +129,7 @@ public class GreenBlobbyEnemy : Enemy {
         });
     }
 
-    private void ani() {
+    private void BaseAnimateAttack() {
         base.AnimateAttack();
     }
 

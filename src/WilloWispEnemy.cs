@@ -186,17 +186,17 @@ public class WilloWispEnemy : Enemy
 
         // The shield check for this column decides the lunge target: the shield's z when
         // shielding, otherwise the player's z. Both branches then run base.AnimateAttack through
-        // amm() at impact.
+        // BaseAnimateAttack() at impact.
         if( !app.view.shitView.availableShit[ battlefield_position.x ].shielding )
             punch.Append( enemySprites.transform.DOMoveZ( app.view.bumboHurt.transform.position.z + 0.4f, AttackAnimTime( 0.2f) ).SetEase( Ease.Linear ) )
             .Join( enemySprites.transform.DOMoveY( 1.5f, AttackAnimTime( 0.1f) ).SetEase( Ease.OutQuad ) )
             .Insert( AttackAnimTime( 0.175f ), enemySprites.transform.DOMoveY( 0.1f, AttackAnimTime( 0.1f) ).SetEase( Ease.InQuad ) )
-            .AppendCallback( () => { amm(); });
+            .AppendCallback( () => { BaseAnimateAttack(); });
         else
             punch.Append( enemySprites.transform.DOMoveZ( app.view.shitView.availableShit[ battlefield_position.x ].transform.position.z + 0.4f, AttackAnimTime( 0.2f) ).SetEase( Ease.Linear ) )
             .Join( enemySprites.transform.DOMoveY( 1.5f, AttackAnimTime( 0.1f) ).SetEase( Ease.OutQuad ) )
             .Insert( AttackAnimTime( 0.175f ), enemySprites.transform.DOMoveY( 0.0f, AttackAnimTime( 0.1f) ).SetEase( Ease.InQuad ) )
-            .AppendCallback( () => { amm(); });
+            .AppendCallback( () => { BaseAnimateAttack(); });
 
         punch.Append( enemySprites.transform.DOMoveZ( pos.z, AttackAnimTime( 0.2f) ).SetEase( Ease.Linear ) )
             .Join( enemySprites.transform.DOMoveY( 1.25f, AttackAnimTime( 0.1f) ).SetEase( Ease.OutQuad ) )
@@ -219,7 +219,7 @@ public class WilloWispEnemy : Enemy
         booger.SetActive( _sprite == Sprite.boogered || boogerCounter > 0 );
     }
 
-    void amm()
+    void BaseAnimateAttack()
     {
         base.AnimateAttack();
     }
