@@ -9,13 +9,13 @@ public class ThrowSpellController : MonoBehaviour {
 	private Vector3 lastPosition;
 
 	private GodController g;
-	private GameObject c;
+	private GameObject mainCamera;
 	private GameObject targetEnemy;
 	private float knockBack;
 	// Use this for initialization
 	void Start () {
 		g = GameObject.Find("Global").GetComponent<GodController>();
-		c = GameObject.Find("Main Camera").gameObject;
+		mainCamera = GameObject.Find("Main Camera").gameObject;
 	}
 	
 	// Update is called once per frame
@@ -42,17 +42,17 @@ public class ThrowSpellController : MonoBehaviour {
 		};
 
 		// Flies along three points in 1.25 s and only then triggers the hit step.
-		transform.DOPath(arrayMove, 1.25f, PathType.Linear, PathMode.Full3D, 10).SetEase(Ease.InCubic).OnComplete(myPlanetNeedsMe);
+		transform.DOPath(arrayMove, 1.25f, PathType.Linear, PathMode.Full3D, 10).SetEase(Ease.InCubic).OnComplete(flyAway);
 	}
 
-	void myPlanetNeedsMe(){
+	void flyAway(){
 		// After impact the object rises to height 3 over the midpoint and destroys itself when
 		// done.
 		transform.DOMove(new Vector3(midPosition.x, 3f, midPosition.z), 1.25f).SetEase(Ease.OutCubic).OnComplete (destroyMe);
 		// The spin loops forever; it ends only when the object is destroyed.
 		transform.DORotate( new Vector3(transform.rotation.x, transform.rotation.y, -2160f) , 1f, RotateMode.Fast)
 			.SetEase(Ease.Linear).SetLoops(-1);
-		c.transform.DOShakePosition(0.25f, 0.1f, 10, 90);
+		mainCamera.transform.DOShakePosition(0.25f, 0.1f, 10, 90);
 		// Setting status to "attack" hands control back to GodController once the throw lands.
 		g.status = "attack";
 	}
