@@ -87,13 +87,13 @@ public class ClearShapeEvent : BumboEvent {
                     }
                 }
                 else if (app.model.puzzleModel.shapesToClear[0].type == Block.BlockType.Pee) {
-                    int busts = app.model.puzzleModel.shapesToClear[0].tiles.Count - 3;
+                    int moves = app.model.puzzleModel.shapesToClear[0].tiles.Count - 3;
                     // Moves are capped at 4. A 7-tile or larger match gives 4 moves and also
                     // charges every spell twice.
-                    if (busts > 4) busts = 4;
+                    if (moves > 4) moves = 4;
                     
-                    app.controller.ModifyActionPoint(busts);
-                    if (busts <= 3) app.view.signView.ComboPee.SetMoves(busts);
+                    app.controller.ModifyActionPoint(moves);
+                    if (moves <= 3) app.view.signView.ComboPee.SetMoves(moves);
                     else {
                         app.view.comboPeeMegaView.ItemCharge();
                         for (int i = 0; i < app.model.characterSheet.spells.Count; i++) {
