@@ -155,12 +155,12 @@ public class SelectCharacterView : MonoBehaviour
         index = AddToIndex(_direction);
     }
 
-    private int AddToIndex(int _variable)
+    private int AddToIndex(int _offset)
     {
         // Adding Count keeps the result non-negative for offsets down to -Count, because C# %
         // keeps the dividend's sign. Example: index 0, offset -2, Count 6 gives (0 - 2 + 6) % 6 =
         // 4.
-        return (index + _variable + bumboTypes.Count) % (bumboTypes.Count);
+        return (index + _offset + bumboTypes.Count) % (bumboTypes.Count);
     }
 
     GameObject AddBumbo(CharacterSheet.BumboType _type, float _rotation)
