@@ -116,12 +116,12 @@ public class TreasureRoom : BumboElement {
 	/// Wraps <see cref="GameObject.SendMessage"/> to set all the pickup GameObjects
 	/// in the treasure room to either be clickable or not.
 	/// </summary>
-	/// <param name="_bool">Boolean for attribute SetClickable.</param>
-	public void SetClickable (bool _bool) {
+	/// <param name="_clickable">Boolean for attribute SetClickable.</param>
+	public void SetClickable (bool _clickable) {
 		// SendMessage needs a receiver named SetClickable on each pickup, or Unity logs an error
 		// for that object.
 		for (int i = 0; i < pickups.Count; i++) {
-			pickups [i].SendMessage ("SetClickable", _bool);
+			pickups [i].SendMessage ("SetClickable", _clickable);
 		}
     }
 
