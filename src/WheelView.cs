@@ -69,7 +69,7 @@ public class WheelView : GamblingElement
     /// Returns the whole sequence so the caller can wait for the spin to finish. When _pay is true,
     /// the register payment plays first.
     /// </summary>
-    public Sequence Spin(int rng, bool _pay)
+    public Sequence Spin(int _slice, bool _pay)
     {
         this.animation.Kill();
         // Drop the idle tween and fold the yaw into 0-360 so the spin target below is measured
@@ -106,7 +106,7 @@ public class WheelView : GamblingElement
         .Insert(duration, gameObject.transform.DOLocalRotate(new Vector3(-77.277f, 110.416f, -89.914f), 0.35f).SetEase(Ease.InOutQuad))
         .Insert(duration + 0.35f, gameObject.transform.DOLocalRotate(new Vector3(-67.162f, -69.455f, 89.951f), 0.50f).SetEase(Ease.InOutQuad))
         .Insert(duration + 1, gameObject.transform.DOLocalRotate(new Vector3(-89.981f, 20.5f, 0f), 0.25f).SetEase(Ease.InOutQuad))
-        .Insert(duration + 0.45f, wheelObject.transform.DOLocalRotate(new Vector3(0, 2880 + (rng * 60) + 30, 0), 4.75f, RotateMode.FastBeyond360).SetEase(Ease.OutQuad))
+        .Insert(duration + 0.45f, wheelObject.transform.DOLocalRotate(new Vector3(0, 2880 + (_slice * 60) + 30, 0), 4.75f, RotateMode.FastBeyond360).SetEase(Ease.OutQuad))
         .Insert(duration + 0.45f, gamblingCameraView.transform.DOMove(new Vector3(0.035f, 0.97f, -4.441f), 4).SetEase(Ease.InOutQuad))
         .Insert(duration + 0.45f, gamblingCameraView.transform.DORotate(new Vector3(-9.929f, 12.858f, 0f), 4).SetEase(Ease.InOutQuad));
 
