@@ -2448,10 +2448,10 @@ public class BumboController : BumboElement
 				part += 0.25f / _amount;
 		}
 		
-		Sequence seqm = DOTween.Sequence();
+		Sequence creditSequence = DOTween.Sequence();
 		// The coin total is credited through a tween callback, on the next tween update, instead
 		// of immediately.
-		seqm.AppendCallback(() => ModifyCoins(_amount));
+		creditSequence.AppendCallback(() => ModifyCoins(_amount));
 	}
 	
 	public void SpawnCoin()
