@@ -53,7 +53,7 @@ static partial class Scenes
 		ctl.tutorialController = Kit.Make<TutorialController>("Tutorial Controller", c);
 		ctl.trinketController = Kit.Make<TrinketController>("Trinket Controller", c);
 		// loadingController stays unset: the code makes the loading screen from its prefab when it
-		// leaves the scene (an inactive one here would not be kept by the "Loading" tag search).
+		// leaves the scene.
 
 		// The view: the camera rig (its parent moves, the camera shakes and sways).
 		BumboView view = app.view = Kit.Make<BumboView>("View", root);

@@ -66,21 +66,22 @@ public class BumboObject
 	}
 
 	/// <summary>
-	/// Checks run in order and the first match wins, all based on the two most-broken colours. Any
-	/// result other than Thief requires Pee to be among those two.
+	/// Checks run in order and the first match wins, all based on the two most-broken colours: Pee
+	/// among them gives Thief, then Heart gives Cleric; Bone or Tooth with Booger or Poop gives
+	/// Paladan, and any other pair Barbarian.
 	/// </summary>
 	public PlayerBehavior GetPlayerBehavior()
 	{
 		List<ManaType> list = TopTilesBroken(2);
-		if (list.IndexOf(ManaType.Pee) < 0)
+		if (list.IndexOf(ManaType.Pee) >= 0)
 		{
 			return PlayerBehavior.Thief;
 		}
-		if (list.IndexOf(ManaType.Heart) < 0)
+		if (list.IndexOf(ManaType.Heart) >= 0)
 		{
 			return PlayerBehavior.Cleric;
 		}
-		if ((list.IndexOf(ManaType.Bone) < 0 && (list.IndexOf(ManaType.Booger) < 0 || list.IndexOf(ManaType.Poop) < 0)) || (list.IndexOf(ManaType.Tooth) < 0 && (list.IndexOf(ManaType.Booger) < 0 || list.IndexOf(ManaType.Poop) < 0)))
+		if ((list.IndexOf(ManaType.Bone) >= 0 && (list.IndexOf(ManaType.Booger) >= 0 || list.IndexOf(ManaType.Poop) >= 0)) || (list.IndexOf(ManaType.Tooth) >= 0 && (list.IndexOf(ManaType.Booger) >= 0 || list.IndexOf(ManaType.Poop) >= 0)))
 		{
 			return PlayerBehavior.Paladan;
 		}

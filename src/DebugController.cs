@@ -896,7 +896,7 @@ public class DebugController : BumboElement
 
     public void SelectSpellType(DebugSpellView _spell)
     {
-        if (app.view.roomDebugView.mouse.child != null) Destroy(app.view.roomDebugView.mouse.child);
+        if (app.view.addSpellDebugView.mouse.child != null) Destroy(app.view.addSpellDebugView.mouse.child);
 
         GameObject icon = Instantiate(_spell.icon);
         icon.transform.parent = app.view.addSpellDebugView.mouse.transform;

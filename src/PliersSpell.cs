@@ -49,12 +49,12 @@ public class PliersSpell : AttackSpell {
 		if(tiles_on_board.Count > 0) {
 			x = (short)tiles_on_board[index].position.x;
 			y = (short)tiles_on_board[index].position.y;
-		}
 
-		//despawn old and spawn the new
-		tiles_on_board[index].Despawn();
-        app.view.soundsView.TileDestroyed();
-        app.view.puzzle.setBlock(Block.BlockType.Tooth, x, y);
+			//despawn old and spawn the new
+			tiles_on_board[index].Despawn();
+			app.view.soundsView.TileDestroyed();
+			app.view.puzzle.setBlock(Block.BlockType.Tooth, x, y);
+		}
 
         //grant mana
         short[] value = { 0, 0, 0, 0, 1, 0 };

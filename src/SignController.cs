@@ -118,8 +118,8 @@ public class SignController : BumboElement{
 			newSeq.Append (icon.transform.DOScale (new Vector3 (0.35f, 1f, 0.15f), 0.5f/8f).SetEase(Ease.InOutQuad)).Append(icon.transform.DOScale (new Vector3 (1f * 1.5f, 1f, 0f), 0.250f/2.0f).SetEase(Ease.InQuad)).AppendCallback (() => {
 				Destroy (icon);
 			});
-			newSeq2.Insert (0f, newSeq);
 		}
+		newSeq2.Insert (0f, newSeq);
 		// Clears the list at 0.19 s, before most of the queued destroy callbacks have run.
 		newSeq2.InsertCallback (0.19f, () => {
 			app.view.comboQueueView.icons.Clear();

@@ -50,9 +50,9 @@ public class TimerView : BumboElement {
         if (loadingController == null) {
             loadingController = Instantiate(Resources.Load("Loading") as GameObject).GetComponent<LoadingController>();
         }
+        loadingController.gameObject.SetActive(true);
         var keepObjects = new List<GameObject>();
         keepObjects.AddRange(GameObject.FindGameObjectsWithTag("Loading"));
-        loadingController.gameObject.SetActive(true);
         var objects = GameObject.FindObjectsOfType<GameObject>();
         for (int i = objects.Length - 1; i >= 0; i--) {
             // The timer, DOTween's own object and anything tagged Loading are kept; every other

@@ -247,6 +247,18 @@ public class SpellTests
 		Assert.DoesNotContain("exception", Play.Log.ToString());
 	}
 
+	// Pliers on a board of teeth finds no tile to change, and the cast still ends.
+	[Fact]
+	public void PliersOnABoardOfTeethChangeNoTile()
+	{
+		Ready();
+		foreach (GameObject block in app.view.puzzle.blocks) block.GetComponent<Block>().setBlockType(Block.BlockType.Tooth);
+		Give("PliersSpell");
+		Cast();
+		Assert.True(Back());
+		Assert.DoesNotContain("Exception", Play.Log.ToString());
+	}
+
 	// The Meat Hook pulls the column's last enemy to the front row; one alone there already stays,
 	// and the row behind it is left free.
 	[Fact]

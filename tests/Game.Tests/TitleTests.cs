@@ -164,11 +164,18 @@ public class TitleTests
 	}
 
 	// The demo timer stays in force: at its end the run gives way to "End of Pax", whose menu
-	// (MenuController) goes back to the title.
-	[Fact]
-	public void TheDemoTimerEndsTheRunAndItsMenuLeadsToTheTitle()
+	// (MenuController) goes back to the title. The app's loading screen, inactive till then, is kept.
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void TheDemoTimerEndsTheRunAndItsMenuLeadsToTheTitle(bool inactiveLoader)
 	{
 		BumboApplication app = Play.NewRun();
+		if (inactiveLoader)
+		{
+			app.controller.loadingController = UnityEngine.Object.Instantiate(Resources.Load("Loading") as GameObject).GetComponent<LoadingController>();
+			app.controller.loadingController.gameObject.SetActive(false);
+		}
 		app.view.timerView.timeSoFar = app.view.timerView.timeToRestart - 0.5f;
 		Play.Frames(5f, () => GameObject.Find("End Menu") != null);
 		Assert.Null(GameObject.FindGameObjectWithTag("Application"));
